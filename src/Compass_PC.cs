@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Compass_PC : Compass 
+{
+    public Compass_PC()
+    {
+
+    }
+}

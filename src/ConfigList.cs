@@ -1,0 +1,6 @@
+public class ConfigList
+{
+    public  const   string  ActivityConfig  = "activitylist";
+    public  const   string  ItemConfig      = "item";
+    public  const   string  TreasureConfig  = "treasure";
+}

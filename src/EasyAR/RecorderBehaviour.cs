@@ -1,0 +1,6 @@
+namespace EasyAR
+{
+    public class RecorderBehaviour : RecorderBaseBehaviour
+    {
+    }
+}

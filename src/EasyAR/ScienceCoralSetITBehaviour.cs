@@ -1,0 +1,50 @@
+namespace EasyAR
+{
+	public class ScienceCoralSetITBehaviour : ImageTargetBaseBehaviour
+	{
+		protected override void Awake ()
+		{
+			base.Awake ();
+
+			this.TargetFound += OnTargetFound;
+			this.TargetLost += OnTargetLost;
+			this.TargetLoad += OnTargetLoad;
+			this.TargetUnload += OnTargetUnload;
+		}
+
+		private void OnTargetFound (TargetAbstractBehaviour behaviour)
+		{
+			UnityEngine.Debug.Log ("Found: " + this.Target.Id);
+			UnityEngine.GameObject panel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel").gameObject;
+			panel.transform.Find ("logo").gameObject.SetActive (false);
+			panel.transform.Find ("slogan").gameObject.SetActive (false);
+			panel.transform.Find ("Image").gameObject.SetActive (false);
+			panel.transform.Find ("detailBtn").gameObject.SetActive (false);
+			panel.transform.Find ("exitBtn").gameObject.SetActive (false);
+			panel.transform.Find ("videoBtn").gameObject.SetActive(true);
+		}
+
+		private void OnTargetLost (TargetAbstractBehaviour behaviour)
+		{
+			UnityEngine.Debug.Log ("Lost: " + this.Target.Id);
+			UnityEngine.GameObject panel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel").gameObject;
+			panel.transform.Find ("logo").gameObject.SetActive (true);
+			panel.transform.Find ("slogan").gameObject.SetActive (true);
+			panel.transform.Find ("Image").gameObject.SetActive (true);
+			panel.transform.Find ("detailBtn").gameObject.SetActive (true);
+			panel.transform.Find ("exitBtn").gameObject.SetActive (true);
+			panel.transform.Find ("videoBtn").gameObject.SetActive(false);
+		}
+		
+		private void OnTargetLoad (ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)
+		{
+			UnityEngine.Debug.Log ("Load target (" + status + "): " + this.Target.Id + " (" + this.Target.Name + ")  -> " + tracker);
+		}
+		
+		private void OnTargetUnload (ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)
+		{
+			UnityEngine.Debug.Log ("Unload target (" + status + "): " + this.Target.Id + " (" + this.Target.Name + ")  -> " + tracker);
+		}
+
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+namespace EasyAR
+{
+    public class ScienceLionFishITBehaviour : ImageTargetBaseBehaviour
+    {
+        protected override void Awake()
+        {
+            base.Awake();
+            TargetFound += OnTargetFound;
+            TargetLost += OnTargetLost;
+            TargetLoad += OnTargetLoad;
+            TargetUnload += OnTargetUnload;
+
+			Storage = StorageType.Absolute;
+			Path = EasyARTools.GetARDataPath("05lionfish.jpg",ResourceSource.game);
+        }
+
+        private void OnTargetFound(TargetAbstractBehaviour behaviour)
+        {
+            Debug.Log("Found: " + Target.Id);
+
+			GameObject.Find("Canvas").transform.Find("sciencescanpanel").gameObject.SetActive(false);
+			//播放鱼类动画
+			transform.Find("Lion_Fish_01").GetComponent<ScienceLionFishAnimationControl>().resetFish();
+
+        }
+
+        private void OnTargetLost(TargetAbstractBehaviour behaviour)
+        {
+            Debug.Log("Lost: " + Target.Id);
+
+			GameObject.Find("Canvas").transform.Find("sciencescanpanel").gameObject.SetActive(true);
+
+        }
+
+        private void OnTargetLoad(ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)
+        {
+            Debug.Log("Load target (" + status + "): " + Target.Id + " (" + Target.Name + ")" + "  -> " + tracker);
+        }
+
+        private void OnTargetUnload(ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)
+        {
+            Debug.Log("Unload target (" + status + "): " + Target.Id + " (" + Target.Name + ")" + "  -> " + tracker);
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using UnityEngine;
+
+public class MapManager : SingletonBehaviour<MapManager>
+{
+    //地图宽度
+    [HideInInspector]
+    public int mMapWidth;
+
+    //地图高度
+    [HideInInspector]
+    public int mMapHeight;
+
+    [HideInInspector]
+    public Camera mRoleCamera;
+
+    [HideInInspector]
+    public MapNative mMapNative;
+
+    [HideInInspector]
+    public MapRender mMapRender;
+
+    [HideInInspector]
+    public MapTouch mMapTouch;
+
+    protected override void DoInit()
+    {
+        mMapWidth = Screen.width;
+        mMapHeight = Screen.height;
+    }
+
+    void Start()
+    {
+        mRoleCamera = GameObject.FindGameObjectWithTag("MapRoleCamera").GetComponent<Camera>();
+        mMapRender = gameObject.AddComponent<MapRender>();
+        mMapTouch = gameObject.AddComponent<MapTouch>();
+        InitMapNative();
+        mMapNative.OnInit(transform, 60, 0, 18);        
+        mMapRender.OnInit(this);
+        mMapTouch.OnInit(this);
+    }
+
+    protected override void DoDestory()
+    {
+        mMapNative.OnDestroy();
+        mMapTouch.OnRelease();
+    }
+
+    void InitMapNative()
+    {
+        RuntimePlatform platform = GameHelper.GetPlatform();
+        if (platform == RuntimePlatform.Android)
+        {
+            mMapNative = new MapNative_Android();
+        }
+        else if (platform == RuntimePlatform.IPhonePlayer)
+        {
+            mMapNative = new MapNative_IOS(); 
+        }
+        else
+        {
+            mMapNative = new MapNative_PC();
+        }
+    }
+
+    void Update()
+    {
+        mMapTouch.OnUpdate(Time.deltaTime);
+        mMapNative.OnUpdate(Time.deltaTime);
+    }
+
+    //地理坐标转化世界坐标
+    public bool LocationToWorldPosition(double latitude, double longitude, out Vector3 world)
+    {
+        Vector3 screen = mMapNative.FromLocationToScreen(latitude, longitude);
+
+        RaycastHit hit;
+        //这里只发射射线检测MapPlane层
+        if (Physics.Raycast(mRoleCamera.ScreenPointToRay(screen), out hit, 10000.0f, 1 << LayerMask.NameToLayer("MapPlane")))
+        {
+            world = hit.point;
+            return true;
+        }
+        world = Vector3.zero;
+        return false;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MapNative_PC : MapNative
+{
+    public MapNative_PC()
+    { }
+}

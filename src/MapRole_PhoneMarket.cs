@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class MapRole_PhoneMarket : MapRoleTemp<MapRoleInfo_Shop> {
+    public TextMesh nameTM;
+    public override void OnClick() {
+        print("====== phonemarket click");
+        SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("map_window_introduce",ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
+        InstanceUI<map_window_introduce>.Instance.SetIcon(mRoleInfo.desc);
+    }
+    public override void OnUpdate() {
+        base.OnUpdate();
+        if(mRoleInfo.type != 1){
+            nameTM.text = mRoleInfo.name;
+        }
+    }
+}

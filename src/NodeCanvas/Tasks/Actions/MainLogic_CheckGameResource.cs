@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace NodeCanvas.Tasks.Actions
+{
+    /// <summary>
+    /// 任务-检测游戏资源是否更新
+    /// </summary>
+    [ParadoxNotion.Design.Category("框架逻辑")]
+    [ParadoxNotion.Design.Name("检测游戏资源是否更新")]
+    public class MainLogic_CheckGameResource : NodeCanvas.Framework.ActionTask
+    {
+        public static List<Data_Bundle> gDownGameResourceList = new List<Data_Bundle>();
+        public static byte[]    gGameResourceList_Config = null;
+        
+        protected override void OnExecute()
+        {
+            SingletonUI<LoadingPanel2>.Instance.Open("检测游戏资源...", 1);
+
+            if (ResourcesHelper.IsDownloadBundle())
+            {
+                //获取网络资源配置
+                NetGetResourceConfig();
+           }
+
+            else
+            {
+                SendEvent(LogicMsg.cLoadGameResource);
+            }
+        }
+        protected override void OnStop()
+        {
+            SingletonUI<LoadingPanel2>.Instance.Close();
+        }
+        void NetGetResourceConfig()
+        {
+            string path = ResourcesHelper.GetResourcePath(ResourceSource.game, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Net);
+            SingletonBehaviour<MessageManager>.Instance.SendMsg(path, NetResourceConfig_OK, NetResourceConfig_Fail);
+        }
+
+        void NetResourceConfig_OK(WWW www)
+        {
+            gDownGameResourceList.Clear();
+            Dictionary<string, Data_Bundle> dic = ReadTable.Read<Dictionary<string, Data_Bundle>>(www.text);
+            
+            string local_path = ResourcesHelper.GetResourcePath(ResourceSource.game, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Local_Bundle_Cache);
+
+            string local_data = FileTable.ReadFile(local_path);
+            Dictionary<string, Data_Bundle> dic2 = ReadTable.Read<Dictionary<string, Data_Bundle>>(local_data);
+            
+            foreach (var item in dic.Keys)
+            {
+                if (!dic2.ContainsKey(item))
+                {
+                    gDownGameResourceList.Add(dic[item]);
+                }
+            }
+            
+            gGameResourceList_Config = www.bytes;
+            if (gDownGameResourceList.Count > 0)
+            {
+                SendEvent(LogicMsg.cDownGameResource);
+            }
+            else
+            {
+                SendEvent(LogicMsg.cLoadGameResource);
+            }
+            www.Dispose();
+        }
+
+        void NetResourceConfig_Fail(WWW www)
+        {
+            SingletonUI<NoticePanel>.Instance.Open(Const_Notice.cNetError, NetGetResourceConfig, SingletonBehaviour<GlobalManager>.Instance.ExitPlug);
+        }
+    }
+}

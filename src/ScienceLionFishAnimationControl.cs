@@ -1,0 +1,118 @@
+using UnityEngine;
+
+public class ScienceLionFishAnimationControl : MonoBehaviour {
+
+	private float posx;
+	private bool flag1;
+	private bool flag2;
+	private bool flag3;
+	
+	void Start () {
+		
+		posx = 0f;
+		flag1 = true;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		if (flag1) {
+			
+			fishAni1();
+			
+		}
+		if (flag2) {
+			
+			fishAni2();
+			
+		}
+		if (flag3) {
+			
+			fishAni3();
+			
+		}
+		
+		
+	}
+	
+	
+	private void fishAni1(){
+		posx += 0.002f;
+		
+		if(posx < 0.3f){
+			transform.GetComponent <Transform>().localPosition = new Vector3(posx, 0, 0);
+		}else{
+			transform.GetComponent <Transform>().localPosition = new Vector3(0.3f, 0, 0);
+			flag1 = false;
+			flag2 = true;
+		}
+	}
+	
+	
+	//绕边抛物线 向左
+	private void fishAni2(){
+		posx -= 0.002f;
+		
+		if(posx > -0.3f){
+			transform.GetComponent <Transform>().localPosition = new Vector3(posx, 0, 10f/3 * posx * posx - 0.3f);
+			
+			transform.GetComponent <Transform>().localRotation = Quaternion.Euler(0,270 -300*posx,0);
+		}else{
+			transform.GetComponent <Transform>().localPosition = new Vector3(-0.3f, 0, 0);
+			flag2 = false;
+			flag3 = true;
+		}
+	}
+	//绕边抛物线 向右
+	private void fishAni3(){
+		posx += 0.002f;
+		
+		if(posx < 0.3f){
+			transform.GetComponent <Transform>().localPosition = new Vector3(posx, 0, -10f/3 * posx * posx + 0.3f);
+			
+			transform.GetComponent <Transform>().localRotation = Quaternion.Euler(0,90 + 300*posx,0);
+		}else{
+			transform.GetComponent <Transform>().localPosition = new Vector3(0.3f, 0, 0);
+			flag3 = false;
+			flag2 = false;
+			//鱼类扫描完毕，展示鱼类信息
+			showFishDetail();
+		}
+		
+	}
+	
+	
+	public void resetFish(){
+		flag1 = true;
+		flag2 = false;
+		flag3 = false;
+		posx = 0;
+		
+		transform.GetComponent <Transform>().localRotation = Quaternion.Euler(0,90,0);
+		
+	}
+
+	private void showFishDetail(){
+		GameObject Panel = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "sciencebutterfishpanel");
+		
+		Panel.SetActive(true);
+		
+		Panel.transform.GetComponent<ScienceButterfishPanelControl>().SetFishTypeIndex(2);
+		
+		GameObject go1 = GameObject.Find("Canvas");
+		
+		Panel.transform.SetParent(go1.transform);
+		
+		Vector2 pivot = Vector2.zero;
+		pivot = new Vector2(0.5f, 0.5f);
+		
+		Panel.GetComponent<RectTransform>().anchorMin = pivot;
+		Panel.GetComponent<RectTransform>().anchorMax = pivot;
+		
+		Panel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+		Panel.GetComponent<RectTransform>().localScale = Vector3.one;
+		Panel.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
+		
+		Destroy (Panel.transform.parent.Find("sciencescanpanel").gameObject);
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//活动列表详情查看
+public class Stroe_item : MonoBehaviour
+{
+    public Text huoguoInfo;
+    public Button ItemButton;
+
+    public int mall_num;
+
+    void Start()
+    {
+        ItemButton.onClick.AddListener(StoreInfo);
+
+    }
+
+
+    void StoreInfo()
+    {
+        SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0f);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/mallDetail?mallID", ok, error, EncryType.DES, mall_num);
+
+
+    }
+    void ok(HttpRespondData data)
+    {
+        SingletonUI<LoadingPanel>.Instance.Close();
+        string Decrypt_Data = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
+        jsondata_activity_info data_info = JsonUtility.FromJson<jsondata_activity_info>(Decrypt_Data);
+        if (string.Equals(data_info.flag, "1"))
+        {
+            
+            SingletonBehaviour<Map_Store_panel>.Instance.Exit();
+            Store_avtivity_info_panel role = SingletonBehaviour<UIManager>.Instance.OpenUI<Store_avtivity_info_panel>("store_avtivity_info_panel", ResourceSource.lobby, Anchor.Full_Screen, UILayer.Top);
+            role.describeinfo.text = data_info.result.mall_describe;
+            role.timeinfo.text = data_info.result.time_range;
+        }
+
+    }
+    void error(HttpRespondData data) 
+    { 
+    
+    }
+
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class goods_add_json : MonoBehaviour 
+{
+
+	void Start () 
+	{
+	    
+	}
+	
+	void Update () 
+	{
+	    
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using System.Collections.Generic;
+[System.Serializable]
+public class jsondata_qiqiu_rank
+{
+    public string msg;
+    public List<jsondata_qiqiu_rank_data> result;
+    public string flag;
+    public string content;
+}
+[System.Serializable]
+public class jsondata_qiqiu_rank_data
+{
+    public string id;
+    public string customerId;
+    public string score;
+}

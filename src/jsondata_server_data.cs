@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class jsondata_server_data
+{
+    public string preData;
+    public string lastData;
+   
+}
