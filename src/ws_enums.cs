@@ -111,7 +111,8 @@ public enum Anchor
     Right_Bottom,
     Full_Screen,
     Top_Horizontal_Full_Screen,
-    Center_Horizontal_Full_Screen
+    Center_Horizontal_Full_Screen,
+    Top_Left = Left_Top
 }
 
 /// <summary>
@@ -120,7 +121,10 @@ public enum Anchor
 public enum UILayer
 {
     Top,
-    Bottom
+    Bottom,
+    Middle,
+    Low,
+    High
 }
 
 /// <summary>

@@ -1,0 +1,31 @@
+// Stand-in for the Android bridge (AndroidJavaClass, AndroidJavaObject): the plain stand-in of the Android host
+// app. Each call is recorded, so the host's side can be seen; no Java runs here.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        /// <summary>The calls made on the host's objects, as "Class.method(args)".</summary>
+        public static readonly List<string> HostCalls = new List<string>();
+        readonly string m_ClassName;
+
+        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+        public void Call(string methodName, params object[] args)
+        {
+            HostCalls.Add(m_ClassName + "." + methodName + "(" + string.Join(",", Array.ConvertAll(args ?? new object[0], a => Convert.ToString(a))) + ")");
+        }
+        public T GetStatic<T>(string fieldName)
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(fieldName);
+            return default(T);
+        }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
