@@ -80,7 +80,7 @@ public class WriteTable
         string result = string.Empty;
         for (int i = 0; i < array.Length; i++)
         {
-            result += array.GetValue(i).ToString() + ",";
+            result += array.GetValue(i).ToString() + (i < array.Length - 1 ? "," : "");
         }
         return result + "\t";
     }

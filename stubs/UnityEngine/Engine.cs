@@ -229,6 +229,12 @@ namespace UnityEngine
         internal static List<Transform> RootTransforms() { return s_Roots.ConvertAll(g => g.transform); }
         internal static void ReorderRoots(List<Transform> order) { s_Roots.Clear(); s_Roots.AddRange(order.ConvertAll(t => t.gameObject)); }
 
+        /// <summary>Sends a message to every live script, as the player does with OnApplicationFocus.</summary>
+        public static void Broadcast(string message, object arg)
+        {
+            foreach (Component c in Live())
+                if (c is MonoBehaviour && !c.m_Destroyed) Invoke(c, message, arg, false);
+        }
         /// <summary>The scene's root objects, for the Player's screen and paths.</summary>
         public static GameObject[] SceneRoots() { return s_Roots.ToArray(); }
         /// <summary>Unloads the scene's objects that were not kept with DontDestroyOnLoad.</summary>

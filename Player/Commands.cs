@@ -1,0 +1,213 @@
+// The Player's command layer: boots the first scene (the object with GlobalManager), runs the frame loop and carries
+// out the typed commands of ../shared/DESIGN.md. The tests drive the program through this same class.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public sealed class Commands
+    {
+        const int MaxIdleFrames = 3000;
+        static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+        /// <summary>Starts a new run: an empty scene, then the first scene's object with GlobalManager.</summary>
+        public void Boot()
+        {
+            HttpTracker.Install();
+            Engine.Reset();
+            new GameObject("GlobalManager").AddComponent<GlobalManager>();
+        }
+
+        /// <summary>Carries out one command line and returns what it prints.</summary>
+        public string Run(string line)
+        {
+            string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length == 0 || a[0].StartsWith("#")) return string.Empty;
+            switch (a[0])
+            {
+                case "frames": Frames(int.Parse(a[1])); return string.Empty;
+                case "wait": Frames((int)Math.Round(F(a[1]) / Engine.Step)); return string.Empty;
+                case "idle": return Idle();
+                case "click": Click(Find(a[1])); Frames(1); return string.Empty;
+                case "type": Type(Find(a[1]), line.Trim().Substring(line.Trim().IndexOf(a[1], 5) + a[1].Length).Trim()); Frames(1); return string.Empty;
+                case "touch": Touch(new Vector2(F(a[1]), F(a[2]))); return string.Empty;
+                case "drag": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), F(a[5])); return string.Empty;
+                case "hold": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[1]), F(a[2])), F(a[3])); return string.Empty;
+                case "focus": Engine.Broadcast("OnApplicationFocus", a[1] == "on"); Frames(1); return string.Empty;
+                case "screen": return Screen();
+                default: throw new ArgumentException("unknown command: " + a[0]);
+            }
+        }
+        static float F(string s) { return float.Parse(s, Inv); }
+
+        /// <summary>Runs frames; while a request is out on another thread, the simulated clock waits for it.</summary>
+        public void Frames(int n)
+        {
+            for (int i = 0; i < n && !Application.QuitRequested; i++)
+            {
+                WaitRequests();
+                Engine.Frame();
+            }
+        }
+        void WaitRequests()
+        {
+            int done = HttpTracker.Completed;
+            Stopwatch sw = Stopwatch.StartNew();
+            while ((Engine.PendingRequests > 0 || HttpTracker.Pending > 0) && sw.ElapsedMilliseconds < 20000) Thread.Sleep(1);
+            if (HttpTracker.Completed != done) Thread.Sleep(20);
+        }
+        string Idle()
+        {
+            int quiet = 0, frames = 0;
+            while (quiet < 10 && frames < MaxIdleFrames && !Application.QuitRequested)
+            {
+                int before = Engine.CompletedRequests + HttpTracker.Completed + HttpTracker.Started;
+                Frames(1);
+                Thread.Sleep(2);
+                frames++;
+                bool busy = Engine.PendingRequests > 0 || HttpTracker.Pending > 0 || before != Engine.CompletedRequests + HttpTracker.Completed + HttpTracker.Started;
+                quiet = busy ? 0 : quiet + 1;
+            }
+            return frames >= MaxIdleFrames ? "idle: still busy after " + frames + " frames" : string.Empty;
+        }
+
+        /// <summary>The object at a path from a root object ("mainui/NoticePanel/ok_btn").</summary>
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Split(new[] { '/' }, 2);
+            foreach (GameObject root in Engine.SceneRoots())
+            {
+                if (root.name != parts[0]) continue;
+                Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
+                if (t != null) return t.gameObject;
+            }
+            throw new ArgumentException("no object at " + path);
+        }
+        static bool Visible(GameObject go)
+        {
+            if (!go.activeInHierarchy) return false;
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (t.localScale.x == 0f || t.localScale.y == 0f) return false;
+            return true;
+        }
+
+        void Click(GameObject go)
+        {
+            if (!Visible(go)) throw new InvalidOperationException(go.name + " is not on screen");
+            Button button = go.GetComponent<Button>();
+            if (button != null)
+            {
+                if (!button.interactable || !button.enabled) throw new InvalidOperationException(go.name + " is not interactable");
+                button.onClick.Invoke();
+                return;
+            }
+            throw new InvalidOperationException(go.name + " cannot be clicked");
+        }
+
+        void Type(GameObject go, string text)
+        {
+            throw new InvalidOperationException(go.name + " takes no text");
+        }
+
+        void Touch(Vector2 p)
+        {
+            Input.Press(p);
+            Frames(1);
+            Input.Release(p);
+            Frames(1);
+        }
+        void Drag(Vector2 from, Vector2 to, float seconds)
+        {
+            int n = Math.Max(1, (int)Math.Round(seconds / Engine.Step));
+            Input.Press(from);
+            Frames(1);
+            for (int i = 1; i <= n; i++)
+            {
+                Input.Move(from + (to - from) * ((float)i / n));
+                Frames(1);
+            }
+            Input.Release(to);
+            Frames(1);
+        }
+
+        /// <summary>What the screen shows: the UI trees with their texts and controls, the scene's objects, the web view.</summary>
+        public string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in Engine.SceneRoots())
+                if (root.activeInHierarchy && root.GetComponent<Canvas>() != null) Ui(sb, root.transform, 0);
+            foreach (GameObject root in Engine.SceneRoots())
+                if (root.activeInHierarchy && root.GetComponent<Canvas>() == null) SceneObject(sb, root.transform, 0);
+            foreach (UniWebView web in UnityEngine.Object.FindObjectOfType<UniWebView>() is UniWebView w ? new[] { w } : new UniWebView[0])
+                if (web.Shown) sb.AppendLine("web: " + web.LoadedUrl);
+            foreach (string text in GUI.Drawn) sb.AppendLine("gui: " + text);
+            return sb.ToString();
+        }
+        static void Ui(StringBuilder sb, Transform t, int depth)
+        {
+            GameObject go = t.gameObject;
+            sb.Append(' ', depth * 2).Append(go.name);
+            if (t.localScale.x == 0f || t.localScale.y == 0f) { sb.AppendLine(" [hidden]"); return; }
+            Text text = go.GetComponent<Text>();
+            if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.sprite != null) sb.Append(" <").Append(image.sprite.name).Append('>');
+            Button button = go.GetComponent<Button>();
+            if (button != null) sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+            sb.AppendLine();
+            foreach (Transform c in t) if (c.gameObject.activeSelf) Ui(sb, c, depth + 1);
+        }
+        static void SceneObject(StringBuilder sb, Transform t, int depth)
+        {
+            Vector3 p = t.position;
+            sb.Append(' ', depth * 2).Append(t.gameObject.name).Append(string.Format(Inv, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z)).AppendLine();
+            foreach (Transform c in t) if (c.gameObject.activeSelf) SceneObject(sb, c, depth + 1);
+        }
+    }
+
+    // Counts the HTTP requests that scripts make through .NET (HttpWebRequest), which the engine does not see,
+    // from the HTTP handler's diagnostic events; the engine's own WWW requests carry a mark and are left out.
+    static class HttpTracker
+    {
+        static int s_Installed, s_Pending, s_Completed, s_Started;
+        public static int Pending { get { return Volatile.Read(ref s_Pending); } }
+        public static int Completed { get { return Volatile.Read(ref s_Completed); } }
+        public static int Started { get { return Volatile.Read(ref s_Started); } }
+
+        public static void Install()
+        {
+            if (Interlocked.Exchange(ref s_Installed, 1) == 1) return;
+            DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                    listener.Subscribe(new Observer<KeyValuePair<string, object>>(OnEvent), (name, a, b) => true);
+            }));
+        }
+        static void OnEvent(KeyValuePair<string, object> e)
+        {
+            bool start = e.Key == "System.Net.Http.HttpRequestOut.Start", stop = e.Key == "System.Net.Http.HttpRequestOut.Stop";
+            if (!start && !stop) return;
+            HttpRequestMessage req = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value) as HttpRequestMessage;
+            bool engine;
+            if (req != null && req.Options.TryGetValue(WWW.EngineRequest, out engine)) return;
+            if (start) { Interlocked.Increment(ref s_Started); Interlocked.Increment(ref s_Pending); }
+            else { Interlocked.Increment(ref s_Completed); Interlocked.Decrement(ref s_Pending); }
+        }
+
+        sealed class Observer<T> : IObserver<T>
+        {
+            readonly Action<T> m_Next;
+            public Observer(Action<T> next) { m_Next = next; }
+            public void OnNext(T value) { m_Next(value); }
+            public void OnError(Exception error) { }
+            public void OnCompleted() { }
+        }
+    }
+}

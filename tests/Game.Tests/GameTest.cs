@@ -1,0 +1,46 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    // One game server stand-in for the test process, on a free loopback port, with the HTTP proxy setting pointing
+    // the program's server addresses at it; each test starts a new run on a fresh world.
+    public abstract class GameTest
+    {
+        static readonly GameServer.GameServer s_Server = StartServer();
+        protected readonly Commands Player = new Commands();
+        protected GameServer.GameServer Server { get { return s_Server; } }
+
+        static GameServer.GameServer StartServer()
+        {
+            GameServer.GameServer server = new GameServer.GameServer();
+            server.Start();
+            WebProxy proxy = new WebProxy("http://127.0.0.1:" + server.Port);
+            HttpClient.DefaultProxy = proxy;
+            WebRequest.DefaultWebProxy = proxy;
+            return server;
+        }
+
+        protected GameTest()
+        {
+            Server.Reset();
+            Player.Boot();
+        }
+
+        /// <summary>Runs Player commands and returns what they print.</summary>
+        protected string Run(params string[] lines)
+        {
+            string output = string.Empty;
+            foreach (string line in lines) output += Player.Run(line);
+            return output;
+        }
+        protected string Screen() { return Player.Screen(); }
+        protected static void NoExceptions() { Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions)); }
+    }
+}
