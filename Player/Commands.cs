@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -65,15 +66,16 @@ namespace Player
         }
         string Idle()
         {
-            int quiet = 0, frames = 0;
-            while (quiet < 10 && frames < MaxIdleFrames && !Application.QuitRequested)
+            int frames = 0;
+            Stopwatch quiet = Stopwatch.StartNew();
+            int seen = -1;
+            while (quiet.ElapsedMilliseconds < 60 && frames < MaxIdleFrames && !Application.QuitRequested)
             {
-                int before = Engine.CompletedRequests + HttpTracker.Completed + HttpTracker.Started;
                 Frames(1);
-                Thread.Sleep(2);
                 frames++;
-                bool busy = Engine.PendingRequests > 0 || HttpTracker.Pending > 0 || before != Engine.CompletedRequests + HttpTracker.Completed + HttpTracker.Started;
-                quiet = busy ? 0 : quiet + 1;
+                Thread.Sleep(1);
+                int now = Engine.CompletedRequests + HttpTracker.Completed + HttpTracker.Started;
+                if (now != seen || Engine.PendingRequests > 0 || HttpTracker.Pending > 0) { seen = now; quiet.Restart(); }
             }
             return frames >= MaxIdleFrames ? "idle: still busy after " + frames + " frames" : string.Empty;
         }
@@ -172,18 +174,21 @@ namespace Player
         }
     }
 
-    // Counts the HTTP requests that scripts make through .NET (HttpWebRequest), which the engine does not see,
-    // from the HTTP handler's diagnostic events; the engine's own WWW requests carry a mark and are left out.
+    // Counts the HTTP requests that scripts make through .NET (HttpWebRequest), which the engine does not see: a
+    // request counts from its creation (WebRequest.Create) until the HTTP handler's diagnostic event says it ended;
+    // the engine's own WWW requests carry a mark and are left out.
     static class HttpTracker
     {
-        static int s_Installed, s_Pending, s_Completed, s_Started;
-        public static int Pending { get { return Volatile.Read(ref s_Pending); } }
+        static int s_Installed, s_Completed, s_Started;
+        public static int Pending { get { return Started - Completed; } }
         public static int Completed { get { return Volatile.Read(ref s_Completed); } }
         public static int Started { get { return Volatile.Read(ref s_Started); } }
 
         public static void Install()
         {
             if (Interlocked.Exchange(ref s_Installed, 1) == 1) return;
+            WebRequest.RegisterPrefix("http://", new Creator());
+            WebRequest.RegisterPrefix("https://", new Creator());
             DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
             {
                 if (listener.Name == "HttpHandlerDiagnosticListener")
@@ -192,13 +197,20 @@ namespace Player
         }
         static void OnEvent(KeyValuePair<string, object> e)
         {
-            bool start = e.Key == "System.Net.Http.HttpRequestOut.Start", stop = e.Key == "System.Net.Http.HttpRequestOut.Stop";
-            if (!start && !stop) return;
+            if (e.Key != "System.Net.Http.HttpRequestOut.Stop") return;
             HttpRequestMessage req = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value) as HttpRequestMessage;
             bool engine;
             if (req != null && req.Options.TryGetValue(WWW.EngineRequest, out engine)) return;
-            if (start) { Interlocked.Increment(ref s_Started); Interlocked.Increment(ref s_Pending); }
-            else { Interlocked.Increment(ref s_Completed); Interlocked.Decrement(ref s_Pending); }
+            Interlocked.Increment(ref s_Completed);
+        }
+
+        sealed class Creator : IWebRequestCreate
+        {
+            public WebRequest Create(Uri uri)
+            {
+                Interlocked.Increment(ref s_Started);
+                return WebRequest.CreateHttp(uri);
+            }
         }
 
         sealed class Observer<T> : IObserver<T>

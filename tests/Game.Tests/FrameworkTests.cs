@@ -50,7 +50,7 @@ namespace Game.Tests
         public void RefusedLoginShowsTheServersMessageAndCancelAsksToExit()
         {
             Server.World["users"].AsArray().Clear();
-            Assert.Contains("NoticePanel\n    Text \"用户不存在\"", Run("idle", "screen").Replace("\r", ""));
+            Assert.Contains("NoticePanel\n    Text \"用户不存在\"", Run("idle", "screen"));
             Assert.Null(User.customID);
             Assert.Contains("Text \"是否退出程序?\"", Run("click mainui/NoticePanel/cancel_btn", "screen"));
         }
