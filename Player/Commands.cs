@@ -18,11 +18,12 @@ namespace Player
         const int MaxIdleFrames = 3000;
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-        /// <summary>Starts a new run: an empty scene, then the first scene's object with GlobalManager.</summary>
-        public void Boot()
+        /// <summary>Starts a new run on a cache folder (null: a new, empty one): an empty scene, then the first scene's object with GlobalManager.</summary>
+        public void Boot(string cacheFolder = null)
         {
             HttpTracker.Install();
             Engine.Reset();
+            Application.UseCache(cacheFolder);
             new GameObject("GlobalManager").AddComponent<GlobalManager>();
         }
 
@@ -64,18 +65,21 @@ namespace Player
             while ((Engine.PendingRequests > 0 || HttpTracker.Pending > 0) && sw.ElapsedMilliseconds < 20000) Thread.Sleep(1);
             if (HttpTracker.Completed != done) Thread.Sleep(20);
         }
+        // Quiet means: no request out or ended for 100 frames (2 simulated seconds, so that progress bars and
+        // short animations that lead to the next request are through) and 50 ms of real time.
         string Idle()
         {
-            int frames = 0;
+            int frames = 0, quietFrames = 0;
             Stopwatch quiet = Stopwatch.StartNew();
             int seen = -1;
-            while (quiet.ElapsedMilliseconds < 60 && frames < MaxIdleFrames && !Application.QuitRequested)
+            while ((quietFrames < 100 || quiet.ElapsedMilliseconds < 50) && frames < MaxIdleFrames && !Application.QuitRequested)
             {
                 Frames(1);
                 frames++;
+                quietFrames++;
                 Thread.Sleep(1);
                 int now = Engine.CompletedRequests + HttpTracker.Completed + HttpTracker.Started;
-                if (now != seen || Engine.PendingRequests > 0 || HttpTracker.Pending > 0) { seen = now; quiet.Restart(); }
+                if (now != seen || Engine.PendingRequests > 0 || HttpTracker.Pending > 0) { seen = now; quiet.Restart(); quietFrames = 0; }
             }
             return frames >= MaxIdleFrames ? "idle: still busy after " + frames + " frames" : string.Empty;
         }

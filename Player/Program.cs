@@ -1,7 +1,8 @@
 // The Player's entry: boots the program and reads commands, one a line, from stdin or from script files.
-//   dotnet run --project Player -- [--serve PORT] [--log] [script ...]
+//   Player [--serve PORT] [--fresh] [--log] [script ...]
 // --serve hosts the game server stand-in on 127.0.0.1:PORT in this process; the HTTP_PROXY setting of the start
-// command points the program's server addresses at it.
+// command points the program's server addresses at it. The cache folder (downloaded bundles, PlayerPrefs) stays
+// from one start to the next, as on a phone; --fresh empties it first.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ namespace Player
             List<string> scripts = new List<string>();
             GameServer.GameServer server = null;
             bool log = false;
+            string cache = Path.Combine(Path.GetTempPath(), "arplug-cache", "player");
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--serve")
@@ -25,13 +27,14 @@ namespace Player
                     server.Start(int.Parse(args[++i]));
                 }
                 else if (args[i] == "--log") log = true;
+                else if (args[i] == "--fresh") { if (Directory.Exists(cache)) Directory.Delete(cache, true); }
                 else scripts.Add(args[i]);
             }
             if (log) Debug.Logged += (type, text) => Console.Error.WriteLine("[" + type.ToString().ToLowerInvariant() + "] " + text);
             else Debug.Logged += (type, text) => { if (type == LogType.Exception) Console.Error.WriteLine("[exception] " + text); };
 
             Commands commands = new Commands();
-            commands.Boot();
+            commands.Boot(cache);
             IEnumerable<string> lines = scripts.Count > 0 ? Lines(scripts) : Stdin();
             foreach (string line in lines)
             {

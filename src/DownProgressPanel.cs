@@ -161,6 +161,7 @@ public class DownProgressPanel : SingletonUI<DownProgressPanel>
     /// <param name="www"></param>
     void DownBundle_Fail_CallBack(Data_Bundle bundle, WWW www)
     {
+        mCurrentDownThreadCount--;
         downing_bundles.Remove(www);
         ready_down_bundles.Add(bundle);
         NetError();
@@ -184,14 +185,14 @@ public class DownProgressPanel : SingletonUI<DownProgressPanel>
     void DownResConfFail(WWW www)
     {
         Debug.LogError("下载模板游戏资源列表文件失败:" + mResourceSource.ToString());
-        NetError();
+        NetError(DownGameResConf);
     }
 
-    void NetError()
+    void NetError(Action retry = null)
     {
         if (!SingletonUI<NoticePanel>.Instance._Open)
         {
-            SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", null, SingletonBehaviour<GlobalManager>.Instance.ExitPlug);
+            SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", retry, SingletonBehaviour<GlobalManager>.Instance.ExitPlug);
         }
     }
 

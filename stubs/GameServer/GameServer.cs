@@ -19,6 +19,7 @@ namespace GameServer
     {
         TcpListener m_Listener;
         readonly Dictionary<string, Func<Request, Reply>> m_Routes = new Dictionary<string, Func<Request, Reply>>();
+        readonly Dictionary<string, Func<Request, Reply>> m_Prefixes = new Dictionary<string, Func<Request, Reply>>();
         readonly object m_Lock = new object();
 
         /// <summary>The world: what the server knows and remembers, as JSON.</summary>
@@ -36,6 +37,7 @@ namespace GameServer
             m_WorldFile = worldFile ?? Path.Combine(AppContext.BaseDirectory, "world.json");
             Reset();
             AddFrameworkRoutes();
+            AddResourceRoutes();
         }
 
         /// <summary>Goes back to the world of the data file, answering every path.</summary>
@@ -99,6 +101,8 @@ namespace GameServer
             string best = null;
             foreach (KeyValuePair<string, Func<Request, Reply>> r in m_Routes)
                 if ((req.Path == r.Key || (r.Key.Length > 1 && req.Path.EndsWith(r.Key, StringComparison.Ordinal))) && (best == null || r.Key.Length > best.Length)) { best = r.Key; handler = r.Value; }
+            foreach (KeyValuePair<string, Func<Request, Reply>> r in m_Prefixes)
+                if (handler == null && req.Path.StartsWith(r.Key, StringComparison.Ordinal)) handler = r.Value;
             Reply reply = handler != null ? handler(req) : Reply.NotFound();
             if (Logged != null) Logged(req.Method + " " + req.Path + (req.Params.Count > 0 ? " " + req.Describe() : "") + " -> " + reply.Status);
             return reply;
@@ -106,6 +110,8 @@ namespace GameServer
 
         /// <summary>Adds a path the server answers; the longest route that ends the request's path wins.</summary>
         protected void Route(string path, Func<Request, Reply> handler) { m_Routes[path] = handler; }
+        /// <summary>Adds a handler for every path that starts with the prefix and has no route of its own.</summary>
+        protected void RoutePrefix(string prefix, Func<Request, Reply> handler) { m_Prefixes[prefix] = handler; }
 
         // The user that a game request names, by its DES id or its customerId parameter.
         protected JsonObject User(Request req)

@@ -35,21 +35,22 @@ namespace UnityEngine
         {
             get
             {
-                if (s_Cache == null) NewCache();
+                if (s_Cache == null) UseCache(null);
                 return s_Cache;
             }
         }
         public static string persistentDataPath { get { return temporaryCachePath; } }
 
-        static void NewCache()
+        /// <summary>Points the cache at a folder, made if missing; null starts a new, empty one.</summary>
+        public static void UseCache(string folder)
         {
-            s_Cache = Path.Combine(Path.GetTempPath(), "arplug-cache", Guid.NewGuid().ToString("N"));
+            s_Cache = folder ?? Path.Combine(Path.GetTempPath(), "arplug-cache", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(s_Cache);
         }
-        // Each run and each test starts on a new, empty cache folder, on the desktop platform.
+        // Each run and each test starts on the desktop platform and, unless told otherwise, a new, empty cache.
         internal static void Reset()
         {
-            NewCache();
+            s_Cache = null;
             QuitRequested = false;
             platform = RuntimePlatform.WindowsPlayer;
         }

@@ -21,7 +21,7 @@ namespace Game.Tests
             Assert.Equal("10000000000", User.token);
             Assert.Equal("20001", User.customID);
             Assert.Equal("20001", SingletonBehaviour<EncryManager>.Instance.Decrypt(User.userDesID));
-            Assert.Equal("Init", SingletonBehaviour<LogicManager>.Instance.mMainLogic.currentStateName);
+            Assert.Equal("Lobby", SingletonBehaviour<LogicManager>.Instance.mMainLogic.currentStateName);
             NoExceptions();
         }
 

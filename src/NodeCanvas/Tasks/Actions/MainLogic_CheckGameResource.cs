@@ -12,7 +12,14 @@ namespace NodeCanvas.Tasks.Actions
     {
         public static List<Data_Bundle> gDownGameResourceList = new List<Data_Bundle>();
         public static byte[]    gGameResourceList_Config = null;
-        
+
+        /// <summary>
+        /// 检测的资源来源, 以及需要下载/直接加载时发送的事件
+        /// </summary>
+        protected virtual ResourceSource Source { get { return ResourceSource.game; } }
+        protected virtual string DownEvent { get { return LogicMsg.cDownGameResource; } }
+        protected virtual string LoadEvent { get { return LogicMsg.cLoadGameResource; } }
+
         protected override void OnExecute()
         {
             SingletonUI<LoadingPanel2>.Instance.Open("检测游戏资源...", 1);
@@ -25,7 +32,7 @@ namespace NodeCanvas.Tasks.Actions
 
             else
             {
-                SendEvent(LogicMsg.cLoadGameResource);
+                SendEvent(LoadEvent);
             }
         }
         protected override void OnStop()
@@ -34,7 +41,7 @@ namespace NodeCanvas.Tasks.Actions
         }
         void NetGetResourceConfig()
         {
-            string path = ResourcesHelper.GetResourcePath(ResourceSource.game, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Net);
+            string path = ResourcesHelper.GetResourcePath(Source, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Net);
             SingletonBehaviour<MessageManager>.Instance.SendMsg(path, NetResourceConfig_OK, NetResourceConfig_Fail);
         }
 
@@ -43,7 +50,7 @@ namespace NodeCanvas.Tasks.Actions
             gDownGameResourceList.Clear();
             Dictionary<string, Data_Bundle> dic = ReadTable.Read<Dictionary<string, Data_Bundle>>(www.text);
             
-            string local_path = ResourcesHelper.GetResourcePath(ResourceSource.game, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Local_Bundle_Cache);
+            string local_path = ResourcesHelper.GetResourcePath(Source, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Local_Bundle_Cache);
 
             string local_data = FileTable.ReadFile(local_path);
             Dictionary<string, Data_Bundle> dic2 = ReadTable.Read<Dictionary<string, Data_Bundle>>(local_data);
@@ -59,11 +66,11 @@ namespace NodeCanvas.Tasks.Actions
             gGameResourceList_Config = www.bytes;
             if (gDownGameResourceList.Count > 0)
             {
-                SendEvent(LogicMsg.cDownGameResource);
+                SendEvent(DownEvent);
             }
             else
             {
-                SendEvent(LogicMsg.cLoadGameResource);
+                SendEvent(LoadEvent);
             }
             www.Dispose();
         }

@@ -14,6 +14,11 @@ namespace NodeCanvas.Tasks.Actions
         /// </summary>
         public static jsondata_enter_plug_data gPlugData = null;
 
+        /// <summary>
+        /// 登录返回的大厅场景信息
+        /// </summary>
+        public static enter_scene_info gLobbySceneInfo = null;
+
         bool mWaitNativeInfo = false;
 
         protected override void OnExecute()
@@ -81,6 +86,8 @@ namespace NodeCanvas.Tasks.Actions
             user_info info = Singleton<GlobalDataManager>.Instance.global_user_info;
             info.customID = data.result.customerId;
             info.userDesID = SingletonBehaviour<EncryManager>.Instance.Encrypt(data.result.customerId, EncryType.DES);
+            gLobbySceneInfo = JsonUtility.FromJson<enter_scene_info>(data.result.scene_info);
+            Singleton<GlobalDataManager>.Instance.SetEnterSceneInfo(gLobbySceneInfo);
 
             OpcodeManager opcode = SingletonBehaviour<OpcodeManager>.Instance;
             opcode.OnInitOpcodes();
