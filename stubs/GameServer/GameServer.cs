@@ -36,8 +36,9 @@ namespace GameServer
         {
             m_WorldFile = worldFile ?? Path.Combine(AppContext.BaseDirectory, "world.json");
             Reset();
-            AddFrameworkRoutes();
-            AddResourceRoutes();
+            // Each part of the program has its paths in a file of its own, with a method named Add<Part>Routes.
+            foreach (System.Reflection.MethodInfo m in GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                if (m.Name.StartsWith("Add") && m.Name.EndsWith("Routes") && m.GetParameters().Length == 0) m.Invoke(this, null);
         }
 
         /// <summary>Goes back to the world of the data file, answering every path.</summary>
