@@ -1,11 +1,12 @@
 // Stand-in for UnityEngine.Application: the project's Assets folder, a temporary cache folder made for each run,
-// a desktop platform by default (settable by the host), and Quit, which the host sees.
+// a desktop platform by default (settable by the host), Quit, which the host sees, and the user's permissions, granted.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -55,5 +56,9 @@ namespace UnityEngine
         }
 
         public static void Quit() { QuitRequested = true; }
+
+        // The user grants what the app asks for.
+        public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) { return new AsyncOperation(); }
+        public static bool HasUserAuthorization(UserAuthorization mode) { return true; }
     }
 }

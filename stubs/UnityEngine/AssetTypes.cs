@@ -16,6 +16,8 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public int anisoLevel { get; set; } = 1;
     }
 
     public class Texture2D : Texture
@@ -38,9 +40,10 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
+        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; color = source.color; }
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
+        public Vector2 mainTextureOffset { get; set; }
         public Color color { get; set; } = Color.white;
     }
 

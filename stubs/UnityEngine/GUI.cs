@@ -1,4 +1,4 @@
-// Stand-in for the immediate-mode GUI: boxes drawn in OnGUI are kept for the frame, so the host can show them.
+// Stand-in for the immediate-mode GUI: boxes and labels drawn in OnGUI are kept for the frame, so the host can show them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,9 +8,15 @@ namespace UnityEngine
     public class GUIStyle
     {
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { alignment = other.alignment; fontSize = other.fontSize; }
+        public GUIStyle(GUIStyle other) { alignment = other.alignment; fontSize = other.fontSize; normal.textColor = other.normal.textColor; }
         public TextAnchor alignment { get; set; }
         public int fontSize { get; set; }
+        public GUIStyleState normal { get; } = new GUIStyleState();
+    }
+
+    public sealed class GUIStyleState
+    {
+        public Color textColor { get; set; } = Color.black;
     }
 
     public sealed class GUISkin
@@ -27,5 +33,12 @@ namespace UnityEngine
 
         internal static void BeginFrame() { s_Drawn.Clear(); }
         public static void Box(Rect position, string text, GUIStyle style) { s_Drawn.Add(text); }
+        internal static void Draw(string text) { s_Drawn.Add(text); }
+    }
+
+    public static class GUILayout
+    {
+        public static void Label(string text) { GUI.Draw(text); }
+        public static void Label(string text, GUIStyle style) { GUI.Draw(text); }
     }
 }

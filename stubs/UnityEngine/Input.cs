@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.Input, driven by the host (the Player's touch, drag and hold commands): one pointer that
-// is both the mouse and the first touch, and the phone's gyro, which the host turns.
+// is both the mouse and the first touch, a key pressed for a frame, and the phone's gyro, which the host turns.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum KeyCode { Escape = 27, A = 97 }
+
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -26,8 +28,12 @@ namespace UnityEngine
         static bool s_Down, s_Held, s_Up;
         static Vector2 s_Position, s_Delta;
         static TouchPhase s_Phase;
+        static KeyCode? s_Key;
 
         public static Gyroscope gyro { get; private set; } = new Gyroscope();
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static bool GetKey(KeyCode key) { return s_Key == key; }
+        public static bool GetKeyDown(KeyCode key) { return s_Key == key; }
         public static Vector3 mousePosition { get { return new Vector3(s_Position.x, s_Position.y, 0f); } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
         public static bool GetMouseButton(int button) { return button == 0 && (s_Held || s_Down); }
@@ -47,13 +53,17 @@ namespace UnityEngine
         /// <summary>The host lifts the pointer.</summary>
         public static void Release(Vector2 position) { s_Delta = position - s_Position; s_Position = position; s_Held = false; s_Up = true; s_Phase = TouchPhase.Ended; }
 
+        /// <summary>The host presses a key (the phone's back key is Escape) for the next frame.</summary>
+        public static void PressKey(KeyCode key) { s_Key = key; }
+
         internal static void EndFrame()
         {
+            s_Key = null;
             if (s_Down) { s_Down = false; s_Held = true; s_Phase = TouchPhase.Stationary; }
             if (s_Up) s_Up = false;
             s_Delta = Vector2.zero;
             if (s_Held) s_Phase = TouchPhase.Stationary;
         }
-        internal static void Reset() { s_Down = s_Held = s_Up = false; s_Position = s_Delta = Vector2.zero; gyro = new Gyroscope(); }
+        internal static void Reset() { s_Key = null; s_Down = s_Held = s_Up = false; s_Position = s_Delta = Vector2.zero; gyro = new Gyroscope(); }
     }
 }

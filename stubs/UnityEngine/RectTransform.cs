@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.RectTransform: anchors, size and anchored position kept as values, with no layout pass.
+// Stand-in for UnityEngine.RectTransform: anchors, size and anchored position kept as values, with no layout pass;
+// a root canvas covers the screen.
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -48,6 +49,8 @@ namespace UnityEngine
         {
             get
             {
+                if (!(parent is RectTransform) && GetComponent<Canvas>() != null)
+                    return new Rect(-m_Pivot.x * Screen.width, -m_Pivot.y * Screen.height, Screen.width, Screen.height);
                 Rect pr = ParentRect;
                 float w = m_SizeDelta.x + (m_AnchorMax.x - m_AnchorMin.x) * pr.width;
                 float h = m_SizeDelta.y + (m_AnchorMax.y - m_AnchorMin.y) * pr.height;

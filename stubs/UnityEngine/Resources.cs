@@ -76,6 +76,7 @@ namespace UnityEngine
                     break;
                 case ".mp3": case ".wav": case ".ogg": asset = new AudioClip { name = name }; break;
                 case ".mat": asset = new Material((Shader)null) { name = name }; break;
+                case ".anim": asset = new AnimationClip { name = name }; break;
                 default: asset = new TextAsset(data) { name = name }; break;
             }
             if (asset == null) return null;

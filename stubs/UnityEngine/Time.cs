@@ -9,6 +9,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
+        public static float fixedDeltaTime { get { return Engine.Step; } }
 
         internal static void Advance(float step)
         {
