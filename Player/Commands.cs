@@ -8,6 +8,8 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
+using EasyAR;
+using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,6 +19,7 @@ namespace Player
     {
         const int MaxIdleFrames = 3000;
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        readonly UiPointer m_Pointer = new UiPointer();
 
         /// <summary>Starts a new run: an empty scene, then the first scene's object with GlobalManager.</summary>
         public void Boot()
@@ -41,6 +44,8 @@ namespace Player
                 case "touch": Touch(new Vector2(F(a[1]), F(a[2]))); return string.Empty;
                 case "drag": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), F(a[5])); return string.Empty;
                 case "hold": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[1]), F(a[2])), F(a[3])); return string.Empty;
+                case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return string.Empty;
+                case "target": Target(a[1], a[2]); Frames(1); return string.Empty;
                 case "focus": Engine.Broadcast("OnApplicationFocus", a[1] == "on"); Frames(1); return string.Empty;
                 case "screen": return Screen();
                 default: throw new ArgumentException("unknown command: " + a[0]);
@@ -100,46 +105,86 @@ namespace Player
             return true;
         }
 
+        // An object with pointer handlers (a button, a toggle, a script) gets down, up and click at its screen point; a
+        // scene object with a collider is pressed through its camera and gets Unity's mouse messages.
         void Click(GameObject go)
         {
             if (!Visible(go)) throw new InvalidOperationException(go.name + " is not on screen");
-            Button button = go.GetComponent<Button>();
-            if (button != null)
-            {
-                if (!button.interactable || !button.enabled) throw new InvalidOperationException(go.name + " is not interactable");
-                button.onClick.Invoke();
-                return;
-            }
-            throw new InvalidOperationException(go.name + " cannot be clicked");
+            Selectable selectable = go.GetComponent<Selectable>();
+            if (selectable != null && (!selectable.interactable || !selectable.enabled)) throw new InvalidOperationException(go.name + " is not interactable");
+            bool handles = UiPointer.Handles(go), mouse = go.GetComponent<Collider>() != null && !(go.transform is RectTransform);
+            if (!handles && !mouse) throw new InvalidOperationException(go.name + " cannot be clicked");
+            Vector2 p = ScreenPoint(go);
+            if (handles) UiPointer.Click(go, p);
+            if (!mouse) return;
+            Input.Press(p);
+            go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+            Frames(1);
+            Input.Release(p);
+            go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+        }
+        // Where an object is on the screen: the middle of its UI rectangle, or its collider's (or position's) projection
+        // through the camera that sees its layer.
+        static Vector2 ScreenPoint(GameObject go)
+        {
+            if (go.transform is RectTransform rt) return RectTransformUtility.ScreenRect(rt).center;
+            Camera cam = Camera.main;
+            if (cam == null || (cam.cullingMask & (1 << go.layer)) == 0)
+                cam = Array.Find(Camera.allCameras, c => (c.cullingMask & (1 << go.layer)) != 0) ?? cam;
+            if (cam == null) throw new InvalidOperationException("no camera sees " + go.name);
+            Collider collider = go.GetComponent<Collider>();
+            Vector3 p = cam.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
+            if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > UnityEngine.Screen.width || p.y > UnityEngine.Screen.height)
+                throw new InvalidOperationException(go.name + " is not in view");
+            return new Vector2(p.x, p.y);
         }
 
         void Type(GameObject go, string text)
         {
-            throw new InvalidOperationException(go.name + " takes no text");
+            InputField field = go.GetComponent<InputField>();
+            if (field == null) throw new InvalidOperationException(go.name + " takes no text");
+            if (!Visible(go) || !field.interactable || !field.enabled) throw new InvalidOperationException(go.name + " is not interactable");
+            field.text = text;
+            field.onEndEdit.Invoke(field.text);
+        }
+
+        // The phone's camera shows (found) or loses (lost) the picture of an AR target.
+        static void Target(string name, string state)
+        {
+            if (state != "found" && state != "lost") throw new ArgumentException("target <name> found|lost");
+            if (!ARDevice.Target(name, state == "found")) throw new InvalidOperationException("no tracked target " + name);
         }
 
         void Touch(Vector2 p)
         {
             Input.Press(p);
+            m_Pointer.Down(p);
             Frames(1);
             Input.Release(p);
+            m_Pointer.Up(p);
             Frames(1);
         }
         void Drag(Vector2 from, Vector2 to, float seconds)
         {
             int n = Math.Max(1, (int)Math.Round(seconds / Engine.Step));
             Input.Press(from);
+            m_Pointer.Down(from);
             Frames(1);
             for (int i = 1; i <= n; i++)
             {
-                Input.Move(from + (to - from) * ((float)i / n));
+                Vector2 p = from + (to - from) * ((float)i / n);
+                Input.Move(p);
+                m_Pointer.Move(p);
                 Frames(1);
             }
             Input.Release(to);
+            m_Pointer.Up(to);
             Frames(1);
         }
 
-        /// <summary>What the screen shows: the UI trees with their texts and controls, the scene's objects, the web view.</summary>
+        /// <summary>What the screen shows: the UI trees with their texts and controls, the scene's objects (with their
+        /// 3D texts), playing videos, the web view.</summary>
         public string Screen()
         {
             StringBuilder sb = new StringBuilder();
@@ -163,14 +208,32 @@ namespace Player
             if (image != null && image.sprite != null) sb.Append(" <").Append(image.sprite.name).Append('>');
             Button button = go.GetComponent<Button>();
             if (button != null) sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+            Toggle toggle = go.GetComponent<Toggle>();
+            if (toggle != null) sb.Append(toggle.isOn ? " [on]" : " [off]");
+            InputField input = go.GetComponent<InputField>();
+            if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null) sb.Append(string.Format(Inv, " [slider {0:0.##}]", slider.value));
+            Video(sb, go);
             sb.AppendLine();
             foreach (Transform c in t) if (c.gameObject.activeSelf) Ui(sb, c, depth + 1);
         }
         static void SceneObject(StringBuilder sb, Transform t, int depth)
         {
             Vector3 p = t.position;
-            sb.Append(' ', depth * 2).Append(t.gameObject.name).Append(string.Format(Inv, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z)).AppendLine();
+            sb.Append(' ', depth * 2).Append(t.gameObject.name).Append(string.Format(Inv, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+            TextMesh mesh = t.GetComponent<TextMesh>();
+            if (mesh != null) sb.Append(" \"").Append(mesh.text.Replace("\n", "\\n")).Append('"');
+            Video(sb, t.gameObject);
+            sb.AppendLine();
             foreach (Transform c in t) if (c.gameObject.activeSelf) SceneObject(sb, c, depth + 1);
+        }
+        static void Video(StringBuilder sb, GameObject go)
+        {
+            MediaPlayer media = go.GetComponent<MediaPlayer>();
+            if (media != null && media.Control.IsPlaying()) sb.Append(" [video ").Append(System.IO.Path.GetFileName(media.m_VideoPath)).Append(" playing]");
+            VideoPlayerBaseBehaviour video = go.GetComponent<VideoPlayerBaseBehaviour>();
+            if (video != null && video.Playing) sb.Append(" [video ").Append(System.IO.Path.GetFileName(video.Path)).Append(" playing]");
         }
     }
 
