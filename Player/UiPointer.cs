@@ -55,7 +55,7 @@ namespace Player
             m_Dragging = false;
         }
 
-        /// <summary>A click on one object at a screen point: down, up and click to its own handlers.</summary>
+        // A click on one object at a screen point: down, up and click to its own handlers.
         public static void Click(GameObject go, Vector2 p)
         {
             PointerEventData e = Data(p, Vector2.zero);

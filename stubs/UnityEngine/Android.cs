@@ -14,7 +14,6 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
         public void Call(string methodName, params object[] args) { Record(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Result<T>(methodName); }
-        public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Result<T>(methodName); }
         public T Get<T>(string fieldName) { return Result<T>(fieldName); }
         public T GetStatic<T>(string fieldName) { return Result<T>(fieldName); }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         [SerializeField] float m_FieldOfView = 60f;
         [SerializeField] float m_NearClipPlane = 0.3f;
-        [SerializeField] float m_FarClipPlane = 1000f;
         [SerializeField] bool m_Orthographic;
         [SerializeField] float m_OrthographicSize = 5f;
         [SerializeField] int m_CullingMask = -1;
@@ -18,14 +17,12 @@ namespace UnityEngine
         [SerializeField] Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
         public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
         public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        float aspect { get { return (float)Screen.width / Screen.height; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 

@@ -53,7 +53,7 @@ namespace UnityEngine
         /// <summary>The host lifts the pointer.</summary>
         public static void Release(Vector2 position) { s_Delta = position - s_Position; s_Position = position; s_Held = false; s_Up = true; s_Phase = TouchPhase.Ended; }
 
-        /// <summary>The host presses a key (the phone's back key is Escape) for the next frame.</summary>
+        // The host presses a key (the phone's back key is Escape) for the next frame.
         public static void PressKey(KeyCode key) { s_Key = key; }
 
         internal static void EndFrame()

@@ -18,7 +18,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
@@ -74,16 +73,18 @@ namespace UnityEngine
                 else if (c is Collider col && col.Active) colliders.Add(col);
             }
             Dictionary<long, Contact> now = new Dictionary<long, Contact>();
+            Rigidbody[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
+            Bounds[] boxes = colliders.ConvertAll(c => c.bounds).ToArray();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if ((ra == null && rb == null) || ra == rb) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool aMoves = ra != null && !ra.isKinematic, bMoves = rb != null && !rb.isKinematic;
                     if (!trigger && !aMoves && !bMoves) continue;
-                    if (!Overlap(a.bounds, b.bounds)) continue;
+                    if (!Overlap(boxes[i], boxes[j])) continue;
                     if (!trigger && aMoves != bMoves) Separate(aMoves ? ra : rb, aMoves ? a : b, aMoves ? b : a);
                     if (a.GetInstanceID() > b.GetInstanceID()) { Collider x = a; a = b; b = x; }
                     long key = (long)a.GetInstanceID() << 32 | (uint)b.GetInstanceID();

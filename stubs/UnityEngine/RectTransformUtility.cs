@@ -15,7 +15,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Where a RectTransform lies on the screen (the box around its corners), for hit tests and the host.</summary>
+        // Where a RectTransform lies on the screen (the box around its corners), for hit tests and the host.
         public static Rect ScreenRect(RectTransform rect)
         {
             RectTransform root = Root(rect);

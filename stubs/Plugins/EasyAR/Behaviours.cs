@@ -52,7 +52,7 @@ namespace EasyAR
         public bool OpenWhenStart;
         public float VideoScaleFactorBase = 1f;
         bool m_Opened;
-        /// <summary>For the host: whether the video plays.</summary>
+        // For the host: whether the video plays.
         public bool Playing { get; private set; }
 
         protected virtual void Awake() { }

@@ -93,8 +93,8 @@ namespace EasyAR
     {
         internal static readonly List<ImageTargetBaseBehaviour> s_Loaded = new List<ImageTargetBaseBehaviour>();
 
-        /// <summary>Finds or loses the loaded target named so (its Name, or its object's name) while its tracker
-        /// tracks; a found target is placed in front of the AR camera. False when no such target is tracked.</summary>
+        // Finds or loses the loaded target named so (its Name, or its object's name) while its tracker tracks; a found
+        // target is placed in front of the AR camera. False when no such target is tracked.
         public static bool Target(string name, bool found)
         {
             s_Loaded.RemoveAll(t => t == null);

@@ -39,7 +39,6 @@ namespace UnityEngine.EventSystems
                 if (!s_Current) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
                 return s_Current;
             }
-            set { s_Current = value; }
         }
         public GameObject currentSelectedGameObject { get; private set; }
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
