@@ -1,4 +1,5 @@
-// The framework's paths: the server list, the login that opens the session, and the upload of the action log.
+// The framework's paths: the server list, the login that opens the session, the upload of the action log, and the
+// AR key that the app's package is given.
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -20,6 +21,12 @@ namespace GameServer
                     return Reply.Ok(result);
                 }
                 return Reply.Fail("用户不存在");
+            });
+
+            Route("/plugout/appInitialization", req =>
+            {
+                JsonNode key = World["arKeys"][req.Param("appId") ?? string.Empty];
+                return key != null ? Reply.Ok(key) : Reply.Fail("应用不存在");
             });
 
             Route("/plugout/saveUserOperate", req =>
