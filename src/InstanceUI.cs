@@ -1,27 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 打开的界面实例: Awake 时设置 Instance, 销毁后为空; Start 时执行 DoStart
+/// 打开的界面实例(与 InstanceBehaviour 相同): Awake 时设置 Instance, 销毁后为空; Start 时执行 DoStart
 /// </summary>
-public class InstanceUI<T> : MonoBehaviour where T : MonoBehaviour
+public class InstanceUI<T> : InstanceBehaviour<T> where T : MonoBehaviour
 {
-    public static T Instance { get; private set; }
-
-    void Awake()
-    {
-        Instance = this as T;
-    }
-
-    void Start()
-    {
-        DoStart();
-    }
-
-    void OnDestroy()
-    {
-        if (Instance == this as T)
-            Instance = null;
-    }
-
-    protected virtual void DoStart() { }
 }

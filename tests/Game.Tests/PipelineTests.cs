@@ -93,20 +93,13 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        [Fact]
-        public void UnansweredResourceServerShowsRetryAndContinuesWhenBack()
+        // The check's config.txt and the download's gameres.txt: each failure shows the notice, and its OK retries.
+        [Theory]
+        [InlineData("config.txt")]
+        [InlineData("gameres.txt")]
+        public void UnansweredResourceServerShowsRetryAndContinuesWhenBack(string file)
         {
-            Server.Unanswered.Add("config.txt");
-            Assert.Contains("Text \"" + Const_Notice.cNetError + "\"", Run("idle", "screen"));
-            Server.Unanswered.Clear();
-            Run("click mainui/NoticePanel/ok_btn", "idle");
-            Assert.Equal("Lobby", State);
-        }
-
-        [Fact]
-        public void FailedResourceListIsFetchedAgainOnRetry()
-        {
-            Server.Unanswered.Add("gameres.txt");
+            Server.Unanswered.Add(file);
             Assert.Contains("Text \"" + Const_Notice.cNetError + "\"", Run("idle", "screen"));
             Server.Unanswered.Clear();
             Run("click mainui/NoticePanel/ok_btn", "idle");
