@@ -46,6 +46,7 @@ namespace Player
                 case "drag": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), F(a[5])); return string.Empty;
                 case "hold": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[1]), F(a[2])), F(a[3])); return string.Empty;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return string.Empty;
+                case "gyro": Input.gyro.attitude = Quaternion.Euler(F(a[1]), F(a[2]), F(a[3])); Frames(1); return string.Empty;
                 case "target": Target(a[1], a[2]); Frames(1); return string.Empty;
                 case "focus": Engine.Broadcast("OnApplicationFocus", a[1] == "on"); Frames(1); return string.Empty;
                 case "screen": return Screen();

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using EasyAR;
 
-public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager> {
+public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// <summary>
 	/// config
 	/// </summary>

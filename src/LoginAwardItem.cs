@@ -87,15 +87,6 @@ public class jsondata_activity
     public float mi;
 }
 
-//抽奖
-[System.Serializable]
-public class jsondata_award
-{
-    public string msg;
-    public jsondata_award_result result;
-    public string flag;
-}
-
 [System.Serializable]
 public class jsondata_award2
 {
@@ -113,18 +104,6 @@ public class jsondata_award_info
     public string url;
 }
 
-
-[System.Serializable]
-public class jsondata_award_result
-{
-    public string prizeName;
-    public string prizeType;
-    public int prizeId;
-    public string url;
-    public int orgId;
-    public float prizeValue;
-
-}
 
 [System.Serializable]
 public class jsondata_User_State
