@@ -112,7 +112,7 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 						}
 					}
 
-					else
+					else if (!TargetInLockArea ())
 					{
 						uiAnimator.Play ("idle");
 						openHBWaitTime = 1;
@@ -417,13 +417,13 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// <param name="award">Award.</param>
 	public void OpenAward(jsondata_award award)
 	{
-		Data_Award dataAward = mAward [award.result.prizeId];
-		prizeId = award.result.prizeId;
-		Debug.Log ("dataaward:desc:"+dataAward.award_desc
-			+" descurl:"+dataAward.award_desc_url+" id:" +dataAward.award_id+" res:"
-			+dataAward.award_res+" type:"+dataAward.award_type);
-		Debug.Log ("prizeId = "+award.result.prizeId + "dataAward.award_res"+dataAward.award_res);
 		if (award.flag == "1") {
+			Data_Award dataAward = mAward [award.result.prizeId];
+			prizeId = award.result.prizeId;
+			Debug.Log ("dataaward:desc:"+dataAward.award_desc
+				+" descurl:"+dataAward.award_desc_url+" id:" +dataAward.award_id+" res:"
+				+dataAward.award_res+" type:"+dataAward.award_type);
+			Debug.Log ("prizeId = "+award.result.prizeId + "dataAward.award_res"+dataAward.award_res);
 			if (dataAward.award_type == "3") {
 				print ("award type = 3");
 				//邮寄
@@ -457,6 +457,7 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// <param name="url">URL: Image ARIcon 的URL地址.</param>
 	public void OpenEmsUI(Action complete,string desc, string url)
 	{
+		complete ();
 	}
 	public void OpenEmsUI ()
 	{
@@ -489,6 +490,7 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// </summary>
 	public void CallBackH5()
 	{
+		GetFindEnvelop ();
 		SingletonBehaviour<NativeManager>.Instance.CallH5 (url);
 	}
 		
