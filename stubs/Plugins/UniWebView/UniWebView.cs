@@ -1,5 +1,6 @@
 // Stand-in for UniWebView 2: a web view that loads nothing. It keeps the page's address and whether it is shown,
-// and reports the load as complete on the next frame. Compiled with the game, as it uses the game's enums.
+// reports the load as complete on the next frame, and closes on the device's back key, as the real view's toolbar
+// and back button do. Compiled with the game, as it uses the game's enums.
 using System;
 using UnityEngine;
 
@@ -34,6 +35,7 @@ public class UniWebView : MonoBehaviour
 
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.Escape)) Shown = false;
         if (!m_Loading) return;
         m_Loading = false;
         LoadedUrl = url;
