@@ -47,6 +47,7 @@ namespace Player
                 case "hold": Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[1]), F(a[2])), F(a[3])); return string.Empty;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); Frames(1); return string.Empty;
                 case "target": Target(a[1], a[2]); Frames(1); return string.Empty;
+                case "gyro": Input.gyro.attitude = Quaternion.Euler(F(a[1]), F(a[2]), F(a[3])); Frames(1); return string.Empty;
                 case "focus": Engine.Broadcast("OnApplicationFocus", a[1] == "on"); Frames(1); return string.Empty;
                 case "screen": return Screen();
                 default: throw new ArgumentException("unknown command: " + a[0]);
