@@ -100,8 +100,7 @@ public class Balloon : MonoBehaviour
             targetTip.transform.localPosition = new Vector3(targetTip.transform.localPosition.x, targetTip.transform.localPosition.y, 0);
             targetTip.transform.localScale = Vector3.one;
             targetTip.name = this.name + "tips";
-            targetTip.GetComponent<PointToTargetInUI>().theCamera = theCamera;
-            targetTip.GetComponent<PointToTargetInUI>().theTarget = theTarget;
+            targetTip.GetComponent<PointToTargetInUI>().Init(theCamera, theTarget);
 
           
         }
@@ -157,13 +156,13 @@ public class Balloon : MonoBehaviour
         {
             goBubble.SetActive(false);
 
-            QiqiuUtils.addTimeCount = QiqiuUtils.qiqiuConfig.addTimeCount;
+            QiqiuUtils.addTimeCount += QiqiuUtils.qiqiuConfig.addTimeCount;
             QiqiuUtils.timeCount += QiqiuUtils.qiqiuConfig.addTimeCount;
             GameObject goAddTimeText = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "tipspanel", false);
             goAddTimeText.transform.SetParent(GameObject.Find("qiqiuui").transform);
             goAddTimeText.transform.localPosition = Vector3.zero;
             goAddTimeText.transform.localScale = Vector3.one;
-            goAddTimeText.GetComponent<TipsPanel>().ShowTips("时间: +" + QiqiuUtils.addTimeCount, Color.red);
+            goAddTimeText.GetComponent<TipsPanel>().ShowTips("时间: +" + QiqiuUtils.qiqiuConfig.addTimeCount, Color.red);
         }
         else
         {

@@ -227,7 +227,7 @@ public class QiqiuManager : MonoBehaviour
             InstanceUI<StartGamePanel>.Instance.HideStart();
             SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/getPrizeInfo?actId;gameData;customerId", delegate(HttpRespondData respond) {
                 this.CheckAwardOK(respond);
-            }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.global_user_info.customID, QiqiuUtils.sorce , Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id });
+            }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, QiqiuUtils.sorce, Singleton<GlobalDataManager>.Instance.global_user_info.customID });
         }
 
         if (QiqiuUtils.isUpdateBalloon)
@@ -305,6 +305,14 @@ public class QiqiuManager : MonoBehaviour
         InstanceUI<EndGamePanel>.Instance.HideBg();
         InstanceUI<EndGamePanel>.Instance.ShowScore();
         Debug.Log("qiqiuScoreData" + GlobalMsgData.qiqiuScoreData.score + "id" + GlobalMsgData.qiqiuScoreData.id);
+    }
+
+    void OnDestroy()
+    {
+        //游戏根物体随GameOver销毁时, 一并销毁游戏在场景里生成的物体
+        Destroy(this.balloonParent);
+        Destroy(GameObject.Find("qiqiuui"));
+        EasyAR.EasyARTools.DestoryAR();
     }
 
     public void ResetCamera()

@@ -84,7 +84,7 @@ public void ShowRank()
         }       
         warpContent = this.gameObject.transform.GetComponentInChildren<UIWarpContentQiQiu>();
         warpContent.onInitializeItem = onInitializeItem;
-        warpContent.Init(listItem.Count);
+        warpContent.Init(listItem.Count, ResourceSource.game, SourceType.UI);
         scoreText.text = "您最高得分：" + GlobalMsgData.qiqiuScoreData.score + "\n当前排名：" + GlobalMsgData.qiqiuScoreData.id;
         warpContent.UpdateRectItem();
     }

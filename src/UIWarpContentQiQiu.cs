@@ -1,4 +1,3 @@
-using LuaInterface;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
