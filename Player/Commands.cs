@@ -69,7 +69,7 @@ namespace Player
             int done = HttpTracker.Completed;
             Stopwatch sw = Stopwatch.StartNew();
             while ((Engine.PendingRequests > 0 || HttpTracker.Pending > 0) && sw.ElapsedMilliseconds < 20000) Thread.Sleep(1);
-            if (HttpTracker.Completed != done) Thread.Sleep(20);
+            if (HttpTracker.Completed != done) Thread.Sleep(60);
         }
         // Quiet means: no request out or ended for 100 frames (2 simulated seconds, so that progress bars and
         // short animations that lead to the next request are through) and 50 ms of real time.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace NodeCanvas.Tasks.Actions
 {
@@ -9,15 +10,14 @@ namespace NodeCanvas.Tasks.Actions
     [ParadoxNotion.Design.Name("进入游戏")]
     public class MainLogic_EnterGame : NodeCanvas.Framework.ActionTask
     {
-        public static GameObject gGameRoot = null;
-
         protected override void OnExecute()
         {
             UIManager.OnReleaseUI();
-            if (MainLogic_EnterLobby.gLobbyRoot != null)
-                Object.Destroy(MainLogic_EnterLobby.gLobbyRoot);
+            //离开大厅场景: 大厅根物体以及场景中的其他物体
+            foreach (GameObject go in SceneManager.GetActiveScene().GetRootGameObjects())
+                Object.Destroy(go);
             enter_scene_info info = Singleton<GlobalDataManager>.Instance.enter_scene_info;
-            gGameRoot = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, SourceType.Logic, info.enter_scene_name.ToLower());
+            SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, SourceType.Logic, info.enter_scene_name.ToLower());
             SingletonBehaviour<PlugStateManager>.Instance.OnEnterGame();
         }
     }
