@@ -1,10 +1,6 @@
-using DragonU3DSDK.Network.API.ILProtocol;
-using EasyAR;
-using HedgehogTeam.EasyTouch;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using System;
 
 public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManager>

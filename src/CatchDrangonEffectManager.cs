@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using EasyAR;
-using DragonU3DSDK.Network.API.ILProtocol;
 using System;
 using UnityEngine.UI;
 

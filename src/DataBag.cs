@@ -4,7 +4,6 @@
  */
 using System;
 using System.Collections.Generic;
-using LitJson;
 using UnityEngine;
 public class DataBag  {
 	 public string bag_id ;

@@ -27,10 +27,6 @@ public class LoginAwardItem : MonoBehaviour {
         }
     }
 }
-public class Data_Bag_Argment {
-    public int baseCatchRate;           // 基础捕获率
-    public int randomCatchRate;         // 随机捕获率
-}
 [System.Serializable]
 public class jsondata_Store {
     public string msg;
