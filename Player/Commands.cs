@@ -224,8 +224,11 @@ namespace Player
         }
         static void SceneObject(StringBuilder sb, Transform t, int depth)
         {
+            // A canvas inside a scene object (a game's own "Canvas") is UI on the screen, shown as the UI trees are.
+            if (t.GetComponent<Canvas>() != null) { Ui(sb, t, depth); return; }
             Vector3 p = t.position;
             sb.Append(' ', depth * 2).Append(t.gameObject.name).Append(string.Format(Inv, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+            if (t.localScale.x == 0f || t.localScale.y == 0f) { sb.AppendLine(" [hidden]"); return; }
             TextMesh mesh = t.GetComponent<TextMesh>();
             if (mesh != null) sb.Append(" \"").Append(mesh.text.Replace("\n", "\\n")).Append('"');
             Video(sb, t.gameObject);

@@ -394,11 +394,11 @@ public class BallEventManager : MonoBehaviour
     }
     public void IsAgainAddBall()
     {
-        // Example with EscapeTrigger 3: misses seen at counts 0, 1 and 2 each add a ball, and the
-        // fourth miss, with the count at 3, makes the creature escape. The cloud is scheduled at
+        // Example with EscapeTrigger 3: misses seen at counts 0 and 1 each add a ball, and the
+        // third miss, with the count at 2, makes the creature escape. The cloud is scheduled at
         // 0.9 s, before the ball is destroyed at 1 s, because Invoke calls do not run on a
         // destroyed object.
-        if (SingletonBehaviour<CatchDragonLogicManager>.Instance.defendCount >= SingletonBehaviour<CatchDragonLogicManager>.Instance.EscapeTrigger)//让龙离开
+        if (SingletonBehaviour<CatchDragonLogicManager>.Instance.defendCount + 1 >= SingletonBehaviour<CatchDragonLogicManager>.Instance.EscapeTrigger)//让龙离开
         {
             Destroy(gameObject, 1f);
             Invoke("PlayClouldEf", 0.9f);

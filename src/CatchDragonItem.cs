@@ -1,6 +1,6 @@
 /*
  * Fills one reward entry: it looks up the item's config by its id as a string, then shows the
- * config's name and the icon named by its prefab field.
+ * config's name and its icon.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +18,7 @@ public class CatchDragonItem : MonoBehaviour
     {
         iconData = _data;
         Data_Ball_Config data = CatchDragonLogicManager.Instance.mDictConfig[iconData.articleid.ToString()];
-        SetIcon(data.prefab);
+        SetIcon(data.icon);
         nameText.text = data.name;
     }
 

@@ -39,6 +39,8 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
     private void DoStart()
     {
         isOpenAr = true;          
+        // 静态的选中球位置留自上一局,背包可能已变少
+        bagIndex = 0;
         
         //添加巨龙的配置
         InitUser();
@@ -116,9 +118,9 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
     private void MessageUserListError(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        var data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        // 失败时返回的是错误信息,没有加密
         SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!");
-        Debug.LogError("run here：" + data);
+        Debug.LogError("run here：" + respond.respond);
     }
 
 
@@ -164,6 +166,8 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
 
         target = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/",
         Singleton<GlobalDataManager>.Instance.GetCurrentEnterSceneInfo<MapRoleInfo_Dragon>().modelname, false);
+        // 放在游戏根物体下,游戏结束时随根物体一起销毁
+        target.transform.parent = transform;
         {
             target.GetComponentInChildren<Animator>().SetBool("toidleb", true);
         }
@@ -279,7 +283,11 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
     private string delete(jsondata_user_data data)
     {
         string datastring = string.Empty;
-        
+        // 背包没有取到(请求失败)时与空背包一样,没有可上报的
+        if (data == null || data.result == null)
+        {
+            return datastring;
+        }
             if (data.result.Count == 1)
             {
             datastring = string.Format("{0},{1}", userID[0], _ball1);

@@ -359,6 +359,8 @@ public class CatchDrangonEffectManager :SingletonBehaviour<CatchDrangonEffectMan
         {
             CatchEffect();
         }
+        // 放在游戏根物体下,游戏结束时随根物体一起销毁
+        catchEffect.transform.parent = transform;
         //播放球打开的特效
         catchEffect.transform.position = _ball.transform.position;
         catchEffect.transform.localEulerAngles = Vector3.zero;

@@ -24,7 +24,7 @@ namespace Game.Tests
         }
         static void EnterDragon()
         {
-            SingletonBehaviour<GloSceneManager>.Instance.EnterScene(new enter_scene_info { enter_scene_name = "Dragon", enter_scene_mould_id = "Mould1" }, SceneType.Game);
+            SingletonBehaviour<GloSceneManager>.Instance.EnterScene(new MapRoleInfo_Dragon { enter_scene_name = "Dragon", enter_scene_mould_id = "Mould1", id = 101, modelname = "dragon", capturedifficulty = 1 }, SceneType.Game);
         }
 
         [Fact]
@@ -62,7 +62,7 @@ namespace Game.Tests
         {
             Run("idle");
             EnterDragon();
-            Assert.Equal(new[] { "config.txt", "dragon_mould1_audio", "dragon_mould1_prefab", "gameres.txt" }, Fetched("idle").OrderBy(f => f));
+            Assert.Equal(new[] { "config.txt", "dragon_mould1_audio", "dragon_mould1_config", "dragon_mould1_icon", "dragon_mould1_prefab", "gameres.txt" }, Fetched("idle").OrderBy(f => f));
             SingletonBehaviour<LogicManager>.Instance.SentEvent("GameOver");
             Server.World["resourceRevisions"]["dragon_mould1_audio"] = 2;
             Run("idle");

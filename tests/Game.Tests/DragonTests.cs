@@ -1,0 +1,151 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The dragon-catching game, entered as the map does: EnterScene with the world's Wizard role.
+    public class DragonTests : GameTest
+    {
+        // A flick from the ball in hand up toward the dragon in front, and one sideways that drops it on the ground.
+        const string Up = "drag 360 455 360 655 0.1", Side = "drag 360 455 560 455 0.1";
+        static string State { get { return SingletonBehaviour<LogicManager>.Instance.mMainLogic.currentStateName; } }
+
+        // Enters the dragon of that id; with AR off (the backdrop) the dragon stands in front of the camera.
+        void Enter(int id, bool arOff = true)
+        {
+            JsonNode role = Server.World["mapRoles"]["Wizard"].AsArray().First(r => (int)r["id"] == id);
+            Run("idle");
+            SingletonBehaviour<GloSceneManager>.Instance.EnterScene(JsonUtility.FromJson<MapRoleInfo_Dragon>(role.ToJsonString()), SceneType.Game);
+            Run("idle");
+            if (arOff) Run("click mainui/CatchGamePanel/arOpenButton");
+        }
+        int Bag(string articleid)
+        {
+            JsonNode item = Server.World["bag"]["20001"].AsArray().FirstOrDefault(i => (string)i["articleid"] == articleid);
+            return item == null ? 0 : (int)item["articleQy"];
+        }
+        static bool InHand(string ball) { return Commands.Find("dragon/Main Camera/BallPos").transform.Find(ball) != null; }
+
+        [Fact]
+        public void StartListsTheBagsBallsAndPutsADragonAndABallInHand()
+        {
+            Enter(101, false);
+            string screen = Run("screen");
+            Assert.Contains("ball0 <icon_ball_normal> [button]\n        num\n          Text \"10\"", screen.Replace("\r", ""));
+            Assert.Contains("ball2 <icon_ball_master> [button]\n", screen.Replace("\r", ""));
+            Assert.NotNull(Commands.Find("dragon/dragon/Little Dragons"));
+            Assert.True(InHand("ball_normal"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void EmptyBagOpensTheNoBallTipWhoseCloseLeavesTheGame()
+        {
+            Server.World["bag"]["20001"] = new JsonArray();
+            Enter(101, false);
+            Assert.Contains("NoBallTip\n    Text \"没有可用于抓捕的道具\"", Run("screen").Replace("\r", ""));
+            Run("click mainui/NoBallTip/close", "idle");
+            Assert.Equal("Lobby", State);
+            Assert.NotNull(Commands.Find("map"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void PickingAnotherBallPutsItInHand()
+        {
+            Enter(101);
+            Run("click mainui/CatchGamePanel/BallList/ball1");
+            Assert.True(InHand("ball_great"));
+            Assert.False(InHand("ball_normal"));
+        }
+
+        [Fact]
+        public void ThrowReachingAnEasyDragonCatchesItWithTheRewardsAndSpendsTheBall()
+        {
+            Enter(101);
+            string screen = Run(Up, "wait 6", "idle", "screen");
+            Assert.Contains("CatchSuccessPanel\n      Title \"捕获成功\"\n      AwardList\n        CatchDragonItem\n          icon <icon_dragon_scale>\n          name \"龙鳞\"\n"
+                + "        CatchDragonItem\n          icon <icon_ball_great>\n          name \"高级精灵球\"", screen.Replace("\r", ""));
+            Assert.NotNull(Commands.Find("dragon/Main Camera/ModelPos/dragon"));
+            Assert.Equal(new[] { 9, 4, 1 }, new[] { Bag("1001"), Bag("1002"), Bag("2001") });
+            Run("click dragon/Canvas/CatchSuccessPanel/exit", "idle");
+            Assert.Equal("Lobby", State);
+            Assert.Throws<System.ArgumentException>(() => Commands.Find("CatchEffect"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void FiveThrowsIntoTheGroundLetTheDragonEscapeAndReportTheBallsOnce()
+        {
+            Enter(101);
+            for (int i = 0; i < 4; i++) Run(Side, "wait 1");
+            Assert.True(InHand("ball_normal"));
+            Assert.Contains("Text \"6\"", Run("screen"));
+            string screen = Run(Side, "wait 3", "idle", "screen");
+            Assert.Contains("EscapeTip\n    Text \"巨龙逃跑了!\"", screen.Replace("\r", ""));
+            Assert.Contains("dragon (0, -1, 17) [hidden]", screen);
+            Assert.Equal(5, Bag("1001"));
+            Run("click mainui/CatchGamePanel/closeButton", "idle");
+            Assert.Equal("Lobby", State);
+            Assert.Equal(5, Bag("1001"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ArSwitchesBackdropAndPlaceHelpOpensAndClosesQuitReportsAndLeaves()
+        {
+            Enter(101, false);
+            Transform dragon = Commands.Find("dragon/dragon").transform;
+            Assert.DoesNotContain("3DBJ", Run("screen"));
+            Assert.Equal(17f, new Vector2(dragon.position.x, dragon.position.z).magnitude, 3);
+            Assert.Contains("3DBJ", Run("click mainui/CatchGamePanel/arOpenButton", "screen"));
+            Assert.Equal(new Vector3(0, -1, 17), dragon.position);
+            Assert.False(Camera.main.GetComponent<GyroController>().enabled);
+            Assert.DoesNotContain("3DBJ", Run("click mainui/CatchGamePanel/arCloseButton", "screen"));
+            Assert.True(Camera.main.GetComponent<GyroController>().enabled);
+            Assert.Contains("Catchhelppanel\n    Text", Run("click mainui/CatchGamePanel/helpButotn", "screen").Replace("\r", ""));
+            Assert.Contains("Catchhelppanel [hidden]", Run("click mainui/Catchhelppanel/close", "screen"));
+            Run("click mainui/CatchGamePanel/arOpenButton", Side, "wait 1", "click mainui/CatchGamePanel/closeButton", "idle");
+            Assert.Equal("Lobby", State);
+            Assert.Equal(9, Bag("1001"));
+            Assert.Throws<System.ArgumentException>(() => Commands.Find("dragon"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HardDragonDeflectsTheBallAndAnotherIsGiven()
+        {
+            Enter(102);
+            Run(Up, "wait 1.5");
+            Assert.NotNull(Commands.Find("dragon/dragon/Little Dragons/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bip001 Neck1/Bip001 Neck2/Bip001 Head/boom"));
+            Assert.DoesNotContain("CatchSuccessPanel", Run("wait 3", "idle", "screen"));
+            Assert.True(InHand("ball_normal"));
+            Assert.Equal(10, Bag("1001"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void NextGameStartsOnTheFirstBallAfterTheChosenTypeWasUsedUp()
+        {
+            Enter(101);
+            Run("click mainui/CatchGamePanel/BallList/ball2", Up, "wait 6", "idle", "click dragon/Canvas/CatchSuccessPanel/exit", "idle");
+            Enter(101);
+            Assert.True(InHand("ball_normal"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void QuitAfterTheBagFailedToLoadLeavesTheGame()
+        {
+            Server.Unanswered.Add("/game/getUserArticleidTheBall");
+            Enter(101, false);
+            Assert.Contains("网络异常,请检查网络,重试!", Run("screen"));
+            Run("click mainui/NoticePanel/ok_btn", "click mainui/CatchGamePanel/closeButton", "idle");
+            Assert.Equal("Lobby", State);
+            NoExceptions();
+        }
+    }
+}
