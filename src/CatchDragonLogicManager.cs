@@ -1,10 +1,6 @@
-using DragonU3DSDK.Network.API.ILProtocol;
-using EasyAR;
-using HedgehogTeam.EasyTouch;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using System;
 
 public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManager>
@@ -43,6 +39,8 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
     private void DoStart()
     {
         isOpenAr = true;          
+        // 静态的选中球位置留自上一局,背包可能已变少
+        bagIndex = 0;
         
         //添加巨龙的配置
         InitUser();
@@ -120,9 +118,9 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
     private void MessageUserListError(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        var data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        // 失败时返回的是错误信息,没有加密
         SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!");
-        Debug.LogError("run here：" + data);
+        Debug.LogError("run here：" + respond.respond);
     }
 
 
@@ -283,7 +281,11 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
     private string delete(jsondata_user_data data)
     {
         string datastring = string.Empty;
-        
+        // 背包没有取到(请求失败)时与空背包一样,没有可上报的
+        if (data == null || data.result == null)
+        {
+            return datastring;
+        }
             if (data.result.Count == 1)
             {
             datastring = string.Format("{0},{1}", userID[0], _ball1);
