@@ -58,6 +58,7 @@ public enum WallBallDirection
     WBD_Start_Revive,
     WBD_Left,
     WBD_Right,
+    WBD_None,
 }
 
 [System.Serializable]

@@ -99,6 +99,7 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 	}
 
 	public GameObject CreateWayAward(string awardType) {
+		if(this.levelAwards == null) { return null; }
 		jsondata_level_award_data awardData;
 		switch(awardType) {
 		case "1":

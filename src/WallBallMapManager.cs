@@ -307,14 +307,14 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
             prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("1");
             
         }
-        else if (mWayTileCount % SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.smalldoor == 0)
+        else if (mWayTileCount % SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.bigdoor == 0)
         {
             prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("2");
         }
         else if(mPreScore >= maxScore && !isMaxScore)
         {
             prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("3");
-            prefab.GetComponent<wallball_goods_wayaward_maxscore>().SetMaxScoreTextMesh(maxScore);
+            if (prefab != null) prefab.GetComponent<wallball_goods_wayaward_maxscore>().SetMaxScoreTextMesh(maxScore);
             isMaxScore = true;
         }
         else

@@ -59,7 +59,7 @@ public class wallball_piecesscan : InstanceUI<wallball_piecesscan>
         Destroy(angelTB.gameObject);
 
         UIManager.CloseUI(gameObject);
-        SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("wallball_window_summon", ResourceSource.game);
+        SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("wallball_window_summon", ResourceSource.game, Anchor.Center_Center);
 
         mainui.transform.localScale = Vector3.one;
     }
@@ -84,7 +84,7 @@ public class wallball_piecesscan : InstanceUI<wallball_piecesscan>
 
         canScan = false;
 
-        SingletonBehaviour<ResourceManager>.Instance.GetResource<wallball_scan_object>(ResourceSource.game, "prefab/model/", "wallball_scan_christmastree");
+        SingletonBehaviour<ResourceManager>.Instance.GetResource<wallball_scan_object>(ResourceSource.game, "prefab/model/", "wallball_scan_christmastree").OnInit();
 
         lockGo.SetActive(false);
 

@@ -30,7 +30,7 @@ public class wallball_scan_object : MonoBehaviour
 
                 if (hit.collider.gameObject.name == "wallball_scan_christmastreeobj")
                 {
-                    SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("wallball_pieces_award", ResourceSource.game);
+                    SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("wallball_pieces_award", ResourceSource.game, Anchor.Center_Center);
                     Destroy(this.gameObject);
 
                 }

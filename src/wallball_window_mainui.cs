@@ -37,7 +37,7 @@ public class wallball_window_mainui : InstanceUI<wallball_window_mainui>
         pauseButton.onClick.AddListener(OnClickPause);
         exitButton.onClick.AddListener(OnClickExit);
 
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", RequestGoldOK,null,EncryType.DES,Singleton<GlobalDataManager>.Instance.global_user_info.customID,GoodsEnum.JinBi);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", RequestGoldOK,null,EncryType.DES,Singleton<GlobalDataManager>.Instance.global_user_info.customID,(int)GoodsEnum.JinBi);
 
     }
 

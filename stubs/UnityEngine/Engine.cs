@@ -63,8 +63,12 @@ namespace UnityEngine
                 }
             }
             all = Live();
-            Message(all, "FixedUpdate");
-            Physics.Simulate(all, Step);
+            // As in Unity, no fixed step runs while the time scale is 0 (a paused game).
+            if (Time.timeScale > 0f)
+            {
+                Message(all, "FixedUpdate");
+                Physics.Simulate(all, Step);
+            }
             Message(all, "Update");
             foreach (Component c in all)
             {

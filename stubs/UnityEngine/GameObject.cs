@@ -159,10 +159,14 @@ namespace UnityEngine
             {
                 if (parts.Length > 1 || name.StartsWith("/"))
                 {
-                    if (root.name != parts[0] || !root.activeInHierarchy) continue;
-                    Transform t = root.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-                    if (parts.Length == 1) return root;
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    // "/A/B" starts at a root object; "A/B", as in Unity, at any object named A.
+                    foreach (Transform s in name.StartsWith("/") ? new[] { root.transform } : root.transform.SelfAndDescendants())
+                    {
+                        if (s.name != parts[0] || !s.gameObject.activeInHierarchy) continue;
+                        if (parts.Length == 1) return s.gameObject;
+                        Transform t = s.Find(string.Join("/", parts, 1, parts.Length - 1));
+                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    }
                     continue;
                 }
                 GameObject hit = FindIn(root.transform, name);

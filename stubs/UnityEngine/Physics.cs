@@ -107,7 +107,9 @@ namespace UnityEngine
             Bounds a = mine.bounds, b = other.bounds;
             int axis = -1;
             float push = float.MaxValue;
-            for (int i = 0; i < 3; i++)
+            // A body that came down onto a top face in this step lands on it, also where two floor boxes meet.
+            if (body.m_Moved.y < 0f && b.max.y - a.min.y <= 1e-4f - body.m_Moved.y) { axis = 1; push = b.max.y - a.min.y; }
+            else for (int i = 0; i < 3; i++)
             {
                 float up = Axis(b.max, i) - Axis(a.min, i), down = Axis(a.max, i) - Axis(b.min, i);
                 float d = up < down ? up : -down;

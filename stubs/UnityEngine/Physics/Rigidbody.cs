@@ -8,6 +8,7 @@ namespace UnityEngine
         [SerializeField] bool m_UseGravity = true;
         [SerializeField] bool m_IsKinematic;
         Vector3 m_Force;
+        internal Vector3 m_Moved;
 
         public Vector3 velocity { get; set; }
         public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
@@ -17,12 +18,13 @@ namespace UnityEngine
 
         internal void Integrate(float step)
         {
-            if (m_IsKinematic) { m_Force = Vector3.zero; return; }
+            if (m_IsKinematic) { m_Force = Vector3.zero; m_Moved = Vector3.zero; return; }
             Vector3 v = velocity + m_Force / (m_Mass > 0f ? m_Mass : 1f) * step;
             if (m_UseGravity) v += Physics.gravity * step;
             m_Force = Vector3.zero;
             velocity = v;
-            transform.position += v * step;
+            m_Moved = v * step;
+            transform.position += m_Moved;
         }
     }
 }
