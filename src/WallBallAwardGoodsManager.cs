@@ -120,6 +120,7 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 		
 		GameObject obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", awardData.award_model_name);
 		if(obj == null) { return null; }
+		obj.transform.SetParent(transform);
 
 		if(this.itemLifes.ContainsKey(awardData.award_id)) {
 			this.itemLifes[awardData.award_id] = Time.realtimeSinceStartup;

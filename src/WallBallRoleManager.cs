@@ -81,6 +81,7 @@ public class WallBallRoleManager : SingletonBehaviour<WallBallRoleManager>
             mRole = SingletonBehaviour<ResourceManager>.Instance.GetResource<wallball_goods_ball>(ResourceSource.game, "prefab/model/"
             , "wallball_goods_ball");
             mRole.OnInit(WallBallMapManager.Instance);
+            mRole.transform.SetParent(transform);
             mRole.transform.localScale = Vector3.one * 0.7f;
         }
         else

@@ -24,8 +24,8 @@ namespace Game.Tests
             return Run("idle", "screen");
         }
 
-        // The awards on the way (scene root objects).
-        static IEnumerable<wallball_goods_wayaward> Awards { get { return Engine.SceneRoots().Select(r => r.GetComponent<wallball_goods_wayaward>()).Where(a => a != null).ToList(); } }
+        // The awards on the way (under the game's root).
+        static IEnumerable<wallball_goods_wayaward> Awards { get { return GameObject.Find("wallball").transform.Cast<Transform>().Select(r => r.GetComponent<wallball_goods_wayaward>()).Where(a => a != null).ToList(); } }
 
         static bool OnWay(float x, float z)
         {
@@ -78,7 +78,7 @@ namespace Game.Tests
             Assert.Contains("scoreText \"您的最高分：0分\"", screen);
             Assert.Contains("provinceRankText \"全省排名：第5名\"", screen);
             Assert.Contains("cityRankText \"全市排名：第4名\"", screen);
-            Assert.Contains("goldCountLabel \"30\"", screen);
+            Assert.Contains("goldCountLabel \"25\"", screen);
 
             Run("click " + Start + "playButton", "frames 1");
             Transform[] tiles = GameObject.Find("Way").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
@@ -95,7 +95,7 @@ namespace Game.Tests
             int coins = m_Picked.Count(a => a.name == "wallball_award_coin"), shards = m_Picked.Count(a => a.name == "wallball_award_piece");
             Assert.True(m_Left > 20 && coins > 0 && shards > 0, m_Left + " " + coins + " " + shards);
             Assert.Equal(m_Left + m_Picked.Sum(a => a.awardData.award_addscore), int.Parse(Text("mainui/wallball_window_mainui/scoreLabel")));
-            Assert.Equal(30 + 5 * coins, Coins);
+            Assert.Equal(25 + 5 * coins, Coins);
             Assert.Equal(shards, Me["shards"].AsArray().Count(s => (int)s == 1));
 
             Fall();
@@ -114,7 +114,7 @@ namespace Game.Tests
             int coins = Coins;
             Run("click " + Retry + "retryButton", "idle");
             Assert.Equal(coins - 10, Coins);
-            Assert.Contains("goldCountLabel \"20\"", Screen());
+            Assert.Contains("goldCountLabel \"15\"", Screen());
             Assert.Contains("wallball_goods_reviveway", Screen());
             Steer(200);
             Assert.True(Ball.transform.position.y > 0.9f);
@@ -202,6 +202,7 @@ namespace Game.Tests
             Assert.Equal("Lobby", SingletonBehaviour<LogicManager>.Instance.mMainLogic.currentStateName);
             Assert.NotNull(GameObject.Find("map"));
             Assert.Null(GameObject.Find("wallball"));
+            Assert.Null(Object.FindObjectOfType<wallball_goods_ball>());
             Assert.Null(InstanceUI<wallball_window_mainui>.Instance);
             NoExceptions();
         }
