@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using DG.Tweening;
 using UnityEngine.Networking;
 
 [System.Serializable]
