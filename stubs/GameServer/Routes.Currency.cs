@@ -37,10 +37,10 @@ namespace GameServer
             string id = req.Param("customerId");
             if (all[id] == null) all[id] = new JsonObject();
             JsonObject mine = all[id].AsObject();
-            float balance = mine[type] != null ? (float)mine[type] : 0f;
+            float balance = mine[type] != null ? float.Parse(mine[type].ToJsonString(), CultureInfo.InvariantCulture) : 0f;
             if (balance + delta < 0) return Reply.Fail("余额不足");
             balance += delta;
-            mine[type] = balance;
+            mine[type] = balance == (int)balance ? JsonValue.Create((int)balance) : JsonValue.Create(balance);
             return Reply.Ok(new JsonObject { ["numberCurrency"] = balance, ["num"] = balance, ["currentnum"] = balance });
         }
     }
