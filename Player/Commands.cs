@@ -207,9 +207,9 @@ namespace Player
             sb.Append(' ', depth * 2).Append(go.name);
             if (t.localScale.x == 0f || t.localScale.y == 0f) { sb.AppendLine(" [hidden]"); return; }
             Text text = go.GetComponent<Text>();
-            if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+            if (text != null && text.enabled) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
             Image image = go.GetComponent<Image>();
-            if (image != null && image.sprite != null) sb.Append(" <").Append(image.sprite.name).Append('>');
+            if (image != null && image.enabled && image.sprite != null) sb.Append(" <").Append(image.sprite.name).Append('>');
             Button button = go.GetComponent<Button>();
             if (button != null) sb.Append(button.interactable ? " [button]" : " [button, disabled]");
             Toggle toggle = go.GetComponent<Toggle>();
@@ -224,6 +224,7 @@ namespace Player
         }
         static void SceneObject(StringBuilder sb, Transform t, int depth)
         {
+            if (t.GetComponent<Canvas>() != null) { Ui(sb, t, depth); return; }
             Vector3 p = t.position;
             sb.Append(' ', depth * 2).Append(t.gameObject.name).Append(string.Format(Inv, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
             TextMesh mesh = t.GetComponent<TextMesh>();

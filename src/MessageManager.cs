@@ -11,7 +11,7 @@ using System.Net.Security;
 
 public class MessageManager : SingletonBehaviour<MessageManager>
 {
-    Queue<HttpRespond> httpResponds = new Queue<HttpRespond>();
+    System.Collections.Concurrent.ConcurrentQueue<HttpRespond> httpResponds = new System.Collections.Concurrent.ConcurrentQueue<HttpRespond>();
     public static int opTime;
     X509Certificate2 x509c;
     protected override void DoInit()
@@ -23,9 +23,10 @@ public class MessageManager : SingletonBehaviour<MessageManager>
     }
     protected override void DoUpdate(float delta)
     {
-        while (httpResponds.Count > 0)
+        HttpRespond respond;
+        while (httpResponds.TryDequeue(out respond))
         {
-            httpResponds.Dequeue().OnExecute();
+            respond.OnExecute();
         }
     }
     /// <summary>
