@@ -8,6 +8,14 @@ using System.Collections.Generic;
 public class BagLogic : InstanceBehaviour<BagLogic>
 {
     /// <summary>
+    /// 背包数据的更新方式(UpdateBackpackData 的 type: 1 丢弃, 其他添加)
+    /// </summary>
+    public class FillType
+    {
+        public const int ServerOk = 2;
+    }
+
+    /// <summary>
     /// 背包环境
     /// </summary>
     private GameObject goBag;

@@ -1,4 +1,3 @@
-using cn.sharesdk.unity3d;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

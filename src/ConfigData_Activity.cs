@@ -1,4 +1,3 @@
-using XLua;
 
 [System.Serializable]
 public class ConfigData_Activity

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XLua;
 using UnityEngine.UI;
 public class map_window_ibank_detail : InstanceUI<map_window_ibank_detail> 
 {
