@@ -2,6 +2,9 @@ using UnityEngine;
 
 public class Bluetooth_PC : Bluetooth
 {
+    //PC上扫描到的蓝牙信标
+    private const string cBeaconSN = "1918FC02E8CF";
+
     public Bluetooth_PC()
     {
 
@@ -12,6 +15,6 @@ public class Bluetooth_PC : Bluetooth
     }
     public override void OnScanStart(string flag)
     {
-        mTransform.SendMessage("ScanSuccess", string.Empty);
+        mTransform.SendMessage("OnScanCallBack", cBeaconSN);
     }
 }

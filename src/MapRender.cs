@@ -35,7 +35,9 @@ public class MapRender : MonoBehaviour
             yield return new WaitForEndOfFrame();
             Graphics.SetRenderTarget(mMapTexture);
             GL.Clear(true, true, Color.white);
-            GL.IssuePluginEvent(GetRenderMapEventFunction(), 100);
+            //PC上没有原生地图插件
+            if (!(mMapManager.mMapNative is MapNative_PC))
+                GL.IssuePluginEvent(GetRenderMapEventFunction(), 100);
             if (gRenderOverDelegate != null)
             {
                 gRenderOverDelegate();

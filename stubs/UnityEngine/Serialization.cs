@@ -35,7 +35,7 @@ namespace UnityEngine
         internal static bool Serializable(Type t, int depth)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-            if (t.IsArray) return t.GetArrayRank() == 1 && Element(t, depth);
+            if (t.IsArray) return t.GetArrayRank() == 1 && Element(t.GetElementType(), depth);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Element(t.GetGenericArguments()[0], depth);
             if (t.IsValueType && t.Namespace == "UnityEngine") return true;
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t == typeof(object)) return false;
