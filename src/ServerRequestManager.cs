@@ -127,7 +127,7 @@ public class ServerRequestManager : Singleton<ServerRequestManager>
 
         SingletonBehaviour<MessageManager>.Instance.HttpSend("/ActivityIdcontroller/activityid?longitude;latitude;customerId", requestData.OnRequestOK,
             requestData.OnRequestError, EncryType.DES,
-            LocationManager.gLocation.latitude, LocationManager.gLocation.longitude, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
+            LocationManager.gLocation.longitude, LocationManager.gLocation.latitude, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
     }
 
     private List<jsondata_activity> ParseData_ActivityInfo_OK(HttpRespondData respond)
