@@ -2,6 +2,7 @@ using System;
 using System.Text.Json.Nodes;
 using Player;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -21,7 +22,7 @@ namespace Game.Tests
         {
             return GameObject.FindGameObjectWithTag("MapRoleCamera").GetComponent<Camera>().WorldToScreenPoint(Commands.Find(path).transform.position);
         }
-        static string Notice() { return Commands.Find("mainui/NoticePanel").transform.localScale.x > 0 ? Commands.Find("mainui/NoticePanel/Text").GetComponent<UnityEngine.UI.Text>().text : null; }
+        static string Notice() { return Commands.Find("mainui/NoticePanel").transform.localScale.x > 0 ? Commands.Find("mainui/NoticePanel/Text").GetComponent<Text>().text : null; }
 
         [Fact]
         public void EnteringTheMapShowsTheMainUIThePlayerAtThePCLocationAndTheRolesRefreshedEvery10s()
@@ -180,12 +181,17 @@ namespace Game.Tests
         [Fact]
         public void TheMarqueeScrollsTheTopMessageAndHidesWithoutOne()
         {
-            Assert.Contains("Text \"欢迎来到AR地图,点击地图上的角色参加活动\"", Run("idle", "screen"));
-            RectTransform text = Commands.Find(MainUI + "drumbeating/Text").GetComponent<RectTransform>();
-            float x = text.anchoredPosition.x;
-            Run("wait 1");
-            Assert.Equal(x - 100f, text.anchoredPosition.x, 0);
+            Run("idle");
+            Text text = Commands.Find(MainUI + "drumbeating/Text").GetComponent<Text>();
+            Assert.Equal("欢迎来到AR地图,点击地图上的角色参加活动", text.text);
             Assert.Equal(-120f, Commands.Find(MainUI + "quitButton").GetComponent<RectTransform>().anchoredPosition.y);
+            // Scrolled out to the left, it hides for 5 s and starts again from the right.
+            for (int i = 0; i < 1000 && text.gameObject.activeSelf; i++) Run("frames 1");
+            for (int i = 0; i < 1000 && !text.gameObject.activeSelf; i++) Run("frames 1");
+            float start = text.rectTransform.anchoredPosition.x;
+            Assert.Equal(text.text.Length * text.fontSize / 2f, start, 0);
+            Run("wait 1");
+            Assert.Equal(start - 100f, text.rectTransform.anchoredPosition.x, 0);
 
             Server.Reset();
             Server.World["topMessage"] = "";
