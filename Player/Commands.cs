@@ -69,7 +69,7 @@ namespace Player
             int done = HttpTracker.Completed;
             Stopwatch sw = Stopwatch.StartNew();
             while ((Engine.PendingRequests > 0 || HttpTracker.Pending > 0) && sw.ElapsedMilliseconds < 20000) Thread.Sleep(1);
-            if (HttpTracker.Completed != done) Thread.Sleep(20);
+            if (HttpTracker.Completed != done) Thread.Sleep(60);
         }
         // Quiet means: no request out or ended for 100 frames (2 simulated seconds, so that progress bars and
         // short animations that lead to the next request are through) and 50 ms of real time.
@@ -225,8 +225,11 @@ namespace Player
         }
         static void SceneObject(StringBuilder sb, Transform t, int depth)
         {
+            // A canvas inside a scene object (a game's own "Canvas") is UI on the screen, shown as the UI trees are.
+            if (t.GetComponent<Canvas>() != null) { Ui(sb, t, depth); return; }
             Vector3 p = t.position;
             sb.Append(' ', depth * 2).Append(t.gameObject.name).Append(string.Format(Inv, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+            if (t.localScale.x == 0f || t.localScale.y == 0f) { sb.AppendLine(" [hidden]"); return; }
             TextMesh mesh = t.GetComponent<TextMesh>();
             if (mesh != null) sb.Append(" \"").Append(mesh.text.Replace("\n", "\\n")).Append('"');
             Video(sb, t.gameObject);

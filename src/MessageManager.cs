@@ -25,7 +25,10 @@ public class MessageManager : SingletonBehaviour<MessageManager>
     {
         while (httpResponds.Count > 0)
         {
-            httpResponds.Dequeue().OnExecute();
+            HttpRespond respond;
+            //回调在网络线程中入队
+            lock (httpResponds) respond = httpResponds.Dequeue();
+            respond.OnExecute();
         }
     }
     /// <summary>
@@ -126,7 +129,7 @@ public class MessageManager : SingletonBehaviour<MessageManager>
 
     void OnError(HttpRequestData request, string message)
     {
-        httpResponds.Enqueue(new HttpRespond(request, message, false));
+        lock (httpResponds) httpResponds.Enqueue(new HttpRespond(request, message, false));
     }
 
     void OnError(WWW www, System.Action<WWW> ok = null, System.Action<WWW> fail = null)
@@ -147,7 +150,7 @@ public class MessageManager : SingletonBehaviour<MessageManager>
     }
     void OnSuccess(HttpRequestData request, string message)
     {
-        httpResponds.Enqueue(new HttpRespond(request, message, true));
+        lock (httpResponds) httpResponds.Enqueue(new HttpRespond(request, message, true));
     }
 
     void OnSuccess(WWW www, System.Action<WWW> ok)

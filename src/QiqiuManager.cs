@@ -227,7 +227,7 @@ public class QiqiuManager : MonoBehaviour
             InstanceUI<StartGamePanel>.Instance.HideStart();
             SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/getPrizeInfo?actId;gameData;customerId", delegate(HttpRespondData respond) {
                 this.CheckAwardOK(respond);
-            }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.global_user_info.customID, QiqiuUtils.sorce , Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id });
+            }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, QiqiuUtils.sorce, Singleton<GlobalDataManager>.Instance.global_user_info.customID });
         }
 
         if (QiqiuUtils.isUpdateBalloon)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using DG.Tweening;
 using UnityEngine.Networking;
 
 [System.Serializable]
@@ -99,6 +98,7 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 	}
 
 	public GameObject CreateWayAward(string awardType) {
+		if(this.levelAwards == null) { return null; }
 		jsondata_level_award_data awardData;
 		switch(awardType) {
 		case "1":

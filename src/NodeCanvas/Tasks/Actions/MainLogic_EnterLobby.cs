@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace NodeCanvas.Tasks.Actions
 {
@@ -9,15 +10,14 @@ namespace NodeCanvas.Tasks.Actions
     [ParadoxNotion.Design.Name("进入大厅")]
     public class MainLogic_EnterLobby : NodeCanvas.Framework.ActionTask
     {
-        public static GameObject gLobbyRoot = null;
-
         protected override void OnExecute()
         {
             UIManager.OnReleaseUI();
-            if (gLobbyRoot != null)
-                Object.Destroy(gLobbyRoot);
+            //进入大厅场景: 先卸载当前场景中的物体
+            foreach (GameObject go in SceneManager.GetActiveScene().GetRootGameObjects())
+                Object.Destroy(go);
             enter_scene_info info = Singleton<GlobalDataManager>.Instance.enter_scene_info;
-            gLobbyRoot = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, SourceType.Logic, info.enter_scene_name.ToLower());
+            SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, SourceType.Logic, info.enter_scene_name.ToLower());
         }
     }
 }

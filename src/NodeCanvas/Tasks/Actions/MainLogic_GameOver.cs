@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace NodeCanvas.Tasks.Actions
 {
@@ -12,9 +13,9 @@ namespace NodeCanvas.Tasks.Actions
         protected override void OnExecute()
         {
             UIManager.OnReleaseUI();
-            if (MainLogic_EnterGame.gGameRoot != null)
-                Object.Destroy(MainLogic_EnterGame.gGameRoot);
-            MainLogic_EnterGame.gGameRoot = null;
+            //离开游戏场景: 游戏根物体以及游戏在场景中生成的其他物体
+            foreach (GameObject go in SceneManager.GetActiveScene().GetRootGameObjects())
+                Object.Destroy(go);
             SingletonBehaviour<ResourceManager>.Instance.ReleaseResourceBundle(ResourceSource.game);
             SingletonBehaviour<PlugStateManager>.Instance.OnExitGame();
 
