@@ -201,7 +201,7 @@ namespace Game.Tests
             Run("click mainui/wallball_window_mainui/exitButton", "idle");
             Assert.Equal("Lobby", SingletonBehaviour<LogicManager>.Instance.mMainLogic.currentStateName);
             Assert.NotNull(GameObject.Find("map"));
-            Assert.Null(GameObject.Find("wallball"));
+            Assert.Null(GameObject.Find("/wallball"));
             Assert.Null(Object.FindObjectOfType<wallball_goods_ball>());
             Assert.Null(InstanceUI<wallball_window_mainui>.Instance);
             NoExceptions();
