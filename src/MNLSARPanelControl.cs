@@ -27,8 +27,6 @@ public class MNLSARPanelControl : MonoBehaviour {
         mnls4 = transform.Find("mnls4").gameObject;
         mnls5 = transform.Find("mnls5").gameObject;
         time = 1f;
-
-        aniflag1 = true;
         
     }
 	
@@ -146,6 +144,7 @@ public class MNLSARPanelControl : MonoBehaviour {
         obj.GetComponent<RectTransform>().localScale = Vector3.one;
         obj.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
 
-        Destroy(obj.transform.parent.Find("scanpanel").gameObject);
+        Transform scanpanel = obj.transform.parent.Find("scanpanel");
+        if (scanpanel != null) Destroy(scanpanel.gameObject);
     }
 }

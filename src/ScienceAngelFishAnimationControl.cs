@@ -7,7 +7,6 @@ public class ScienceAngelFishAnimationControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		posx = 0;
-		flag1 = true;
 	}
 	
 	// Update is called once per frame
@@ -100,6 +99,7 @@ public class ScienceAngelFishAnimationControl : MonoBehaviour {
 		fishpanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
 		fishpanel.GetComponent<RectTransform>().localScale = Vector3.one;
 		fishpanel.GetComponent<RectTransform>().sizeDelta = new Vector2 (720, 1280);
-		Destroy (fishpanel.transform.parent.Find ("sciencescanpanel").gameObject);
+		Transform scanpanel = fishpanel.transform.parent.Find("sciencescanpanel");
+		if (scanpanel != null) Destroy(scanpanel.gameObject);
 	}
 }

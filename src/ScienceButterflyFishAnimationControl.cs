@@ -10,7 +10,6 @@ public class ScienceButterflyFishAnimationControl : MonoBehaviour {
     // Use this for initialization
     void Start () {
         posx = 0.0f;
-        flag1 = true;
     }
 	
 	// Update is called once per frame
@@ -98,6 +97,7 @@ public class ScienceButterflyFishAnimationControl : MonoBehaviour {
         butterfishPanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
         butterfishPanel.GetComponent<RectTransform>().localScale = Vector3.one;
         butterfishPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
-        Destroy(butterfishPanel.transform.parent.Find("sciencescanpanel").gameObject);
+        Transform scanpanel = butterfishPanel.transform.parent.Find("sciencescanpanel");
+        if (scanpanel != null) Destroy(scanpanel.gameObject);
     }
 }

@@ -12,7 +12,6 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
     void Start()
     {
         posx = 0.0f;
-        flag1 = true;
     }
 
     // Update is called once per frame
@@ -103,6 +102,7 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
         butterfishPanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
         butterfishPanel.GetComponent<RectTransform>().localScale = Vector3.one;
         butterfishPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
-        Destroy(butterfishPanel.transform.parent.Find("sciencescanpanel").gameObject);
+        Transform scanpanel = butterfishPanel.transform.parent.Find("sciencescanpanel");
+        if (scanpanel != null) Destroy(scanpanel.gameObject);
     }
 }

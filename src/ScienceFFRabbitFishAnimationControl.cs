@@ -9,7 +9,6 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		posx = 0;
-		flag1 = true;
 	}
 	
 	// Update is called once per frame
@@ -91,7 +90,8 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 		sciencebutterfishpanel.GetComponent <RectTransform>().localScale = Vector3.one;
 		sciencebutterfishpanel.GetComponent <RectTransform>().sizeDelta = new Vector2 (720, 1280);
 		
-		Destroy (sciencebutterfishpanel.transform.parent.Find("sciencescanpanel").gameObject);
+		Transform scanpanel = sciencebutterfishpanel.transform.parent.Find("sciencescanpanel");
+		if (scanpanel != null) Destroy(scanpanel.gameObject);
 	}
 
 }

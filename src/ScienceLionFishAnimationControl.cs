@@ -10,7 +10,6 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 	void Start () {
 		
 		posx = 0f;
-		flag1 = true;
 	}
 	
 	// Update is called once per frame
@@ -113,6 +112,7 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 		Panel.GetComponent<RectTransform>().localScale = Vector3.one;
 		Panel.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
 		
-		Destroy (Panel.transform.parent.Find("sciencescanpanel").gameObject);
+		Transform scanpanel = Panel.transform.parent.Find("sciencescanpanel");
+		if (scanpanel != null) Destroy(scanpanel.gameObject);
 	}
 }

@@ -140,7 +140,7 @@ namespace EasyAR
         /// </summary>
         /// <param name="name">资源名称</param>
         /// <param name="source">大厅/游戏</param>
-        public static string GetARDataPath(string name, ResourceSource source)
+        public static string GetARDataPath(string name, ResourceSource source = ResourceSource.game)
         {
             if (ResourceManager.gResourceLocation == ResourceLocation.Editor_Resource && source == ResourceSource.lobby)
             {

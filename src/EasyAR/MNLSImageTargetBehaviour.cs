@@ -25,7 +25,8 @@ namespace EasyAR
         {
             Debug.Log("Found: " + Target.Id);
 
-            GameObject.Find("Canvas").transform.Find("scanpanel").gameObject.SetActive(false);
+            Transform scanpanel = GameObject.Find("Canvas").transform.Find("scanpanel");
+            if (scanpanel != null) scanpanel.gameObject.SetActive(false);
 
             transform.Find("mnlsarpanel").GetComponent<MNLSARPanelControl>().resetMnls();
         }
@@ -34,7 +35,8 @@ namespace EasyAR
         {
             Debug.Log("Lost: " + Target.Id);
 
-            GameObject.Find("Canvas").transform.Find("scanpanel").gameObject.SetActive(true);
+            Transform scanpanel = GameObject.Find("Canvas").transform.Find("scanpanel");
+            if (scanpanel != null) scanpanel.gameObject.SetActive(true);
         }
 
         void OnTargetLoad(ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)

@@ -20,14 +20,16 @@ namespace EasyAR
         private void OnTargetFound(TargetAbstractBehaviour behaviour)
         {
             Debug.Log("Found: " + Target.Id);
-            GameObject.Find("Canvas").transform.Find("sciencescanpanel").gameObject.SetActive(false);
+            Transform scanpanel = GameObject.Find("Canvas").transform.Find("sciencescanpanel");
+            if (scanpanel != null) scanpanel.gameObject.SetActive(false);
             transform.Find("AngelFish_19").GetComponent<ScienceAngelFishAnimationControl>().resetFish();
         }
 
         private void OnTargetLost(TargetAbstractBehaviour behaviour)
         {
             Debug.Log("Lost: " + Target.Id);
-            GameObject.Find("Canvas").transform.Find("sciencescanpanel").gameObject.SetActive(true);
+            Transform scanpanel = GameObject.Find("Canvas").transform.Find("sciencescanpanel");
+            if (scanpanel != null) scanpanel.gameObject.SetActive(true);
         }
 
         private void OnTargetLoad(ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)

@@ -20,7 +20,9 @@ namespace EasyAR
 		private void OnTargetFound (TargetAbstractBehaviour behaviour)
 		{
 			UnityEngine.Debug.Log ("Found: " + this.Target.Id);
-			UnityEngine.GameObject panel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel").gameObject;
+			UnityEngine.Transform scanpanel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel");
+			if (scanpanel == null) return;
+			UnityEngine.GameObject panel = scanpanel.gameObject;
 			panel.transform.Find ("logo").gameObject.SetActive (false);
 			panel.transform.Find ("slogan").gameObject.SetActive (false);
 			panel.transform.Find ("Image").gameObject.SetActive (false);
@@ -34,7 +36,9 @@ namespace EasyAR
 		private void OnTargetLost (TargetAbstractBehaviour behaviour)
 		{
 			UnityEngine.Debug.Log ("Lost: " + this.Target.Id);
-			UnityEngine.GameObject panel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel").gameObject;
+			UnityEngine.Transform scanpanel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel");
+			if (scanpanel == null) return;
+			UnityEngine.GameObject panel = scanpanel.gameObject;
 			panel.transform.Find ("logo").gameObject.SetActive (true);
 			panel.transform.Find ("slogan").gameObject.SetActive (true);
 			panel.transform.Find ("Image").gameObject.SetActive (true);

@@ -27,8 +27,8 @@ namespace EasyAR
 		private void OnTargetFound (TargetAbstractBehaviour behaviour)
 		{
 			UnityEngine.Debug.Log ("Found: " + this.Target.Id);
-			UnityEngine.GameObject panel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel").gameObject;
-			panel.SetActive(false);
+			UnityEngine.Transform scanpanel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel");
+			if (scanpanel != null) scanpanel.gameObject.SetActive(false);
 			this.transform.Find("FoxFace_Rabbit_Fish_01").GetComponent<ScienceFFRabbitFishAnimationControl>().resetFish();
 
 		}
@@ -36,8 +36,8 @@ namespace EasyAR
 		private void OnTargetLost (TargetAbstractBehaviour behaviour)
 		{
 			UnityEngine.Debug.Log ("Lost: " + this.Target.Id);
-			UnityEngine.GameObject panel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel").gameObject;
-			panel.SetActive(true);
+			UnityEngine.Transform scanpanel = UnityEngine.GameObject.Find ("Canvas").transform.Find ("sciencescanpanel");
+			if (scanpanel != null) scanpanel.gameObject.SetActive(true);
 		}
 		
 		private void OnTargetLoad (ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)

@@ -20,7 +20,9 @@ namespace EasyAR
         {
             Debug.Log("Found: " + Target.Id);
 
-			GameObject.Find("Canvas").transform.Find("sciencescanpanel").gameObject.SetActive(false);
+			Transform scanpanel = GameObject.Find("Canvas").transform.Find("sciencescanpanel");
+
+			if (scanpanel != null) scanpanel.gameObject.SetActive(false);
 			//播放鱼类动画
 			transform.Find("PufferFish_02").GetComponent<SciencePufferFishAnimationControl>().resetFish();
 
@@ -30,7 +32,9 @@ namespace EasyAR
         {
             Debug.Log("Lost: " + Target.Id);
 
-			GameObject.Find("Canvas").transform.Find("sciencescanpanel").gameObject.SetActive(true);
+			Transform scanpanel = GameObject.Find("Canvas").transform.Find("sciencescanpanel");
+
+			if (scanpanel != null) scanpanel.gameObject.SetActive(true);
 
 
         }

@@ -1,7 +1,7 @@
 // The dragon-catching game's paths: the balls in the user's bag (the bag's items whose articleid is one of the
 // dragon game's balls), the report of the balls thrown (spent from the bag) and the caught dragon's rewards (put into
 // the bag). The bag is World["bag"][customerId], a list of {id, articleid, articleQy}; the game's balls and each
-// dragon's rewards are World["dragon"].
+// dragon's rewards are World["dragon"]; a treasure of the treasure scan game is awarded the same way from World["treasureRewards"].
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -44,7 +44,7 @@ namespace GameServer
             Route("/util/getCreature", req =>
             {
                 if (User(req) == null) return Reply.Fail("用户不存在");
-                JsonNode rewards = World["dragon"]["rewards"][req.Param("dId") ?? string.Empty];
+                JsonNode rewards = World["dragon"]["rewards"][req.Param("dId") ?? string.Empty] ?? World["treasureRewards"][req.Param("dId") ?? string.Empty];
                 if (rewards == null) return Reply.Fail("龙不存在");
                 JsonArray bag = Bag(req.Param("customerId"));
                 foreach (JsonNode r in rewards.AsArray())

@@ -33,7 +33,7 @@ namespace RenderHeads.Media.AVProVideo.Demos
 			}
 			else
 			{
-				_mediaPlayer.OpenVideoFromFile(MediaPlayer.FileLocation.RelativeToDataFolder, _mediaPlayer.m_VideoPath, _AutoStartToggle.isOn);
+				_mediaPlayer.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, _mediaPlayer.m_VideoPath, _AutoStartToggle.isOn);
 			}
 		}
 
