@@ -21,12 +21,14 @@ namespace Player
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         readonly UiPointer m_Pointer = new UiPointer();
 
-        /// <summary>Starts a new run on a cache folder (null: a new, empty one): an empty scene, then the first scene's object with GlobalManager.</summary>
-        public void Boot(string cacheFolder = null)
+        /// <summary>Starts a new run on a cache folder (null: a new, empty one) and a platform (the desktop, or the phone
+        /// that hosts the plug): an empty scene, then the first scene's object with GlobalManager.</summary>
+        public void Boot(string cacheFolder = null, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
         {
             HttpTracker.Install();
             Engine.Reset();
             Application.UseCache(cacheFolder);
+            Application.platform = platform;
             new GameObject("GlobalManager").AddComponent<GlobalManager>();
         }
 
@@ -50,6 +52,7 @@ namespace Player
                 case "target": Target(a[1], a[2]); Frames(1); return string.Empty;
                 case "focus": Engine.Broadcast("OnApplicationFocus", a[1] == "on"); Frames(1); return string.Empty;
                 case "screen": return Screen();
+                case "send": Send(line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries)); Frames(1); return string.Empty;
                 default: throw new ArgumentException("unknown command: " + a[0]);
             }
         }
@@ -152,6 +155,14 @@ namespace Player
             if (!Visible(go) || !field.interactable || !field.enabled) throw new InvalidOperationException(go.name + " is not interactable");
             field.text = text;
             field.onEndEdit.Invoke(field.text);
+        }
+
+        // The host app's UnitySendMessage(object, method, text): the active object of that name gets the message.
+        static void Send(string[] a)
+        {
+            GameObject go = GameObject.Find(a[1]);
+            if (go == null) throw new ArgumentException("no object named " + a[1]);
+            go.SendMessage(a[2], a.Length > 3 ? a[3] : string.Empty);
         }
 
         // The phone's camera shows (found) or loses (lost) the picture of an AR target.

@@ -1,8 +1,10 @@
 // The Player's entry: boots the program and reads commands, one a line, from stdin or from script files.
-//   Player [--serve PORT] [--fresh] [--log] [script ...]
+//   Player [--serve PORT] [--fresh] [--log] [--platform android|ios] [script ...]
 // --serve hosts the game server stand-in on 127.0.0.1:PORT in this process; the HTTP_PROXY setting of the start
 // command points the program's server addresses at it. The cache folder (downloaded bundles, PlayerPrefs) stays
-// from one start to the next, as on a phone; --fresh empties it first.
+// from one start to the next, as on a phone; --fresh empties it first. --platform runs the plug as on that phone (the
+// host's side: Android's calls are recorded, and shown with --log, and its UnitySendMessage is the `send` command);
+// the desktop by default.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +19,7 @@ namespace Player
             List<string> scripts = new List<string>();
             GameServer.GameServer server = null;
             bool log = false;
+            RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
             string cache = Path.Combine(Path.GetTempPath(), "arplug-cache", "player");
             for (int i = 0; i < args.Length; i++)
             {
@@ -27,6 +30,7 @@ namespace Player
                     server.Start(int.Parse(args[++i]));
                 }
                 else if (args[i] == "--log") log = true;
+                else if (args[i] == "--platform") platform = args[++i] == "android" ? RuntimePlatform.Android : args[i] == "ios" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.WindowsPlayer;
                 else if (args[i] == "--fresh") { if (Directory.Exists(cache)) Directory.Delete(cache, true); }
                 else scripts.Add(args[i]);
             }
@@ -34,13 +38,16 @@ namespace Player
             else Debug.Logged += (type, text) => { if (type == LogType.Exception) Console.Error.WriteLine("[exception] " + text); };
 
             Commands commands = new Commands();
-            commands.Boot(cache);
+            commands.Boot(cache, platform);
+            int shown = 0;
             IEnumerable<string> lines = scripts.Count > 0 ? Lines(scripts) : Stdin();
             foreach (string line in lines)
             {
                 if (line.Trim() == "quit") break;
                 try { Console.Write(commands.Run(line)); }
                 catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+                // With --log, the calls that the plug made to the phone's host so far.
+                for (; log && shown < AndroidJavaObject.HostCalls.Count; shown++) Console.Error.WriteLine("[host] " + AndroidJavaObject.HostCalls[shown]);
                 if (Application.QuitRequested) { Console.WriteLine("application quit"); break; }
             }
             if (server != null) server.Dispose();

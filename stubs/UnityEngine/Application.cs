@@ -31,7 +31,8 @@ namespace UnityEngine
             }
             set { s_DataPath = value; }
         }
-        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
+        // On Android the streaming assets are inside the package: a URL that only WWW reads.
+        public static string streamingAssetsPath { get { return (platform == RuntimePlatform.Android ? "file://" : "") + dataPath + "/StreamingAssets"; } }
         public static string temporaryCachePath
         {
             get

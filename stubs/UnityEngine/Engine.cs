@@ -45,6 +45,7 @@ namespace UnityEngine
             Resources.Reset();
             AssetBundle.Reset();
             PlayerPrefs.Reset();
+            AndroidJavaObject.Reset();
         }
 
         /// <summary>Runs one frame of the player loop.</summary>
