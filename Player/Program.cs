@@ -46,8 +46,10 @@ namespace Player
                 if (line.Trim() == "quit") break;
                 try { Console.Write(commands.Run(line)); }
                 catch (Exception e) { Console.WriteLine("error: " + e.Message); }
-                // With --log, the calls that the plug made to the phone's host so far.
-                for (; log && shown < AndroidJavaObject.HostCalls.Count; shown++) Console.Error.WriteLine("[host] " + AndroidJavaObject.HostCalls[shown]);
+                // With --log, the calls that the plug made to the phone's host since the last command, each once.
+                HashSet<string> seen = new HashSet<string>();
+                for (; log && shown < AndroidJavaObject.HostCalls.Count; shown++)
+                    if (seen.Add(AndroidJavaObject.HostCalls[shown])) Console.Error.WriteLine("[host] " + AndroidJavaObject.HostCalls[shown]);
                 if (Application.QuitRequested) { Console.WriteLine("application quit"); break; }
             }
             if (server != null) server.Dispose();

@@ -37,9 +37,10 @@ namespace Game.Tests
             Assert.Equal("Map", Scene());
 
             List<string> paths = new List<string>();
+            string address = GameConfig.cServerAddress;
             Server.Logged += paths.Add;
             try { Run("send GlobalManager CallBack_ServerAddress http://game2.example/ARPlug2", "wait 10", "idle"); }
-            finally { Server.Logged -= paths.Add; }
+            finally { Server.Logged -= paths.Add; GameConfig.cServerAddress = address; }
             Assert.Contains(paths, p => p.StartsWith("POST /ARPlug2/wizarduration/wizardRequest"));
             NoExceptions();
         }
