@@ -320,6 +320,7 @@ public class BagDetailPanel : MonoBehaviour
 	void CalcUIHeight()
 	{
 		descTextHeight = itemDescText.preferredHeight;
+		lineHeight = itemDescText.fontSize;
 
 		if (descTextHeight / lineHeight > 1) {
 			//重新定位文字位置

@@ -29,6 +29,8 @@ public class BagPanel : InstanceUI<BagPanel>
     private void Start()
     {
         backButton.onClick.AddListener(BackButton);
+        BuyLiuliang.onClick.AddListener(BuyLiuliangButton);
+        BuyHuafei.onClick.AddListener(BuyHuafeiButton);
 
         HideKaquanItem();
     }
@@ -207,6 +209,17 @@ public class BagPanel : InstanceUI<BagPanel>
         float _num = message.result.numberCurrency;
         SetGoldText(_num.ToString());
     }
+    /// <summary>
+    /// 请求流量、话费数量
+    /// </summary>
+    void Message_Currency(GameEnum.GoodType type, System.Action<string> set)
+    {
+        SingletonBehaviour<MessageManager>.Instance.HttpSend(MsgUrl.MSG_CurrencyQuery, respond =>
+        {
+            string str = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+            set(JsonUtility.FromJson<jsondata_currency>(str).result.numberCurrency.ToString());
+        }, MessageCustomJinBiError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, (int)type);
+    }
     void MessageCustomJinBiError(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
@@ -258,6 +271,8 @@ public class BagPanel : InstanceUI<BagPanel>
         }
         Message_BagList();
         Message_CustomJinBi();
+        Message_Currency(GameEnum.GoodType.LiuLiang, SetLiuliang);
+        Message_Currency(GameEnum.GoodType.HuaFei, SetHuafei);
     }
 
     /// <summary>

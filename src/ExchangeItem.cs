@@ -66,6 +66,7 @@ public class ExchangeItem : MonoBehaviour
             {
                 InstanceBehaviour<ExchangeLogic>.Instance.hauFeiCount = InstanceBehaviour<ExchangeLogic>.Instance.hauFeiCount - exchange.prizeValue;
             }
+            ExchangePanel.Instance.UpdateCurrency();
         }
         else
         {
