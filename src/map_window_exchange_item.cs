@@ -63,7 +63,7 @@ public class map_window_exchange_item : MonoBehaviour
     public void exchange() {
 
         SingletonUI<LoadingPanel>.Instance.Open("兑换中...", 0.5f);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyReduce?customerId;numberCurrency;gameId;goodsType;prizeId", exchangeRespond, exchangeRespond, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, data.prizeValue, null, (int)exchange_panel.nowType, data.prizeId);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyReduce?customerId;numberCurrency;gameId;goodsType;prizeId", exchangeRespond, exchangeError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, data.prizeValue, null, (int)exchange_panel.nowType, data.prizeId);
     }
     public void exchangeRespond(HttpRespondData respond)
     {
@@ -80,5 +80,11 @@ public class map_window_exchange_item : MonoBehaviour
             SingletonUI<NoticePanel>.Instance.Open("兑换失败！请稍后重试！");
             exchange_panel.update_ActivityCurrencyQuery();
         }
+    }
+    void exchangeError(HttpRespondData respond)
+    {
+        SingletonUI<LoadingPanel>.Instance.Close();
+        SingletonUI<NoticePanel>.Instance.Open("兑换失败！请稍后重试！");
+        exchange_panel.update_ActivityCurrencyQuery();
     }
 }

@@ -40,8 +40,8 @@ public class map_window_exchange_panel : InstanceUI<map_window_exchange_panel>
     public void update_ActivityCurrencyQuery()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_liuliang, activityCurrencyQuery_respond_liuliang, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 1);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_Huafei, activityCurrencyQuery_respond_Huafei, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 5);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_liuliang, respond_error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 1);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_Huafei, respond_error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 5);
     }
     void activityCurrencyQuery_respond_liuliang(HttpRespondData respond)
     {
@@ -70,10 +70,16 @@ public class map_window_exchange_panel : InstanceUI<map_window_exchange_panel>
         }
     }
 
+    void respond_error(HttpRespondData respond)
+    {
+        SingletonUI<LoadingPanel>.Instance.Close();
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!");
+    }
+
     void updata_enchange_list_info()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCargoInquiries?goodsType", enchange_list_info, enchange_list_info, EncryType.DES, (int)nowType);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCargoInquiries?goodsType", enchange_list_info, respond_error, EncryType.DES, (int)nowType);
     }
 
     void enchange_list_info(HttpRespondData respond)

@@ -34,7 +34,7 @@ public class map_window_tip_details : InstanceUI<map_window_tip_details>
         //通过tipsID寻找对应Tip的数据
         foreach (Details _details in details_Array)
         {
-            if (_details.id == 3)
+            if (id == 3)
             {
                 garteria();
                 exit_panle();
