@@ -106,7 +106,7 @@ namespace Game.Tests
             string award = Run("click treasurecoin", "idle", "screen");
             Assert.Contains("icon <coin>\n          num \"10\"\n          itemName \"金币\"", award.Replace("\r", ""));
             Assert.Equal("1", (string)Server.World["userPrefs"]["20001"]["31001"]);
-            Assert.Contains(Server.World["bag"]["20001"].AsArray(), i => (string)i["articleid"] == "3001" && (int)i["articleQy"] == 10);
+            Assert.Contains(Server.World["bag"]["20001"].AsArray(), i => (string)i["articleid"] == "5001" && (int)i["articleQy"] == 10);
 
             Run("click " + ScanUI + "AwardPanel/CloseAwardBtn", "click treasurecoin", "idle");
             Assert.Equal("已经领取过奖励了", Notice());
