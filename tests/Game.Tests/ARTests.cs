@@ -137,6 +137,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MapScanTheTreeCardShowsTheTreeAndAVideoCardPlaysOnTheCardThenFullScreenAndBackRearmsTheScan()
+        {
+            Run("idle", "click mainui/map_window_mainui/scanButton", "idle", "target mapscan_video0.jpg found", "frames 2");
+            Assert.Contains("video (0, 10000, 13.86) [video pyx.mp4 playing]", Run("screen"));
+            Run("target mapscan_video0.jpg lost", "frames 3");
+            Assert.Contains("mapscanvideoplaypanel [video pyx.mp4 playing]", Run("screen"));
+            Assert.False(Exists("mapscantarget"));
+            Run("click mainui/mapscanvideoplaypanel/backBtn", "frames 3", "target mapscan_pic.jpg found", "frames 1");
+            Assert.True(Exists("map_scan_christmastree") && !Exists("mainui/mapscanvideoplaypanel"));
+            NoExceptions();
+        }
+
+        [Fact]
         public void TheWallballShardTargetFoundAwardsAShard()
         {
             Run("idle");
