@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using XLua;
 
 
 public class DuihuanList : SingletonBehaviour<DuihuanList>

@@ -28,7 +28,7 @@ using UnityEngine.UI;
             if (backpackData != null)
             {
                 goItemNum.GetComponentInChildren<Text>().text = backpackData.articleQy + "/"+ exchangeData.requireCount;
-                gouImage.gameObject.SetActive(exchangeData.requireCount < backpackData.articleQy);
+                gouImage.gameObject.SetActive(exchangeData.requireCount <= backpackData.articleQy);
             }
             else
             {

@@ -80,11 +80,11 @@ using UnityEngine.UI;
             Debug.Log("shopExchangeList.exchangeList.Count" + shopExchangeList.exchangeList.Count);
             for (int i = 0; i < shopExchangeList.exchangeList.Count; i++)
             {
-                goExchangeList[i].GetComponent<ShopExchangeItem>().SetData(shopExchangeList.exchangeList[i]);
                 goExchangeList[i].SetActive(true);
+                goExchangeList[i].GetComponent<ShopExchangeItem>().SetData(shopExchangeList.exchangeList[i]);
             }
-            goExchangeList[3].GetComponent<ShopExchangeItem>().SetData(shopExchangeList);
             goExchangeList[3].SetActive(true);
+            goExchangeList[3].GetComponent<ShopExchangeItem>().SetData(shopExchangeList);
         }
 
         private void ExchangeButton()
