@@ -1,11 +1,13 @@
 using System.Text.Json.Nodes;
+using Player;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     public class BankTests : GameTest
     {
-        const string Box = "click map/X/Y/MapRole/baoxiang", Form = "mainui/bank_cardinterface/";
+        const string Box = "click map/X/Y/MapRole/baoxiang", Form = "mainui/bank_cardinterface/", Steps = "mainui/bagpanel/ScrollView/Content/page2/cardSteps/";
 
         JsonNode Card { get { return Server.World["bankCards"]["users"]["20001"]; } }
 
@@ -78,6 +80,56 @@ namespace Game.Tests
             string screen = Run(Box, "idle", "screen");
             Assert.Contains("LoadingPanel [hidden]", screen);
             Assert.DoesNotContain("bank_", screen);
+        }
+
+        string OpenCards() { return Run("idle", "click mainui/map_window_mainui/packageButton", "idle", "click mainui/bagpanel/tabs/tab2", "idle", "screen"); }
+        static bool Shown(string path) { return Commands.Find(path).activeSelf; }
+        static Button Btn(string path) { return Commands.Find(path).GetComponent<Button>(); }
+
+        [Fact]
+        public void TheCardPageAppliesForTheGiftThenActivatesStepTwoAndClaimsStepThree()
+        {
+            OpenCards();
+            Assert.True(Shown(Steps + "_01/_01image") && Shown(Steps + "_02/_02image"));
+            string screen = Run("click " + Steps + "_00", "idle", "screen");
+            Assert.Contains("bankInfo \"天府大道北段1700号\\r\\n天府大道中段666号\\r\\n\"", screen);
+            Run("type mainui/bank_giftInfoPanel/nameInputField 张三", "type mainui/bank_giftInfoPanel/phoneInputField 13800001111");
+            screen = Run("click mainui/bank_giftInfoPanel/goforApplyButton", "idle", "screen");
+            Assert.Contains("web: https://card.bank.example/gift?customerNumber=13800001111", screen);
+            Assert.DoesNotContain("bank_giftInfoPanel", screen);
+            Assert.Equal(10001, (int)Card["gift"]);
+            Assert.False(Shown(Steps + "_01/_01image"));
+
+            Assert.Contains("mText \"激活\"", Run("click " + Steps + "_01", "idle", "screen"));
+            Assert.Contains("mText \"已激活\"", Run("click mainui/bank_stepTwoPanel/jihuoButton", "idle", "screen"));
+            Assert.False(Btn("mainui/bank_stepTwoPanel/jihuoButton").enabled || Shown(Steps + "_02/_02image"));
+
+            Run("click mainui/bank_stepTwoPanel/exitButton", "click " + Steps + "_02", "idle");
+            Assert.Contains("mText \"已激活\"", Run("click mainui/bank_GetPrize/jibuoButton", "idle", "screen"));
+            Assert.Equal("[\"140002\",\"140003\"]", Card["activated"].ToJsonString());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void TheCardPageShowsTheGiftStateAndTheSuccessTipsAwardOpensItWithTheStepsOfThatState()
+        {
+            Card["gift"] = 10001;
+            OpenCards();
+            Assert.Contains("bankText \"天府大道北段1700号", Run("click " + Steps + "_00", "idle", "screen"));
+            Card["gift"] = 10003;
+            Assert.Contains("bank_ErrorInfo", Run("click mainui/bank_alreadyApply/button", "click " + Steps + "_00", "idle", "screen"));
+
+            Card["card"] = 1;
+            Card["gift"] = 10002;
+            Run("click mainui/bank_ErrorInfo/exitButton", "click mainui/bagpanel/backButton", Box, "idle", "click mainui/bank_tip_bankSuccess/awardButton");
+            string screen = Run("click mainui/bank_tip_bankSuccess/bank_awarkPanel/gotoBackpack", "idle", "screen");
+            Assert.Contains("_00Text \"已通过\"", screen);
+            Assert.DoesNotContain("bank_awarkPanel", screen);
+            Run("click " + Steps + "_02", "idle");
+            Assert.False(Btn("mainui/bank_GetPrize/jibuoButton").enabled);
+            Run("click mainui/bank_GetPrize/exitButton", "click " + Steps + "_01", "idle");
+            Assert.True(Btn("mainui/bank_stepTwoPanel/jihuoButton").enabled);
+            NoExceptions();
         }
     }
 }
