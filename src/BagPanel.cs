@@ -271,6 +271,7 @@ public class BagPanel : InstanceUI<BagPanel>
         }
         Message_BagList();
         Message_CustomJinBi();
+        SingletonBehaviour<MessageManager>.Instance.HttpSend(MsgUrl.MSG_IsClickBox, ok, error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
         Message_Currency(GameEnum.GoodType.LiuLiang, SetLiuliang);
         Message_Currency(GameEnum.GoodType.HuaFei, SetHuafei);
     }

@@ -15,7 +15,16 @@ namespace GameServer
             Route("/kotlin/creditcardStatus", req =>
             {
                 JsonObject card = BankCard(req);
-                return card == null ? Reply.Fail("用户不存在") : Reply.Ok(card["card"].ToJsonString());
+                if (card == null) return Reply.Fail("用户不存在");
+                card["clicked"] = true;
+                return Reply.Ok(card["card"].ToJsonString());
+            });
+
+            // Whether the user has tapped the treasure box (asked its card state): 1 shows the bag's 卡券 page.
+            Route("/game/TorneRiaIsExist", req =>
+            {
+                JsonObject card = BankCard(req);
+                return card == null ? Reply.Fail("用户不存在") : Reply.Ok(new JsonObject { ["status"] = card["clicked"] != null ? 1 : 0 });
             });
 
             Route("/kotlin/registUsr", req =>

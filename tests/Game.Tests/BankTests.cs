@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     public class BankTests : GameTest
     {
-        const string Box = "click map/X/Y/MapRole/baoxiang", Form = "mainui/bank_cardinterface/", Steps = "mainui/bagpanel/ScrollView/Content/page2/cardSteps/";
+        const string Box = "click map/X/Y/MapRole/baoxiang", Form = "mainui/bank_cardinterface/", Steps = "mainui/bagpanel/ScrollView/Content/page2/kaquanContent/cardSteps/";
 
         JsonNode Card { get { return Server.World["bankCards"]["users"]["20001"]; } }
 
@@ -82,17 +82,20 @@ namespace Game.Tests
             Assert.DoesNotContain("bank_", screen);
         }
 
-        string OpenCards() { return Run("idle", "click mainui/map_window_mainui/packageButton", "idle", "click mainui/bagpanel/tabs/tab2", "idle", "screen"); }
+        string OpenCards() { return Run("idle", Box, "idle", "click " + Form + "exitButton", "click mainui/map_window_mainui/packageButton", "idle", "click mainui/bagpanel/tabs/tab2", "idle", "screen"); }
         static bool Shown(string path) { return Commands.Find(path).activeSelf; }
         static Button Btn(string path) { return Commands.Find(path).GetComponent<Button>(); }
 
         [Fact]
         public void TheCardPageAppliesForTheGiftThenActivatesStepTwoAndClaimsStepThree()
         {
+            Run("idle", "click mainui/map_window_mainui/packageButton", "idle");
+            Assert.False(Shown("mainui/bagpanel/ScrollView/Content/page2/kaquanContent"));
+            Run("click mainui/bagpanel/backButton");
             OpenCards();
             Assert.True(Shown(Steps + "_01/_01image") && Shown(Steps + "_02/_02image"));
             string screen = Run("click " + Steps + "_00", "idle", "screen");
-            Assert.Contains("bankInfo \"天府大道北段1700号\\r\\n天府大道中段666号\\r\\n\"", screen);
+            Assert.Equal("天府大道北段1700号\r\n天府大道中段666号\r\n", Commands.Find("mainui/bank_giftInfoPanel/bankInfo").GetComponent<Text>().text);
             Run("type mainui/bank_giftInfoPanel/nameInputField 张三", "type mainui/bank_giftInfoPanel/phoneInputField 13800001111");
             screen = Run("click mainui/bank_giftInfoPanel/goforApplyButton", "idle", "screen");
             Assert.Contains("web: https://card.bank.example/gift?customerNumber=13800001111", screen);
