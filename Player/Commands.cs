@@ -69,10 +69,20 @@ namespace Player
         }
         void WaitRequests()
         {
-            int done = HttpTracker.Completed;
+            int queued = Replies(), done = HttpTracker.Completed;
             Stopwatch sw = Stopwatch.StartNew();
             while ((Engine.PendingRequests > 0 || HttpTracker.Pending > 0) && sw.ElapsedMilliseconds < 20000) Thread.Sleep(1);
-            if (HttpTracker.Completed != done) Thread.Sleep(60);
+            // Each exchange ends with its reply put in MessageManager's queue by the network thread: the next frame
+            // reads it however busy the machine is, so a run takes the same frames each time.
+            int ended = HttpTracker.Completed - done;
+            sw.Restart();
+            while (ended > 0 && Replies() < queued + ended && sw.ElapsedMilliseconds < 2000) Thread.Sleep(1);
+        }
+        static readonly System.Reflection.FieldInfo s_Replies = typeof(MessageManager).GetField("httpResponds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        static int Replies()
+        {
+            MessageManager manager = SingletonBehaviour<MessageManager>.Instance;
+            return manager == null ? 0 : ((System.Collections.ICollection)s_Replies.GetValue(manager)).Count;
         }
         // Quiet means: no request out or ended for 100 frames (2 simulated seconds, so that progress bars and
         // short animations that lead to the next request are through) and 50 ms of real time.

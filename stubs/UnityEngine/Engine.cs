@@ -45,6 +45,7 @@ namespace UnityEngine
             Resources.Reset();
             AssetBundle.Reset();
             PlayerPrefs.Reset();
+            Random.Reset();
             AndroidJavaObject.Reset();
         }
 

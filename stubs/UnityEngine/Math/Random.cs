@@ -11,6 +11,9 @@ namespace UnityEngine
         static System.Random rng = new System.Random(DefaultSeed);
         static int lastSeed = DefaultSeed;
 
+        // Each run starts from the same seed, so a run does not depend on the runs before it.
+        internal static void Reset() { InitState(DefaultSeed); }
+
         public static void InitState(int seed)
         {
             lastSeed = seed;
