@@ -30,6 +30,12 @@ namespace Game.Tests
         protected GameTest()
         {
             Server.Reset();
+            // The map's roles re-seed the shared Random from a static count that grows with every role placed in the
+            // process: each test starts it afresh, so a test's games do not depend on the tests that ran before it.
+            foreach (Type t in typeof(MapRoleBase).Assembly.GetTypes())
+                for (Type b = t.BaseType; b != null; b = b.BaseType)
+                    if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(MapRoleTemp<>))
+                        b.GetField("gRandomSeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 100);
             Player.Boot();
         }
 
