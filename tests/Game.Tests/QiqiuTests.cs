@@ -83,7 +83,7 @@ namespace Game.Tests
         {
             EnterAndStart();
             QiqiuUtils.qiqiuConfig.oneSecondsCount = 10;
-            for (int n = 1; n <= 2; )
+            for (int n = 1; n <= 2; n++)
             {
                 Vector2 p;
                 GameObject bubble;
@@ -96,9 +96,7 @@ namespace Game.Tests
                 }
                 Quaternion a = Quaternion.AngleAxis(-Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, Vector3.forward) * Quaternion.Euler(90, 0, 0);
                 Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "gyro {0} {1} {2}", a.eulerAngles.x, a.eulerAngles.y, a.eulerAngles.z), "frames 20");
-                // Another balloon may have flown in front of it meanwhile: aim again.
-                if (InView(out p, true) != bubble) continue;
-                n++;
+                Assert.Same(bubble, InView(out p, true));
                 int time = QiqiuUtils.timeCount;
                 Tap(p);
                 Assert.InRange(QiqiuUtils.timeCount, time + 9, time + 10);
