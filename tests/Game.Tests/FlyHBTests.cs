@@ -145,7 +145,7 @@ namespace Game.Tests
             Assert.Contains("\"网络异常,请检查网络,重试!\"", Open("flyhb0"));
             Server.Unanswered.Clear();
             Run("click mainui/NoticePanel/ok_btn", "idle");
-            Assert.True(Exists("mainui/prizepanel"), Screen());
+            Assert.True(Exists(Prize + "award_money"), Screen());
             NoExceptions();
         }
     }

@@ -20,11 +20,7 @@ namespace Game.Tests
             Run("idle");
             MapRole_qiqiu role = JsonUtility.FromJson<MapRole_qiqiu>(Server.World["mapRoles"]["qiqiu"][0].ToJsonString());
             SingletonBehaviour<GloSceneManager>.Instance.EnterScene(role, SceneType.Game);
-            // The map's roles re-seed the shared Random by a count that grows with every map shown before, so the
-            // round starts from one seed whichever tests ran earlier.
-            Run("idle", "gyro 90 0 0");
-            Random.InitState(12345);
-            Run("click qiqiuui/GameIntroPanel/Intro/StartButton", "wait 3");
+            Run("idle", "gyro 90 0 0", "click qiqiuui/GameIntroPanel/Intro/StartButton", "wait 3");
         }
 
         // A balloon not yet popped whose collider is the first that a tap at its screen point hits, and that point.
