@@ -60,11 +60,13 @@ public class ExchangeItem : MonoBehaviour
             if (InstanceBehaviour<ExchangeLogic>.Instance.goodtype == GameEnum.GoodType.LiuLiang)
             {
                 InstanceBehaviour<ExchangeLogic>.Instance.liuLiangCount = InstanceBehaviour<ExchangeLogic>.Instance.liuLiangCount - exchange.prizeValue;
+                BagPanel.Instance.liuliangText.text = InstanceBehaviour<ExchangeLogic>.Instance.liuLiangCount.ToString();
             }
 
             if (InstanceBehaviour<ExchangeLogic>.Instance.goodtype == GameEnum.GoodType.HuaFei)
             {
                 InstanceBehaviour<ExchangeLogic>.Instance.hauFeiCount = InstanceBehaviour<ExchangeLogic>.Instance.hauFeiCount - exchange.prizeValue;
+                BagPanel.Instance.huafeiText.text = InstanceBehaviour<ExchangeLogic>.Instance.hauFeiCount.ToString();
             }
             ExchangePanel.Instance.UpdateCurrency();
         }

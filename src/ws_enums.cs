@@ -122,9 +122,9 @@ public enum UILayer
 {
     Top,
     Bottom,
-    Middle,
-    Low,
-    High
+    Middle = Top,
+    Low = Top,
+    High = Top
 }
 
 /// <summary>

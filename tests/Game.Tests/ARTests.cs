@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using Player;
 using RenderHeads.Media.AVProVideo;
@@ -128,7 +127,6 @@ namespace Game.Tests
         [Fact]
         public void AFailingKeyRequestSaysTheARCouldNotStart()
         {
-            typeof(EasyAR.EasyARTools).GetField("gARSkey", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
             Server.Unanswered.Add("/plugout/appInitialization");
             Run("idle", "click map/X/Y/MapRole/xiaohuangren_scan", "idle");
             Assert.Equal("初始化AR失败", Notice());

@@ -52,10 +52,20 @@ namespace Game.Tests
             Run("click mainui/exchangepanel/list/Content/01/exchangeButton");
             Assert.Equal("余额不足,不能兑换", Notice());
 
-            Run("click mainui/NoticePanel/ok_btn", "click mainui/exchangepanel/list/Content/00/exchangeButton", "click mainui/NoticePanel/ok_btn", "idle");
+            Run("click mainui/NoticePanel/ok_btn");
+            Touch("mainui/exchangepanel/list/Content/00/exchangeButton");
+            Touch("mainui/NoticePanel/ok_btn");
+            Run("idle");
             Assert.Equal("兑换成功", Notice());
             Assert.Equal(40, (int)Server.World["currencies"]["20001"]["1"]);
             Assert.Contains("currencyText \"40\"", Run("screen"));
+
+            // The bag shows the new balance, and the exchange opened again from it checks against that balance.
+            Touch("mainui/NoticePanel/ok_btn");
+            Touch("mainui/exchangepanel/quitButton");
+            Assert.Contains("liuliangText \"40\"", Run("screen"));
+            Touch(Bag + "BuyLiuliang");
+            Assert.Contains("currencyText \"40\"", Run("idle", "screen"));
             NoExceptions();
         }
 

@@ -28,6 +28,14 @@ namespace Game.Tests
 
             Assert.Contains("bank_tipWait", Run(Box, "idle", "screen"));
             Assert.DoesNotContain("bank_tipWait", Run("click mainui/bank_tipWait/okButton", "screen"));
+
+            // The waiting tip's gift button leads into the bag's 卡券 page, and no tip stays behind it.
+            Run(Box, "idle");
+            Touch("mainui/bank_tipWait/giftButton");
+            Touch("mainui/bank_tipWait/bank_gotoBackInfo/gotoBankButton");
+            screen = Run("idle", "screen");
+            Assert.Contains("_00Text \"查看详情\"", screen);
+            Assert.DoesNotContain("bank_tipWait", screen);
             NoExceptions();
         }
 
@@ -94,21 +102,28 @@ namespace Game.Tests
             Run("click mainui/bagpanel/backButton");
             OpenCards();
             Assert.True(Shown(Steps + "_01/_01image") && Shown(Steps + "_02/_02image"));
-            string screen = Run("click " + Steps + "_00", "idle", "screen");
+            Touch(Steps + "_00");
+            Run("idle");
             Assert.Equal("天府大道北段1700号\r\n天府大道中段666号\r\n", Commands.Find("mainui/bank_giftInfoPanel/bankInfo").GetComponent<Text>().text);
             Run("type mainui/bank_giftInfoPanel/nameInputField 张三", "type mainui/bank_giftInfoPanel/phoneInputField 13800001111");
-            screen = Run("click mainui/bank_giftInfoPanel/goforApplyButton", "idle", "screen");
+            Touch("mainui/bank_giftInfoPanel/goforApplyButton");
+            string screen = Run("idle", "screen");
             Assert.Contains("web: https://card.bank.example/gift?customerNumber=13800001111", screen);
             Assert.DoesNotContain("bank_giftInfoPanel", screen);
             Assert.Equal(10001, (int)Card["gift"]);
             Assert.False(Shown(Steps + "_01/_01image"));
 
-            Assert.Contains("mText \"激活\"", Run("click " + Steps + "_01", "idle", "screen"));
-            Assert.Contains("mText \"已激活\"", Run("click mainui/bank_stepTwoPanel/jihuoButton", "idle", "screen"));
+            Touch(Steps + "_01");
+            Assert.Contains("mText \"激活\"", Run("idle", "screen"));
+            Touch("mainui/bank_stepTwoPanel/jihuoButton");
+            Assert.Contains("mText \"已激活\"", Run("idle", "screen"));
             Assert.False(Btn("mainui/bank_stepTwoPanel/jihuoButton").enabled || Shown(Steps + "_02/_02image"));
 
-            Run("click mainui/bank_stepTwoPanel/exitButton", "click " + Steps + "_02", "idle");
-            Assert.Contains("mText \"已激活\"", Run("click mainui/bank_GetPrize/jibuoButton", "idle", "screen"));
+            Touch("mainui/bank_stepTwoPanel/exitButton");
+            Touch(Steps + "_02");
+            Run("idle");
+            Touch("mainui/bank_GetPrize/jibuoButton");
+            Assert.Contains("mText \"已激活\"", Run("idle", "screen"));
             Assert.Equal("[\"140002\",\"140003\"]", Card["activated"].ToJsonString());
             NoExceptions();
         }
@@ -124,10 +139,12 @@ namespace Game.Tests
 
             Card["card"] = 1;
             Card["gift"] = 10002;
-            Run("click mainui/bank_ErrorInfo/exitButton", "click mainui/bagpanel/backButton", Box, "idle", "click mainui/bank_tip_bankSuccess/awardButton");
-            string screen = Run("click mainui/bank_tip_bankSuccess/bank_awarkPanel/gotoBackpack", "idle", "screen");
+            Run("click mainui/bank_ErrorInfo/exitButton", "click mainui/bagpanel/backButton", Box, "idle");
+            Touch("mainui/bank_tip_bankSuccess/awardButton");
+            Touch("mainui/bank_tip_bankSuccess/bank_awarkPanel/gotoBackpack");
+            string screen = Run("idle", "screen");
             Assert.Contains("_00Text \"已通过\"", screen);
-            Assert.DoesNotContain("bank_awarkPanel", screen);
+            Assert.DoesNotContain("bank_tip_bankSuccess", screen);
             Run("click " + Steps + "_02", "idle");
             Assert.False(Btn("mainui/bank_GetPrize/jibuoButton").enabled);
             Run("click mainui/bank_GetPrize/exitButton", "click " + Steps + "_01", "idle");

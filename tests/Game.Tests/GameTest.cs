@@ -36,6 +36,8 @@ namespace Game.Tests
                 for (Type b = t.BaseType; b != null; b = b.BaseType)
                     if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(MapRoleTemp<>))
                         b.GetField("gRandomSeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 100);
+            // The AR key kept from an earlier test's start (null after a refused key) is not this start's.
+            typeof(EasyAR.EasyARTools).GetField("gARSkey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, string.Empty);
             Player.Boot();
         }
 
@@ -47,6 +49,12 @@ namespace Game.Tests
             return output;
         }
         protected string Screen() { return Player.Screen(); }
+        /// <summary>Touches the screen at the middle of a UI object, where a finger would press it.</summary>
+        protected string Touch(string path)
+        {
+            Vector2 p = RectTransformUtility.ScreenRect((RectTransform)Commands.Find(path).transform).center;
+            return Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", p.x, p.y));
+        }
         protected static void NoExceptions() { Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions)); }
     }
 }
