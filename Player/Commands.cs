@@ -228,6 +228,8 @@ namespace Player
             GameObject go = t.gameObject;
             sb.Append(' ', depth * 2).Append(go.name);
             if (t.localScale.x == 0f || t.localScale.y == 0f) { sb.AppendLine(" [hidden]"); return; }
+            // A bar filled by its width (scaled in x alone) shows how far.
+            if (t.localScale.x != t.localScale.y) sb.Append(string.Format(Inv, " [width {0:0.##}]", t.localScale.x));
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
             Image image = go.GetComponent<Image>();

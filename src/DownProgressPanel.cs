@@ -112,6 +112,7 @@ public class DownProgressPanel : SingletonUI<DownProgressPanel>
         //开始根据百分比进行插值,修改进度条显示，修改文本框显示
         mCurrentPercent = Mathf.Lerp(mCurrentPercent, percent, delta * 7);
         mText.text = string.Format(mDownContent, (int)(mCurrentPercent * 100));
+        mImage.localScale = new Vector3(mCurrentPercent, 1, 1);
 
         if (mDownGameResConfOK && ready_down_bundles.Count <= 0 && downing_bundles.Count <= 0)
         {

@@ -18,6 +18,7 @@ public class MapRole_Cat : MapRoleTemp<MapRoleInfo_Cat> {
 	/// </summary>
 	private void RequestTreasureInfo() {
 		SingletonUI<LoadingPanel>.Instance.Open("正在请求数据",0);
+		SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/treasureInfo?customerId", MessageBusinessOK, MessageBusinessError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
 	}
     /// <summary>
     /// 获取宝藏信息

@@ -73,16 +73,20 @@ namespace GameServer
                 return Reply.Ok(new JsonObject { ["mall_describe"] = (string)mall["mall_describe"], ["time_range"] = (string)mall["time_range"] });
             });
 
-            // The day's login award, given once: what is left under the user's id is handed out and removed.
+            // The day's login award, given once: what is left under the user's id is put into the bag and removed.
             Route("/wizarduration/checkInDaily", req =>
             {
                 string id = req.Param("customerId") ?? string.Empty;
                 JsonObject awards = World["dailyAwards"].AsObject();
                 JsonNode due = awards[id];
                 if (due == null) return Reply.Game(0, "今日已签到", null);
+                foreach (JsonNode award in due.AsArray()) Give(req, award["article_id"].ToString(), (int)award["articleQy"]);
                 awards.Remove(id);
                 return Reply.Ok(due);
             });
+
+            // The cat's treasures: the treasure roles of the map.
+            Route("/game/treasureInfo", req => User(req) == null ? Reply.Fail("用户不存在") : Reply.Ok(World["mapRoles"]["Chest"].DeepClone()));
 
             Route("/game/notification", req => Reply.Ok(World["notifications"][req.Param("customerId") ?? string.Empty]?.DeepClone() ?? new JsonArray()));
         }

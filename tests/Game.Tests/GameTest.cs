@@ -30,6 +30,10 @@ namespace Game.Tests
         protected GameTest()
         {
             Server.Reset();
+            // The shipped world greets the day's first start with the login award and the notices; the tests of other
+            // jobs start without them (MapWindowsTests starts one from the shipped world).
+            Server.World["dailyAwards"] = new System.Text.Json.Nodes.JsonObject();
+            Server.World["notifications"] = new System.Text.Json.Nodes.JsonObject();
             // The map's roles re-seed the shared Random from a static count that grows with every role placed in the
             // process: each test starts it afresh, so a test's games do not depend on the tests that ran before it.
             foreach (Type t in typeof(MapRoleBase).Assembly.GetTypes())

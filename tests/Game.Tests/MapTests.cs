@@ -80,7 +80,6 @@ namespace Game.Tests
             Run("idle", "click " + Roles + "xiaohuangren_campus", "idle");
             Assert.Equal("SteamScience", Scene());
 
-            Server.Reset();
             Server.World["campusBeacons"].AsArray().Clear();
             Player.Boot();
             Run("idle", "click " + Roles + "xiaohuangren_campus", "wait 16");
@@ -156,6 +155,21 @@ namespace Game.Tests
                 Run("click mainui/map_window_introduce/backButton", "frames 2");
                 Assert.False(Exists("mainui/map_window_introduce"));
             }
+            NoExceptions();
+        }
+
+        [Fact]
+        public void TheCatAsksForItsTreasuresThenTheMapAnswersTapsAgainAndAFailedRequestSaysSo()
+        {
+            Assert.Contains("LoadingPanel [hidden]", Run("idle", "click " + Roles + "cat", "idle", "screen"));
+            Vector3 museum = OnScreen(Roles + "museum");
+            Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", museum.x, museum.y), "frames 2");
+            Assert.True(Exists("mainui/map_window_introduce"));
+
+            Run("click mainui/map_window_introduce/backButton", "frames 2");
+            Server.Unanswered.Add("/game/treasureInfo");
+            Run("click " + Roles + "cat", "idle");
+            Assert.Equal("请求数据失败!!!", Notice());
             NoExceptions();
         }
 

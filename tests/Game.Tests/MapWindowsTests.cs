@@ -14,6 +14,28 @@ namespace Game.Tests
         JsonNode Me(string key) { return Server.World[key]["20001"]; }
 
         [Fact]
+        public void AFirstStartShowsTheDaysAwardWhichIsInTheBagThenTheNoticesAndASecondStartOnlyTheNotices()
+        {
+            Server.Reset();
+            string screen = Run("idle", "screen");
+            Assert.Contains("name \"龙鳞\"", screen);
+            Assert.DoesNotContain("map_window_tip_banner", screen);
+            Touch(UI + "map_window_loginaward/okButton");
+            screen = Run("idle", "screen");
+            Assert.DoesNotContain("map_window_loginaward", screen);
+            Assert.Contains("map_window_tip_banner_hb", screen);
+            Assert.Contains("map_window_tip_banner_garteria", screen);
+            string bag = Me("bag").ToJsonString();
+            Assert.True(bag.Contains("\"articleid\":\"1001\",\"articleQy\":13") && bag.Contains("\"articleid\":\"2001\",\"articleQy\":2"), bag);
+
+            Player.Boot(Application.temporaryCachePath);
+            screen = Run("idle", "screen");
+            Assert.DoesNotContain("map_window_loginaward", screen);
+            Assert.Contains("map_window_tip_banner_gunxueqiu", screen);
+            NoExceptions();
+        }
+
+        [Fact]
         public void TheDailyAwardLeadsToTheWallballEndTipThenTheNoticesWhoseDetailsTapTheirRole()
         {
             Server.World["dailyAwards"]["20001"] = JsonNode.Parse("[{\"article_id\": 1001, \"articleQy\": 3}, {\"article_id\": 1002, \"articleQy\": 1}]");

@@ -77,7 +77,8 @@ namespace Game.Tests
         public void WithBluetoothOffThePlayerOpensItAndOnlyAListedBeaconLetsTheRoleIn()
         {
             OnMap();
-            Run("click " + Roles + "xiaohuangren_beacon", "send MapLogicManager OnRequestBluetoothIsEnableCallBack 0");
+            string dialog = Run("click " + Roles + "xiaohuangren_beacon", "send MapLogicManager OnRequestBluetoothIsEnableCallBack 0", "screen");
+            Assert.Contains("Text \"蓝牙未开启,请打开蓝牙后进入\"\n    ok_btn [button]\n      Text \"打开蓝牙\"\n    cancel_btn [button]\n      Text \"取消\"", dialog.Replace("\r", ""));
             Assert.DoesNotContain("com.mmar.ibeacon.BeaconManager.OnScanStart(1)", Host);
             Assert.DoesNotContain("com.mmar.ibeacon.BeaconManager.OpenBluetooth()", Host);
             Run("click mainui/OpenBlueToochNoticePanel(Clone)/ok_btn");

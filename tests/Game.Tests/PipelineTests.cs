@@ -31,16 +31,23 @@ namespace Game.Tests
         public void FirstStartDownloadsCountingUpAndEntersTheLobby()
         {
             List<string> texts = new List<string>();
+            List<int> widths = new List<int>();
             Text down = Commands.Find("mainui/DownProgressPanel/Text").GetComponent<Text>();
+            Transform bar = Commands.Find("mainui/DownProgressPanel/Bar").transform;
             for (int i = 0; i < 400 && State != "Lobby"; i++)
             {
                 Run("frames 1");
-                if (Commands.Find("mainui/DownProgressPanel").transform.localScale.x > 0 && texts.LastOrDefault() != down.text) texts.Add(down.text);
+                if (Commands.Find("mainui/DownProgressPanel").transform.localScale.x > 0 && texts.LastOrDefault() != down.text)
+                {
+                    texts.Add(down.text);
+                    widths.Add((int)(bar.localScale.x * 100));
+                }
             }
             Assert.Equal("Lobby", State);
             List<int> percents = texts.Select(t => int.Parse(t.Replace("正在下载资源...", "").TrimEnd('%'))).ToList();
             Assert.True(percents.Count >= 2 && percents[0] == 0, "[" + string.Join(",", texts) + "]");
             Assert.Equal(percents.OrderBy(p => p).Distinct(), percents);
+            Assert.Equal(percents, widths);
             Assert.NotNull(Commands.Find("map"));
             Assert.Contains("prefab_logic_map", SingletonBehaviour<ResourceManager>.Instance.mLobbyRes.Keys);
             NoExceptions();
