@@ -253,6 +253,11 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 	}
 
 	private void RequestOneAwardOK(HttpRespondData respond) {
+		string _result = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+		goods_query_json coins = JsonUtility.FromJson<goods_query_json>(_result);
+		if(coins.flag != 1) { return; }
+		InstanceUI<wallball_window_mainui>.Instance._GoldCount = (int)coins.result.num;
+		InstanceUI<wallball_window_mainui>.Instance.SetGoldCount(0);
 	}
 
 	private void Message_Pieces() {

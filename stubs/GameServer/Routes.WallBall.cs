@@ -53,15 +53,8 @@ namespace GameServer
         {
             Route("/ball/Ball_award", req => BallPlayer(req) == null ? Reply.Fail("用户不存在") : Reply.Ok(Ball["award"]));
 
-            // A coin award on the way: the activity's amount of that currency.
-            Route("/ball/Ball_currencyadd", req =>
-            {
-                if (User(req) == null) return Reply.Fail("用户不存在");
-                JsonObject wallet = Wallet(req);
-                string type = req.Param("goodsType") ?? string.Empty;
-                wallet[type] = Amount(wallet, type) + (int)Ball["coinAward"];
-                return Reply.Ok(wallet[type].ToString());
-            });
+            // A coin award on the way: the activity's amount of that currency, answered as the new balance (Routes.Currency.cs).
+            Route("/ball/Ball_currencyadd", req => Balance(req, (int)Ball["coinAward"]));
 
             Route("/ball/Ball_resurrection_data", req => BallPlayer(req) == null ? Reply.Fail("用户不存在") : Reply.Ok(Ball["retryCosts"]));
 

@@ -109,9 +109,16 @@ namespace Game.Tests
 
             Run("click " + ScanUI + "AwardPanel/CloseAwardBtn", "click treasurecoin", "idle");
             Assert.Equal("已经领取过奖励了", Notice());
+            Server.Unanswered.Add("/util/getCreature");
             Run("click mainui/NoticePanel/ok_btn", "target treasure02.jpg found", "click treasuregem", "idle");
             Assert.Equal("奖励获取失败，请重试", Notice());
             Assert.Null(Server.World["userPrefs"]["20001"]["31002"]);
+
+            // The retry of the second treasure awards its gems once.
+            Server.Unanswered.Clear();
+            award = Run("click mainui/NoticePanel/ok_btn", "click treasuregem", "idle", "screen");
+            Assert.Contains("icon <gem>\n          num \"3\"\n          itemName \"宝石\"", award.Replace("\r", ""));
+            Assert.Contains(Server.World["bag"]["20001"].AsArray(), i => (string)i["articleid"] == "5002" && (int)i["articleQy"] == 3);
             NoExceptions();
         }
 

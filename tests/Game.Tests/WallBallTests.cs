@@ -96,6 +96,7 @@ namespace Game.Tests
             Assert.True(m_Left > 20 && coins > 0 && shards > 0, m_Left + " " + coins + " " + shards);
             Assert.Equal(m_Left + m_Picked.Sum(a => a.awardData.award_addscore), int.Parse(Text("mainui/wallball_window_mainui/scoreLabel")));
             Assert.Equal(25 + 5 * coins, Coins);
+            Assert.Equal(Coins.ToString(), Text("mainui/wallball_window_mainui/goldCountLabel"));
             Assert.Equal(shards, Me["shards"].AsArray().Count(s => (int)s == 1));
 
             Fall();
@@ -114,7 +115,7 @@ namespace Game.Tests
             int coins = Coins;
             Run("click " + Retry + "retryButton", "idle");
             Assert.Equal(coins - 10, Coins);
-            Assert.Contains("goldCountLabel \"15\"", Screen());
+            Assert.Equal(Coins.ToString(), Text("mainui/wallball_window_mainui/goldCountLabel"));
             Assert.Contains("wallball_goods_reviveway", Screen());
             Steer(200);
             Assert.True(Ball.transform.position.y > 0.9f);
