@@ -53,12 +53,9 @@ namespace Game.Tests
             return output;
         }
         protected string Screen() { return Player.Screen(); }
+        protected string Touch(Vector2 p) { return Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", p.x, p.y)); }
         /// <summary>Touches the screen at the middle of a UI object, where a finger would press it.</summary>
-        protected string Touch(string path)
-        {
-            Vector2 p = RectTransformUtility.ScreenRect((RectTransform)Commands.Find(path).transform).center;
-            return Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", p.x, p.y));
-        }
+        protected string Touch(string path) { return Touch(RectTransformUtility.ScreenRect((RectTransform)Commands.Find(path).transform).center); }
         protected static void NoExceptions() { Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions)); }
     }
 }

@@ -162,8 +162,8 @@ namespace Game.Tests
         public void TheCatAsksForItsTreasuresThenTheMapAnswersTapsAgainAndAFailedRequestSaysSo()
         {
             Assert.Contains("LoadingPanel [hidden]", Run("idle", "click " + Roles + "cat", "idle", "screen"));
-            Vector3 museum = OnScreen(Roles + "museum");
-            Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", museum.x, museum.y), "frames 2");
+            Touch(OnScreen(Roles + "museum"));
+            Run("frames 2");
             Assert.True(Exists("mainui/map_window_introduce"));
 
             Run("click mainui/map_window_introduce/backButton", "frames 2");

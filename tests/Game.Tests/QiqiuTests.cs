@@ -43,7 +43,6 @@ namespace Game.Tests
             while ((b = InView(out point)) == null) Run("frames 5");
             return b;
         }
-        void Tap(Vector2 p) { Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", p.x, p.y)); }
         static int Points(GameObject b) { return b.transform.Find("balloon_yellow") ? 50 : b.transform.Find("balloon_special") ? 100 : 20; }
 
         [Fact]
@@ -62,13 +61,13 @@ namespace Game.Tests
             Vector2 p;
             GameObject b = WaitInView(out p);
             float y = b.transform.position.y;
-            Tap(p);
+            Touch(p);
             Assert.True(b.transform.position.y > y);
             int points = Points(b);
             Assert.StartsWith("计分：" + points + " ", Hud);
             Assert.Contains("Text \"+" + points + "\"", Run("screen"));
             Vector2 sky = new[] { new Vector2(360, 1250), new Vector2(30, 640), new Vector2(690, 640), new Vector2(360, 30) }.First(q => { RaycastHit h; return !Physics.Raycast(Camera.main.ScreenPointToRay(q), out h); });
-            Tap(sky);
+            Touch(sky);
             Assert.Equal(points, QiqiuUtils.sorce);
             Assert.StartsWith("计分：" + points + " ", Hud);
             NoExceptions();
@@ -94,7 +93,7 @@ namespace Game.Tests
                 Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "gyro {0} {1} {2}", a.eulerAngles.x, a.eulerAngles.y, a.eulerAngles.z), "frames 20");
                 Assert.Same(bubble, InView(out p, true));
                 int time = QiqiuUtils.timeCount;
-                Tap(p);
+                Touch(p);
                 Assert.InRange(QiqiuUtils.timeCount, time + 9, time + 10);
                 Assert.Contains("Text \"时间: +10\"", Run("screen"));
             }
@@ -135,7 +134,7 @@ namespace Game.Tests
             EnterAndStart();
             Vector2 p;
             WaitInView(out p);
-            Tap(p);
+            Touch(p);
             int score = QiqiuUtils.sorce;
             Run("wait 27");
             while (Balloons.childCount > 0) Run("frames 10");
@@ -185,7 +184,7 @@ namespace Game.Tests
             EnterAndStart();
             Vector2 p;
             WaitInView(out p);
-            Tap(p);
+            Touch(p);
             Run("wait 40", "idle", "click qiqiuui/EndGamePanel/End/TryAgainButton");
             Assert.DoesNotContain("TryAgainButton", Run("screen"));
             Run("wait 3.1");
