@@ -2,8 +2,9 @@
 // for the bank, 99 to be written again, 1 approved; the last two are the bank's to set) and the application, which
 // stores the name and phone, sets the state to waiting and answers the bank's page. The bag's 卡券 steps
 // (/game/TorneRia*, /game/usrActivation): the gift state (10000 not applied, 10001 applied, 10002 passed, 10003
-// refused) with the banks' addresses, the gift application, and the step articles 140002 (open once applied) and
-// 140003 (open once 140002 is activated), each answered as 10000 open, 10001 not yet open, 10002 activated.
+// refused; the last two the bank's) with the banks' addresses, the gift application, and the step articles 140002
+// (open once applied) and 140003 (open once 140002 is activated), each answered as 10000 open, 10001 not yet open,
+// 10002 activated. The bank stands in as bankCards.review: its answer by the application's phone.
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -17,7 +18,9 @@ namespace GameServer
                 JsonObject card = BankCard(req);
                 if (card == null) return Reply.Fail("用户不存在");
                 card["clicked"] = true;
-                return Reply.Ok(card["card"].ToJsonString());
+                string state = card["card"].ToJsonString();
+                Review(card, "card", "phoneNum", 0, 1, 99);
+                return Reply.Ok(state);
             });
 
             // Whether the user has tapped the treasure box (asked its card state): 1 shows the bag's 卡券 page.
@@ -42,7 +45,10 @@ namespace GameServer
             Route("/game/TorneRiaStatus", req =>
             {
                 JsonObject card = BankCard(req);
-                return card == null ? Reply.Fail("用户不存在") : BankState((int)card["gift"]);
+                if (card == null) return Reply.Fail("用户不存在");
+                int gift = (int)card["gift"];
+                Review(card, "gift", "customerNumber", 10001, 10002, 10003);
+                return BankState(gift);
             });
 
             Route("/game/TorneRiaBankH5", req =>
@@ -84,6 +90,14 @@ namespace GameServer
             string id = req.Param("customerId");
             if (users[id] == null) users[id] = new JsonObject { ["card"] = -1, ["gift"] = 10000, ["activated"] = new JsonArray() };
             return users[id].AsObject();
+        }
+
+        // The bank answers an application that the user has once been shown waiting: by its phone in bankCards.review
+        // (true approves, false refuses); a phone that the review does not name stays waiting.
+        void Review(JsonObject card, string state, string phone, int waiting, int approved, int refused)
+        {
+            JsonNode answer = World["bankCards"]["review"][(string)card[phone] ?? ""];
+            if ((int)card[state] == waiting && answer != null) card[state] = (bool)answer ? approved : refused;
         }
 
         // A step article's state for the user, -1 for an article that is no step.

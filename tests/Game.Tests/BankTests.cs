@@ -55,16 +55,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheWriteAgainStateLeadsBackToTheFormAndTheApprovedStateShowsTheSuccessTip()
+        public void TheBanksRefusalLeadsBackToTheFormAndItsApprovalShowsTheSuccessTip()
         {
-            Card["card"] = 99;
-            Assert.Contains("bank_tip_write_again", Run("idle", Box, "idle", "screen"));
+            // The shipped world's bank refuses 13800003333 and approves 13800002222, each after one waiting tip.
+            Run("idle", Box, "idle");
+            Apply("张三", "13800003333");
+            Run(Box, "idle", "click mainui/bank_tipWait/okButton");
+            Assert.Contains("bank_tip_write_again", Run(Box, "idle", "screen"));
             string screen = Run("click mainui/bank_tip_write_again/gotoButton", "screen");
             Assert.DoesNotContain("bank_tip_write_again", screen);
             Assert.Contains("bank_cardinterface", screen);
 
-            Run("click " + Form + "exitButton");
-            Card["card"] = 1;
+            Apply("张三", "13800002222");
+            Run(Box, "idle", "click mainui/bank_tipWait/okButton");
             Assert.Contains("bank_tip_bankSuccess", Run(Box, "idle", "screen"));
             Assert.DoesNotContain("bank_tip_bankSuccess", Run("click mainui/bank_tip_bankSuccess/okButton", "screen"));
             NoExceptions();
