@@ -34,7 +34,7 @@ public class MessageManager : SingletonBehaviour<MessageManager>
     /// </summary>
     public void SendMsg(string msg_url, System.Action<WWW> ok, System.Action<WWW> fail, params object[] data)
     {
-        StartCoroutine(Send(GameConfig.cServerAddress.Replace("https:","http:") + msg_url, ok, fail, data));
+        StartCoroutine(Send(GameConfig.cServerAddress + msg_url, ok, fail, data));
     }
     
     /// <summary>
@@ -205,7 +205,6 @@ public class MessageManager : SingletonBehaviour<MessageManager>
         catch (Exception e)
         {
             OnError(httpReq, e.Message);
-            throw new Exception(e.Message, e.InnerException);
         }
     }
     /// <summary>
@@ -223,7 +222,7 @@ public class MessageManager : SingletonBehaviour<MessageManager>
         catch(Exception e)
         {
             OnError(httpReq, e.Message);
-            throw new Exception(e.Message, e.InnerException);
+            return;
         }
         /*状态码不成功*/
         if (httpRep.StatusCode != HttpStatusCode.OK)

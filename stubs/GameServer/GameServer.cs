@@ -143,6 +143,8 @@ namespace GameServer
             string line = ReadLine(stream);
             if (string.IsNullOrEmpty(line)) return null;
             string[] parts = line.Split(' ');
+            // No https: a tunnel through the proxy (CONNECT) is closed unanswered.
+            if (parts[0] == "CONNECT") return null;
             Request req = new Request { Method = parts[0] };
             int length = 0;
             for (string h = ReadLine(stream); !string.IsNullOrEmpty(h); h = ReadLine(stream))

@@ -46,6 +46,25 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // The host may name an https game server: the action log goes to it as named, never downgraded to plain http.
+        [Fact]
+        public void ActionLogForAnHttpsServerIsNotSentAsPlainHttp()
+        {
+            Run("idle");
+            List<string> paths = new List<string>();
+            string address = GameConfig.cServerAddress;
+            Server.Logged += paths.Add;
+            try
+            {
+                Run("send GlobalManager CallBack_ServerAddress https://game2.example/ARPlug2");
+                SingletonBehaviour<GlobalManager>.Instance.ExitPlug();
+                Run("click mainui/NoticePanel/ok_btn", "idle");
+            }
+            finally { Server.Logged -= paths.Add; GameConfig.cServerAddress = address; }
+            Assert.DoesNotContain(paths, p => p.Contains("saveUserOperate"));
+            Assert.True(PlayerPrefs.HasKey("OperateCode"));
+        }
+
         [Fact]
         public void RefusedLoginShowsTheServersMessageAndCancelAsksToExit()
         {
