@@ -103,6 +103,8 @@ public class ReadDict
     public static object ReadLine(Type t, string[] data, BindingFlags flags = BindingFlags.GetField | BindingFlags.SetField | BindingFlags.Public | BindingFlags.Instance)
     {
         if (data == null) return null;
+        //字符串和基本类型是一格的值: 列表的一行只有这格, 字典的一行是键和值
+        if (t.Equals(typeof(string)) || t.IsPrimitive) return ParseObject(t, data[data.Length - 1]);
         object contain = Activator.CreateInstance(t);
         FieldInfo[] fields = t.GetFields(flags);
         int arrayIndex = 0;
@@ -255,9 +257,37 @@ public class ReadDict
         foreach (FieldInfo f in fields)
         {
             if (lieNum >= data.Length) break;
-            if (f.FieldType.IsClass)
+            if (f.FieldType.Equals(typeof(string)))
             {
-                ParseClass(f.FieldType, data, ref lieNum);
+                f.SetValue(c, data[lieNum++]);
+            }
+            else if (f.FieldType.IsPrimitive)
+            {
+                f.SetValue(c, ParsePrimitive(f.FieldType, data[lieNum++]));
+            }
+            else if (f.FieldType.Equals(typeof(Vector3)))
+            {
+                f.SetValue(c, ParseVector3(f.FieldType, data[lieNum++]));
+            }
+            else if (f.FieldType.Equals(typeof(Vector2)))
+            {
+                f.SetValue(c, ParseVector2(f.FieldType, data[lieNum++]));
+            }
+            else if (f.FieldType.IsArray)
+            {
+                f.SetValue(c, ParseArray(f.FieldType, data[lieNum++]));
+            }
+            else if (f.FieldType.IsEnum)
+            {
+                f.SetValue(c, ParseEnum(f.FieldType, data[lieNum++]));
+            }
+            else if (f.FieldType.IsGenericType)
+            {
+                f.SetValue(c, ParseDict(data[lieNum++]));
+            }
+            else if (f.FieldType.IsClass)
+            {
+                f.SetValue(c, ParseClass(f.FieldType, data, ref lieNum));
             }
         }
         return c;

@@ -90,6 +90,8 @@ public class ReadTable
     public static object ReadLine(Type t, string[] data, BindingFlags flags = BindingFlags.GetField | BindingFlags.SetField | BindingFlags.Public | BindingFlags.Instance)
     {
         if (data == null) return null;
+        //字符串和基本类型是一格的值: 列表的一行只有这格, 字典的一行是键和值
+        if (t.Equals(typeof(string)) || t.IsPrimitive) return ParseObject(t, data[data.Length - 1]);
         object contain = Activator.CreateInstance(t);
         FieldInfo[] fields = t.GetFields(flags);
         int arrayIndex = 0;
@@ -277,7 +279,7 @@ public class ReadTable
             }
             else if (f.FieldType.IsClass)
             {
-                ParseClass(f.FieldType, data, ref lieNum);
+                f.SetValue(c, ParseClass(f.FieldType, data, ref lieNum));
             }
 
         }

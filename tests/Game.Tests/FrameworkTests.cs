@@ -100,6 +100,10 @@ namespace Game.Tests
             public int[] ids;
         }
 
+        public class Leaf { public string label; }
+        public class Inner { public int count; public Leaf leaf; }
+        public class Outer { public string name; public Inner inner; public int after; }
+
         static Row Sample()
         {
             return new Row { name = "箱子", count = 3, scale = 1.5f, on = true, kind = Kind.Second, place = new Vector3(1, 2, 3), ids = new[] { 4, 5 } };
@@ -121,6 +125,29 @@ namespace Game.Tests
             string line = WriteTable.ParseClass(Sample());
             Same(Sample(), ReadTable.Read<List<Row>>(line)[0]);
             Same(Sample(), ReadTable.Read<Dictionary<string, Row>>(line + "\n" + line)["箱子"]);
+        }
+
+        // A class field takes the columns of its own fields, a class inside it too.
+        [Fact]
+        public void NestedClassFieldsAreFilledFromTheirColumns()
+        {
+            string line = "箱子\t3\t标签\t9";
+            foreach (Outer row in new[] { ReadTable.Read<List<Outer>>(line)[0], ReadDict.Read<List<Outer>>(line)[0] })
+            {
+                Assert.Equal(3, row.inner.count);
+                Assert.Equal("标签", row.inner.leaf.label);
+                Assert.Equal(9, row.after);
+            }
+        }
+
+        // A list's row is its one cell; a dictionary's row is the key and the value.
+        [Fact]
+        public void ListsAndDictionariesOfPlainValuesReadTheirCells()
+        {
+            Assert.Equal(new List<string> { "甲", "乙" }, ReadTable.Read<List<string>>("甲\n乙"));
+            Assert.Equal(new[] { 4, 5 }, ReadTable.ReadArray<int>("4\n5"));
+            Assert.Equal(7, ReadTable.Read<Dictionary<string, int>>("a\t7")["a"]);
+            Assert.Equal(new List<string> { "甲" }, ReadDict.Read<List<string>>("甲"));
         }
 
         [Fact]
