@@ -76,7 +76,7 @@ public class DownProgressPanel : SingletonUI<DownProgressPanel>
         if (ready_down_bundles == null) { return; }
         for (int i = ready_down_bundles.Count - 1; i >= 0; i--)
         {
-            if (mCurrentDownThreadCount > GameConfig.gPlug_Conf.downthread_count)
+            if (mCurrentDownThreadCount >= GameConfig.gPlug_Conf.downthread_count)
             {
                 return;
             }
@@ -166,6 +166,7 @@ public class DownProgressPanel : SingletonUI<DownProgressPanel>
         downing_bundles.Remove(www);
         ready_down_bundles.Add(bundle);
         NetError();
+        www.Dispose();
     }
     /// <summary>
     /// 处理下载游戏资源列表

@@ -154,7 +154,8 @@ public class OpcodeManager : SingletonBehaviour<OpcodeManager> {
     /// </summary>
     void SendOperate_Fail(WWW www)
     {
-        OnFocusRecord(false);
+        /*发送时已加上退出代码,原样保存*/
+        PlayerPrefs.SetString("OperateCode", JsonUtility.ToJson(opcode_data));
         SingletonBehaviour<GlobalManager>.Instance.OnPlugRelease();
     }
 

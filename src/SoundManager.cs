@@ -86,7 +86,8 @@ public class SoundManager: SingletonBehaviour<SoundManager>
         }
         else
         {
-            ASource.Play((ulong)(ac.samples * delay));
+            // Play(ulong) takes its delay in samples at 44100 Hz
+            ASource.Play((ulong)(44100 * delay));
         }
     }
 
