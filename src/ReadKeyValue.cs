@@ -18,7 +18,7 @@ public class ReadKeyValue
 
     static void DecodingLine(Dictionary<string, string> key_value, string line)
     {
-        string[] s = line.Split('=');
+        string[] s = line.Split(new char[] { '=' }, 2);
         if (s.Length < 2) return;
         string key = s[0].Trim();
         string value = s[1].Trim();

@@ -129,8 +129,11 @@ public class ResourcesHelper
     public static string GetMd5(string name)
     {
         byte[] result = Encoding.UTF8.GetBytes(name);
-        MD5 md5 = MD5.Create();
-        byte[] output = md5.ComputeHash(result);
+        byte[] output;
+        using (MD5 md5 = MD5.Create())
+        {
+            output = md5.ComputeHash(result);
+        }
 
         // Create a new Stringbuilder to collect the bytes 
         // and create a string. 

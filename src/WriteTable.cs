@@ -78,9 +78,9 @@ public class WriteTable
     private static string ParseArray(Array array)
     {
         string result = string.Empty;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; array != null && i < array.Length; i++)
         {
-            result += array.GetValue(i).ToString() + (i < array.Length - 1 ? "," : "");
+            result += array.GetValue(i) + (i < array.Length - 1 ? "," : "");
         }
         return result + "\t";
     }

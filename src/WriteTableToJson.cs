@@ -79,16 +79,16 @@ public class WriteTableToJson
     private static string ParseArray(Array array)
     {
         string result = string.Empty;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; array != null && i < array.Length; i++)
         {
             object obj = array.GetValue(i);
-            if (obj.GetType().IsClass)
+            if (obj != null && obj.GetType().IsClass && !(obj is string))
             {
                 result += ParseClass<object>(obj) + "";
             }
             else
             {
-                result += obj.ToString() + "";
+                result += obj + "";
             }
             if (i < array.Length - 1)
             {
