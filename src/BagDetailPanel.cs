@@ -69,7 +69,7 @@ public class BagDetailPanel : MonoBehaviour
 	float itemUsefulLiftHeight;
 
 	/// <summary>
-	/// 丢弃按钮高度
+	/// 使用时间文本下移时扣除的高度(描述首行的行高)
 	/// </summary>
 	float dropHeight;
 
@@ -321,6 +321,7 @@ public class BagDetailPanel : MonoBehaviour
 	{
 		descTextHeight = itemDescText.preferredHeight;
 		lineHeight = itemDescText.fontSize;
+		dropHeight = lineHeight;
 
 		if (descTextHeight / lineHeight > 1) {
 			//重新定位文字位置

@@ -67,6 +67,9 @@ public class BagItemItem : MonoBehaviour
 	{
 		gameObject.SetActive (true);
 		backpack_data = _data;
+		for (int i = 0; i < goItemTags.Length; i++) {
+			goItemTags [i].SetActive (false);
+		}
 		goItemTags [backpack_data.state].SetActive (true);
 		if (backpack_data.articleQy > 1) {
 			goItemNum.SetActive (true);

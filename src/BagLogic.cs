@@ -252,7 +252,14 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 			jsondata_backpack_data _data = new jsondata_backpack_data();
 			_data.articleid = id;
 			_data.articleQy = num;
-			jsondataBag.GetBackpackByType (BagLogic.mBagDict[id].bag_type).backpacklist.Add(_data);
+			jsondata_backpack _backpack = jsondataBag.GetBackpackByType (BagLogic.mBagDict[id].bag_type);
+			if (_backpack == null) {
+				_backpack = new jsondata_backpack ();
+				_backpack.backpackType = BagLogic.mBagDict[id].bag_type;
+				_backpack.backpacklist = new List<jsondata_backpack_data> ();
+				jsondataBag.result.Add (_backpack);
+			}
+			_backpack.backpacklist.Add(_data);
 		}
 	}
 }

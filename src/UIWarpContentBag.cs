@@ -61,6 +61,14 @@ public class UIWarpContentBag : MonoBehaviour
         setDataCount(dataCount);
         scrollRect.onValueChanged.RemoveAllListeners();
         scrollRect.onValueChanged.AddListener(onValueChanged);
+        foreach (UIWarpContentItemBag item in listItem)
+        {
+            if (item != null) Destroy(item.gameObject);
+        }
+        foreach (UIWarpContentItemBag item in unUseItem)
+        {
+            if (item != null) Destroy(item.gameObject);
+        }
         unUseItem.Clear();
         listItem.Clear();
         setUpdateRectItem(0);

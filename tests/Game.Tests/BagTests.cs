@@ -66,6 +66,11 @@ namespace Game.Tests
             Assert.Contains("liuliangText \"40\"", Run("screen"));
             Touch(Bag + "BuyLiuliang");
             Assert.Contains("currencyText \"40\"", Run("idle", "screen"));
+            // The bag's phone-fee button below the open exchange lists the phone-fee goods alone.
+            Touch(Bag + "BuyHuafei");
+            screen = Run("idle", "screen");
+            Assert.Contains("textName \"50元话费\"", screen);
+            Assert.DoesNotContain("100M流量包", screen);
             NoExceptions();
         }
 
@@ -106,6 +111,16 @@ namespace Game.Tests
             Run("click mainui/NoticePanel/ok_btn", "click " + Shop + "list1/view/Content/00/buyButton", "idle");
             Assert.Equal("超过限购数量", Notice());
             Assert.Equal(new[] { 1, 20 }, new[] { Count("1003"), (int)Coins() });
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ABuyOfAKindThatTheBagListHasNoEntryForYetShowsItsSuccess()
+        {
+            // The server's bag list has no entry of the balls' kind (2) yet.
+            foreach (string id in new[] { "1001", "1002", "1003", "3001", "3002" }) Server.World["articles"].AsObject().Remove(id);
+            Run("idle", "click mainui/map_window_mainui/shopButon", "idle", "click " + Shop + "buyButton", "idle", "click " + Shop + "list1/view/Content/00/buyButton", "idle");
+            Assert.Contains("nameText \"大师球\"", Run("screen").Split("shopbuysuccesspanel")[1]);
             NoExceptions();
         }
 
