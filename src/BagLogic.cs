@@ -115,6 +115,7 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 					_uiType = _uiType + "up";
 				}
 			}
+			Destroy(_tmpObj);
 		}
         goBagDetail.GetComponent<BagDetailPanel>().Open(_uiType, bag, data);
 	}

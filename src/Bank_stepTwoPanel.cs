@@ -45,6 +45,7 @@ public class Bank_stepTwoPanel : SingletonBehaviour<Bank_stepTwoPanel>
     private void Error(HttpRespondData data)
     {
         Debug.LogError("run here");
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", _jihuo);
     }
 
     private void ExitPanel()

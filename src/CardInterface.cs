@@ -59,6 +59,10 @@ public class CardInterface : SingletonBehaviour<CardInterface>
                         return true;
                     }
                 }
+                else
+                {
+                    break;
+                }
             }
         }
         return false;

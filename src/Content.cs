@@ -80,6 +80,7 @@ public class Content : SingletonBehaviour<Content>
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", _00method);
     }
 
     public void ButtonLister()
@@ -142,6 +143,7 @@ public class Content : SingletonBehaviour<Content>
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", _01method);
     }
 
     public void _02method()
@@ -198,5 +200,6 @@ public class Content : SingletonBehaviour<Content>
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", _02method);
     }
 }

@@ -232,6 +232,7 @@ public class DuiHuanDetailPanel : SingletonUI<DuiHuanDetailPanel>
             }
         }
 
+        passstr = passstr.TrimEnd(';');
         print("msg str:"+ passstr);
 
         //发送/util/minusGogs

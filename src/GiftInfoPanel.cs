@@ -72,6 +72,10 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
                         return true;
                     }
                 }
+                else
+                {
+                    break;
+                }
             }
         }
         Debug.LogError("输入的文本内容不正确");
@@ -98,6 +102,7 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", apply);
     }
 
     private void closeApplyforPanel()
