@@ -295,6 +295,12 @@ public class BallEventManager : MonoBehaviour
                 }
             }
         }
+        // A release ends the drag, thrown or not, so a later drag that starts off the ball does not move it.
+        if (Input.touches[0].phase == TouchPhase.Ended)
+        {
+            IsClickBallFlag = false;
+            isLeaveScreen = false;
+        }
     }
     /// <summary>
     /// 进入突发

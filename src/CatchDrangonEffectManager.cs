@@ -152,7 +152,8 @@ public class CatchDrangonEffectManager :SingletonBehaviour<CatchDrangonEffectMan
     //目标的aim贴图暂停滚动
     public void PauseAimEf(GameObject target)
     {
-        _aimEf = target.transform.Find(aimEffect.name).gameObject;
+        Transform aim = aimEffect == null ? null : target.transform.Find(aimEffect.name);
+        _aimEf = aim == null ? null : aim.gameObject;
         if (_aimEf != null)
         {
             _aimEf.GetComponent<NcUvAnimation>().m_fScrollSpeedX = 0;
@@ -188,10 +189,10 @@ public class CatchDrangonEffectManager :SingletonBehaviour<CatchDrangonEffectMan
         {
             GameObject _aimEf = target.transform.Find(aimEffect.name).gameObject;
             aimState = _aimEf.GetComponent<NcUvAnimation>().m_fOffsetX;
-            string[] tempStr = aimState.ToString().Split('.');
+            string[] tempStr = aimState.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
             if (tempStr.Length > 1)
             {
-                aimState -= float.Parse(tempStr[0]);
+                aimState -= float.Parse(tempStr[0], System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

@@ -181,8 +181,8 @@ public class GyroController : MonoBehaviour {
 
     protected void Start()
     {
-        AttachGyro();
         Input.gyro.enabled = true;
+        AttachGyro();
     }
 
     protected void Update()

@@ -17,10 +17,12 @@ namespace UnityEngine
         public int tapCount { get; set; }
     }
 
+    // The sensor reads identity (lying flat) until it is enabled, as on a phone.
     public sealed class Gyroscope
     {
+        Quaternion m_Attitude = Quaternion.identity;
         public bool enabled { get; set; }
-        public Quaternion attitude { get; set; } = Quaternion.identity;
+        public Quaternion attitude { get { return enabled ? m_Attitude : Quaternion.identity; } set { m_Attitude = value; } }
     }
 
     public static class Input

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Player;
@@ -114,6 +115,42 @@ namespace Game.Tests
             Assert.Equal(9, Bag("1001"));
             Assert.Throws<System.ArgumentException>(() => Commands.Find("dragon"));
             NoExceptions();
+        }
+
+        // Without the aim's boost the great ball's rate (60 to 90) stays below this dragon's 91; a flick after the aim
+        // ring has turned for most of a second catches it, on a phone that writes a decimal comma as well.
+        [Fact]
+        public void AnAimedThrowCatchesWithTheAimsBoostOnADecimalCommaPhone()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Server.World["mapRoles"]["Wizard"][0]["capturedifficulty"] = 91;
+                Enter(101);
+                Assert.Contains("CatchSuccessPanel", Run("click mainui/CatchGamePanel/BallList/ball1", "drag 360 455 360 655 0.9", "wait 6", "idle", "screen"));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+
+        [Fact]
+        public void ATapOnTheBallThenADragElsewhereThrowsNothing()
+        {
+            Enter(101);
+            Run("touch 360 455", "drag 100 300 100 500 0.1", "wait 3", "idle");
+            Assert.True(InHand("ball_normal"));
+            Assert.Equal(10, Bag("1001"));
+            NoExceptions();
+        }
+
+        // The heading at which the phone is held when the game starts is the game's forward.
+        [Fact]
+        public void ThePhoneTurnedAtTheStartLooksAheadInTheGame()
+        {
+            Run("gyro 60 -90 -90");
+            Enter(101, false);
+            Run("wait 1");
+            Assert.Equal(0f, Camera.main.transform.forward.x, 2);
         }
 
         [Fact]
