@@ -173,6 +173,8 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 				sendEnvelopFlag = true;
 				checkHongBaoState (1);
 			}
+		} else {
+			SingletonUI<NoticePanel>.Instance.Open (findEnvelop.msg, GetFindEnvelop);
 		}
 	}
 	private void SendFindEnvelopFaild(HttpRespondData respond){
@@ -417,7 +419,7 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// <param name="award">Award.</param>
 	public void OpenAward(jsondata_award award)
 	{
-		if (award.flag == "1") {
+		if (award.flag == "1" && mAward.ContainsKey (award.result.prizeId)) {
 			Data_Award dataAward = mAward [award.result.prizeId];
 			prizeId = award.result.prizeId;
 			Debug.Log ("dataaward:desc:"+dataAward.award_desc

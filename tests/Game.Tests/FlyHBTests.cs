@@ -132,6 +132,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APrizeOfNoIdInTheTableShowsNoPrizeAndThrowsNothing()
+        {
+            OnlyEnvelope(0);
+            Enter();
+            Open("flyhb0");
+            Assert.False(Exists("mainui/prizepanel"));
+            NoExceptions();
+        }
+
+        [Fact]
         public void NetworkErrorsShowTheNoticeWhoseRetryCarriesOn()
         {
             Server.Unanswered.Add("/util/findEnvelopMsg");
