@@ -27,11 +27,13 @@ public class ScanMainLogic : MonoBehaviour {
     }
     private void Update()
     {
+#if UNITY_EDITOR
         //TEST
         if (Input.GetKeyDown(KeyCode.A))
         {
             StartGetTreasureAward(31002);
         }
+#endif
     }
 
     void InitUI()
@@ -152,7 +154,7 @@ public class ScanMainLogic : MonoBehaviour {
             Debug.Log("返回错误"+respond.respond);
 
             jsondata_getCreature redata = new jsondata_getCreature();
-            redata.flag = "1";
+            redata.flag = "0";
             redata.msg = string.Empty;
             redata.result = new List<jsondata_getCreature_data>();
             jsondata_getCreature_data item = new jsondata_getCreature_data();

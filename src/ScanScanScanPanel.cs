@@ -50,6 +50,7 @@ public class ScanScanScanPanel : MonoBehaviour {
         {
             Destroy(item);
         }
+        this.awardList.Clear();
 
         AwardPanel.SetActive(false);
 

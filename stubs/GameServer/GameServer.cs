@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -29,6 +30,8 @@ namespace GameServer
         public int Port { get; private set; }
         /// <summary>Paths (or "*") for which the server takes the request and closes the connection without an answer.</summary>
         public readonly HashSet<string> Unanswered = new HashSet<string>();
+        /// <summary>Paths for which the server answers with an empty body.</summary>
+        public readonly HashSet<string> Empty = new HashSet<string>();
 
         readonly string m_WorldFile;
 
@@ -48,6 +51,7 @@ namespace GameServer
             {
                 World = JsonNode.Parse(File.ReadAllText(m_WorldFile)).AsObject();
                 Unanswered.Clear();
+                Empty.Clear();
             }
         }
 
@@ -84,7 +88,7 @@ namespace GameServer
                         foreach (string path in Unanswered)
                             if (path == "*" || req.Path.EndsWith(path, StringComparison.Ordinal)) return;
                     Reply reply;
-                    lock (m_Lock) reply = Answer(req);
+                    lock (m_Lock) reply = Empty.Any(p => req.Path.EndsWith(p, StringComparison.Ordinal)) ? new Reply() : Answer(req);
                     byte[] body = reply.Body;
                     string head = "HTTP/1.1 " + reply.Status + (reply.Status == 200 ? " OK" : " Error") + "\r\nContent-Type: " + reply.ContentType
                         + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n";

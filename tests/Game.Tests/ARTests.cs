@@ -99,7 +99,8 @@ namespace Game.Tests
         [Fact]
         public void TreasureFoundAndTappedIsAwardedOnceAndAFailedAwardAsksToRetry()
         {
-            Run("idle", "click mainui/map_window_mainui/scanGameButton", "idle", "idle");
+            Run("idle", "click mainui/map_window_mainui/scanGameButton", "idle", "idle", "key A", "idle");
+            Assert.Null(Server.World["userPrefs"]["20001"]);
             Run("target treasure01.jpg found");
             Assert.False(Shown(ScanUI + "ScanPanel"));
             string award = Run("click treasurecoin", "idle", "screen");
@@ -114,8 +115,13 @@ namespace Game.Tests
             Assert.Equal("奖励获取失败，请重试", Notice());
             Assert.Null(Server.World["userPrefs"]["20001"]["31002"]);
 
-            // The retry of the second treasure awards its gems once.
+            // An empty reply is no award either; the retry of the second treasure awards its gems once.
             Server.Unanswered.Clear();
+            Server.Empty.Add("/util/getCreature");
+            Run("click mainui/NoticePanel/ok_btn", "click treasuregem", "idle");
+            Assert.Equal("奖励获取失败，请重试", Notice());
+            Assert.Null(Server.World["userPrefs"]["20001"]["31002"]);
+            Server.Empty.Clear();
             award = Run("click mainui/NoticePanel/ok_btn", "click treasuregem", "idle", "screen");
             Assert.Contains("icon <gem>\n          num \"3\"\n          itemName \"宝石\"", award.Replace("\r", ""));
             Assert.Contains(Server.World["bag"]["20001"].AsArray(), i => (string)i["articleid"] == "5002" && (int)i["articleQy"] == 3);
