@@ -26,6 +26,7 @@ public class map_window_tip : InstanceUI<map_window_tip>
             if (name == null)
             {
                 UIManager.CloseUI(this.gameObject);
+                return;
             }
             GameObject temp = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, "prefab/ui/", name);
 

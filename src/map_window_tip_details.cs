@@ -37,7 +37,6 @@ public class map_window_tip_details : InstanceUI<map_window_tip_details>
             if (id == 3)
             {
                 garteria();
-                exit_panle();
                 break;
             }
             if (_details.id == id)

@@ -72,6 +72,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBankNoticeTappedBeforeTheBoxRoleIsOnTheMapWaitsForIt()
+        {
+            Server.World["notifications"]["20001"] = JsonNode.Parse("[3]");
+            JsonArray roles = Server.World["mapRoles"]["flyhb"].AsArray();
+            JsonNode box = roles[roles.Count - 1];  // baoxiang
+            roles.Remove(box);
+            // The box is back from the roles' next refresh on, 10 s after this one.
+            bool refreshed = false;
+            System.Action<string> logged = line => refreshed |= line.Contains("wizardRequest");
+            Server.Logged += logged;
+            try { for (int i = 0; i < 2000 && !refreshed; i++) Run("frames 1"); }
+            finally { Server.Logged -= logged; }
+            roles.Add(box);
+
+            string screen = Run("wait 5", "click " + UI + "map_window_tip/banner_view/map_window_tip_banner_garteria", "wait 8", "idle", "screen");
+            Assert.Contains("bank_cardinterface", screen);
+            Assert.DoesNotContain("map_window_tip_details", screen);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ANoticeOfAnUnknownActivityClosesTheNotices()
+        {
+            Server.World["notifications"]["20001"] = JsonNode.Parse("[4]");
+            Assert.DoesNotContain("map_window_tip", Run("idle", "screen"));
+            NoExceptions();
+        }
+
+        [Fact]
         public void ActivitiesAreListedNearestFirstAndJoinTapsTheActivitysRole()
         {
             string screen = Run("idle", "click " + UI + "map_window_mainui/activityButton", "idle", "screen");
