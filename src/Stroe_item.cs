@@ -40,7 +40,8 @@ public class Stroe_item : MonoBehaviour
     }
     void error(HttpRespondData data) 
     { 
-    
+        SingletonUI<LoadingPanel>.Instance.Close();
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!");
     }
 
 

@@ -132,13 +132,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMallRoleListsTheStoresAndAStoresDetailReplacesTheList()
+        public void TheMallRoleListsTheStoresAndAStoresDetailReplacesTheListOrALostOneSaysSo()
         {
             string screen = Run("idle", "click " + Roles + "mall", "idle", "screen");
             Assert.Contains("Text \"火锅店\"", screen);
             Assert.Contains("Text \"电影院\"", screen);
 
+            Server.Unanswered.Add("/game/mallDetail");
             screen = Run("click mainui/store_panel/Content/store_item(Clone)", "idle", "screen");
+            Assert.Equal("网络异常,请检查网络,重试!", Notice());
+            Assert.Contains("LoadingPanel [hidden]", screen);
+            Server.Unanswered.Clear();
+
+            screen = Run("click mainui/NoticePanel/ok_btn", "click mainui/store_panel/Content/store_item(Clone)", "idle", "screen");
             Assert.DoesNotContain("store_panel", screen);
             Assert.Contains("describeinfo \"凭券享火锅八折\"", screen);
             Assert.Contains("timeinfo \"2018.01.01-2018.12.31\"", screen);
