@@ -36,7 +36,8 @@ public class WheelBtnLogic : SingletonBehaviour<WheelBtnLogic>
 
     void AskUserItem_TimeFaild(HttpRespondData data)
     {
-
+        SingletonUI<LoadingPanel>.Instance.Close();
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!");
     }
 
 }

@@ -30,7 +30,7 @@ public class WheelServerModule : SingletonBehaviour<WheelServerModule>
 
     void AskRewardInterfaceError(HttpRespondData data)
     {
-
+        SingletonBehaviour<UIManager>.Instance.OpenUI<ServerError>("map_wheel_spinthewheel_servererror", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
     }
 
     //请求兑换口令
@@ -67,7 +67,8 @@ public class WheelServerModule : SingletonBehaviour<WheelServerModule>
 
     void AskCommandInterfaceError(HttpRespondData data)
     {
-
+        SingletonUI<LoadingPanel>.Instance.Close();
+        SingletonBehaviour<UIManager>.Instance.OpenUI<ServerError>("map_wheel_spinthewheel_servererror", ResourceSource.lobby, Anchor.Full_Screen, UILayer.Top, false);
     }
 
     void DelayDestory()

@@ -186,6 +186,24 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void TheWheelsRequestsLostOnTheNetworkCloseTheLoadingPanelAndSaySo()
+        {
+            Run("idle");
+            Server.Unanswered.Add("/game/spinWheel");
+            string screen = Run("click " + UI + "map_window_mainui/spinTheWheel", "idle", "screen");
+            Assert.Equal("网络异常,请检查网络,重试!", Notice());
+            Assert.Contains("LoadingPanel [hidden]", screen);
+
+            Server.Unanswered.Clear();
+            Run("click " + UI + "NoticePanel/ok_btn", "click " + UI + "map_window_mainui/spinTheWheel", "idle");
+            Server.Unanswered.Add("/game/code");
+            screen = Run("type " + Wheel + "command XMAS2026", "click " + Wheel + "command/okBtn", "idle", "screen");
+            Assert.Contains("map_wheel_spinthewheel_servererror", screen);
+            Assert.Contains("LoadingPanel [hidden]", screen);
+            Assert.Contains("time \"剩余抽奖次数 2 次\"", screen);
+        }
+
         static AudioSource Music() { return SingletonBehaviour<SoundManager>.Instance.mMusics[0]; }
 
         [Fact]
