@@ -10,8 +10,10 @@ public class Location_Android : Location
     public override void OnInit(Transform trans)
     {
         base.OnInit(trans);
-        AndroidJavaClass manager1 = new AndroidJavaClass("com.mmar.location.ARLocationManager");
-        mNativeObject = manager1.CallStatic<AndroidJavaObject>("getInstance");
+        using (AndroidJavaClass manager1 = new AndroidJavaClass("com.mmar.location.ARLocationManager"))
+        {
+            mNativeObject = manager1.CallStatic<AndroidJavaObject>("getInstance");
+        }
         mNativeObject.Call("onInit", trans.name);
     }
 

@@ -32,7 +32,7 @@ public class MapNative_Android : MapNative
         mMapCamera = new AndroidJavaClass("com.amap.api.maps.CameraUpdateFactory");
 
         mMap = mMapClass.CallStatic<AndroidJavaObject>("getInstance");
-        mMapView = mMap.Call<AndroidJavaObject>("Init", mAndroidContext, 45f, 0f, 18);
+        mMapView = mMap.Call<AndroidJavaObject>("Init", mAndroidContext, (float)cameraDegree, (float)mapRotationDegree, zoom);
         mMapProjection = mMapView.Call<AndroidJavaObject>("getProjection");
 
         InitMap();
@@ -54,27 +54,35 @@ public class MapNative_Android : MapNative
     //Camera degree
     public override float GetRotationMapCamera()
     {
-        AndroidJavaObject cameraPosition = GetCameraPosition();
-        return cameraPosition.Get<float>("tilt");
+        using (AndroidJavaObject cameraPosition = GetCameraPosition())
+        {
+            return cameraPosition.Get<float>("tilt");
+        }
     }
 
     public override void RotationMapCamera(float degree)
     {
-        AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("changeTilt", degree);
-        MoveMapCamera(cameraPos);
+        using (AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("changeTilt", degree))
+        {
+            MoveMapCamera(cameraPos);
+        }
     }
 
     //Rotation degree
     public override float GetRotationMap()
     {
-        AndroidJavaObject cameraPosition = GetCameraPosition();
-        return cameraPosition.Get<float>("bearing");
+        using (AndroidJavaObject cameraPosition = GetCameraPosition())
+        {
+            return cameraPosition.Get<float>("bearing");
+        }
     }
 
     public override void RotationMap(float degree)
     {
-        AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("changeBearing", degree);
-        MoveMapCamera(cameraPos);
+        using (AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("changeBearing", degree))
+        {
+            MoveMapCamera(cameraPos);
+        }
     }
 
     //Move
@@ -97,15 +105,19 @@ public class MapNative_Android : MapNative
 
     public override void MoveMap(float xPixel, float yPixel)
     {
-        AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("scrollBy", xPixel, yPixel);
-        MoveMapCamera(cameraPos);
+        using (AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("scrollBy", xPixel, yPixel))
+        {
+            MoveMapCamera(cameraPos);
+        }
     }
 
     //Zoom
     public override void ZoomMap(float amount)
     {
-        AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("zoomBy", amount);
-        MoveMapCamera(cameraPos);
+        using (AndroidJavaObject cameraPos = mMapCamera.CallStatic<AndroidJavaObject>("zoomBy", amount))
+        {
+            MoveMapCamera(cameraPos);
+        }
     }
 
     public override void ZoomMap(float amount, int px, int py)
