@@ -77,5 +77,6 @@ public class MapRender : MonoBehaviour
         {
             RenderTexture.active = null;
         }
+        Destroy(mMapTexture);
     }
 }

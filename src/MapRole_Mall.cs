@@ -49,6 +49,7 @@ public class MapRole_Mall : MapRoleTemp<MapRoleInfo_Shop> {
     {
         
         SingletonUI<LoadingPanel>.Instance.Close();
+        SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!");
     }
 
 }

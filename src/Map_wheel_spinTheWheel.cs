@@ -60,10 +60,10 @@ public class Map_wheel_spinTheWheel : SingletonBehaviour<Map_wheel_spinTheWheel>
 
     void StartGame()
     {   //动画
-        anglePerItem = 360 / itemNum;
+        anglePerItem = 360f / itemNum;
        
 
-        if (itme.Count <= 0)
+        if (itme.Count <= 0 || itemNum <= 0)
             return;
 
         m_item = itme[flag];
@@ -89,12 +89,12 @@ public class Map_wheel_spinTheWheel : SingletonBehaviour<Map_wheel_spinTheWheel>
         while (timer < animatorTimer)
         {
             float angle = maxAngle * animatorCurve.Evaluate(timer / animatorTimer);
-            wheelImage.transform.eulerAngles = new Vector3(0, 0, angle + startAngle + 360 / (itemNum * 2));    //具体到什么角度停止
+            wheelImage.transform.eulerAngles = new Vector3(0, 0, angle + startAngle + 360f / (itemNum * 2));    //具体到什么角度停止
             timer += Time.deltaTime;
             yield return 0;
         }
         timer = 0;
-        wheelImage.transform.eulerAngles = new Vector3(0, 0, (maxAngle + startAngle + 360 / (itemNum * 2)));   //具体到什么角度停止
+        wheelImage.transform.eulerAngles = new Vector3(0, 0, (maxAngle + startAngle + 360f / (itemNum * 2)));   //具体到什么角度停止
 
         startBtn.enabled = true;
     }

@@ -148,6 +148,10 @@ public class ShopBuyItem : MonoBehaviour {
             UnityEngine.Debug.LogError("result.result" + parse.result);
             SingletonBehaviour<WebManager>.Instance.Open(parse.result, true);
         }
+        else
+        {
+            SingletonUI<NoticePanel>.Instance.Open(parse.msg, SingletonUI<NoticePanel>.Instance.Close);
+        }
     }
 
     void MessageUseError(HttpRespondData respond)
