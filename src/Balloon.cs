@@ -29,11 +29,11 @@ public class Balloon : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit))
             {
-                if (hit.collider.transform.parent.transform.parent.name.Equals(this.gameObject.name))
+                if (hit.collider.transform.parent != null && hit.collider.transform.parent.parent != null && hit.collider.transform.parent.transform.parent.name.Equals(this.gameObject.name))
                 {
                     ShowEffect();
                 }
-                if (isSpecial&&hit.collider.transform.parent.name.Equals(this.gameObject.name))
+                if (isSpecial&&hit.collider.transform.parent != null&&hit.collider.transform.parent.name.Equals(this.gameObject.name))
                 {
                     ShowEffect();
                 }

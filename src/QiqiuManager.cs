@@ -157,7 +157,7 @@ public class QiqiuManager : MonoBehaviour
             QiqiuUtils.timeCount--;
             if (QiqiuUtils.timeCount > 0)
             {
-                while (balloonIndex <= (QiqiuUtils.qiqiuConfig.oneSecondsCount + ((30 + QiqiuUtils.addTimeCount) - QiqiuUtils.timeCount) * QiqiuUtils.qiqiuConfig.oneSecondsCount))
+                while (balloonIndex <= (QiqiuUtils.qiqiuConfig.oneSecondsCount + ((QiqiuUtils.qiqiuConfig.timeCount + QiqiuUtils.addTimeCount) - QiqiuUtils.timeCount) * QiqiuUtils.qiqiuConfig.oneSecondsCount))
                 {
                     ShowBalloon("balloon" + balloonIndex, 1, balloonIndex % 6);
                     balloonIndex = balloonIndex + 1;
@@ -253,7 +253,7 @@ public class QiqiuManager : MonoBehaviour
         InstanceUI<EndGamePanel>.Instance.ShowBg();
         Debug.Log("Qiqiu CheckAwardOK " + text);
         jsondata_qiqiu_checkaward jsondata_qiqiu_checkaward = JsonUtility.FromJson<jsondata_qiqiu_checkaward>(text);
-        if (jsondata_qiqiu_checkaward.flag == "1")
+        if (jsondata_qiqiu_checkaward.flag == "1" && this.GetAwardByItem(jsondata_qiqiu_checkaward.result.prizeId) != null)
         {
             Data_QiqiuAward data_QiqiuAward = this.GetAwardByItem(jsondata_qiqiu_checkaward.result.prizeId);
             if (data_QiqiuAward != null)

@@ -74,6 +74,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARoundOfAnotherConfiguredLengthBringsItsBalloonsEachSecond()
+        {
+            Run("idle");
+            SingletonBehaviour<GloSceneManager>.Instance.EnterScene(JsonUtility.FromJson<MapRole_qiqiu>(Server.World["mapRoles"]["qiqiu"][0].ToJsonString()), SceneType.Game);
+            Run("idle");
+            QiqiuUtils.qiqiuConfig.timeCount = 40;
+            Run("gyro 90 0 0", "click qiqiuui/GameIntroPanel/Intro/StartButton", "wait 3.1");
+            Assert.Equal("计分：0 计时：40", Hud);
+            Assert.Equal(5, Balloons.childCount);
+            Run("wait 1");
+            Assert.Equal(10, Balloons.childCount);
+            NoExceptions();
+        }
+
+        [Fact]
         public void EachBubbleAddsTimeAndBalloonsKeepComingAfterTheSecond()
         {
             EnterAndStart();
@@ -175,6 +190,19 @@ namespace Game.Tests
             Run("click qiqiuui/EndGamePanel/Rank/QuitButton", "click qiqiuui/EndGamePanel/End/TryAgainButton", "wait 44", "idle");
             Assert.DoesNotContain("qiqiu_award", Run("screen"));
             Assert.Empty(Server.World["qiqiu"]["claimed"].AsArray());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void APrizeMissingFromTheGamesTableStillShowsTheScore()
+        {
+            Prize11["prizeId"] = 13;
+            Prize11["minScore"] = 0;
+            EnterAndStart();
+            string screen = Run("wait 40", "idle", "screen").Replace("\r", "");
+            Assert.DoesNotContain("    Bg\n", screen);
+            Assert.Contains("    End\n      ScoreText \"0\"\n      TryAgainButton [button]", screen);
+            Assert.Equal(0, (int)Server.World["qiqiu"]["scores"]["Mould1"].AsArray().Single(r => (string)r["customerId"] == "20001")["score"]);
             NoExceptions();
         }
 
