@@ -21,7 +21,7 @@ public abstract class Jump_Panelabstract : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             escOnClick();
         }

@@ -26,7 +26,7 @@ public class Jump_panel_over : Jump_PnaelBtnabstract {
         ARTog.isOn = Jump_GameManager.Instance.sceneMouldComponent.isARScene;
 
         //判断奖励
-        StopCoroutine(scoreAnimation());
+        StopCoroutine("scoreAnimation");
         Jump_GameManager.Instance.awardComponent.UpdataAward(showAward);
 
         // Only a strictly higher score counts as a record. The isRefashScore flag set here makes
@@ -41,7 +41,7 @@ public class Jump_panel_over : Jump_PnaelBtnabstract {
             scoreHistorText.text = "历史记录: " + Jump_GameManager.Instance.HistoryScore;
         }
 
-        StartCoroutine(scoreAnimation());
+        StartCoroutine("scoreAnimation");
     }
 
     IEnumerator scoreAnimation() {

@@ -34,11 +34,11 @@ public class Jump_panel_rank_userInfo : MonoBehaviour {
         // For example, 12345678901 masked becomes "123 xxxx 8901" and unmasked becomes "123 4567
         // 8901". Ids of any other length are shown as they are.
         if (text.Length == 11 && encodePhone != false) {
-            text = text.Replace(text.Substring(3, 4), " xxxx ");
+            text = text.Substring(0, 3) + " xxxx " + text.Substring(7);
         }
         else if (text.Length == 11) {
             string replace = text.Substring(3, 4);
-            text = text.Replace(replace, string.Format(" {0} ", replace));
+            text = text.Substring(0, 3) + string.Format(" {0} ", replace) + text.Substring(7);
         }
 
         rankPhone.text = text;
