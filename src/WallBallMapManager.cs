@@ -159,7 +159,11 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         for(int i = 0;i < mFallTiles.Count; ++i)
         {
             mFallTiles[i].transform.gameObject.SetActive(false);
-            mCacheTiles.Enqueue(mFallTiles[i]);
+            if ((mFallTiles[i] is wallball_goods_startway) == false
+                && (mFallTiles[i] is wallball_goods_reviveway) == false)
+            {
+                mCacheTiles.Enqueue(mFallTiles[i]);
+            }
         }
 
         mFallTiles.Clear();

@@ -185,7 +185,7 @@ public class Wallball_windows_summon_grid: MonoBehaviour
         if (is_lotto)
         {
             SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0.5f);
-            SingletonBehaviour<MessageManager>.Instance.HttpSend("/ball/Ball_lottery?customerId", award_rsspond, null, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
+            SingletonBehaviour<MessageManager>.Instance.HttpSend("/ball/Ball_lottery?customerId", award_rsspond, award_result_err, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
 
             this.GetComponent<UnityEngine.UI.Button>().enabled = false;
             grid_panel.SetBool("award", true);
@@ -207,6 +207,7 @@ public class Wallball_windows_summon_grid: MonoBehaviour
 
     public void award_result_err(HttpRespondData respond)
     {
+        SingletonUI<LoadingPanel>.Instance.Close();
         SingletonUI<NoticePanel>.Instance.Open("抽奖失败");
     }
 

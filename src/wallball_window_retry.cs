@@ -83,6 +83,7 @@ public class wallball_window_retry : InstanceUI<wallball_window_retry>
 
     private void RequestRetryError(HttpRespondData respond)
     {
+        SingletonUI<LoadingPanel>.Instance.Close();
         SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!",() => {
             
             SingletonUI<NoticePanel>.Instance.Close();

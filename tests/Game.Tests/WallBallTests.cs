@@ -133,7 +133,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithoutEnoughCoinsTheReviveIsRefusedAndTheRunEnds()
+        public void ARevivePaidWhileTheStartTileStillFallsKeepsItOffTheWay()
+        {
+            Enter();
+            Run("click " + Start + "playButton", "frames 60");
+            while (InstanceUI<wallball_window_retry>.Instance == null) Run("frames 1");
+            Run("frames 2", "click " + Retry + "retryButton", "idle");
+            Steer(600);
+            Assert.True(m_Left > 16, m_Left.ToString());
+            Assert.DoesNotContain("wallball_goods_startway", Screen());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void AnUnansweredReviveOrTooFewCoinsRefuseItAndTheRunEnds()
         {
             Server.World["currencies"]["20001"]["3"] = 5;
             Enter();
@@ -142,6 +155,12 @@ namespace Game.Tests
             string screen = Run("idle", "screen");
             Assert.Contains("webInfoText \"活动详情见 wallball.cn\\n每局最多复活2次\"", screen);
             Assert.Contains("web: http://www.example.com/wallball/coins.html", Run("click " + Retry + "webButton", "idle", "screen"));
+            Server.Unanswered.Add("/ball/Ball_resurrection");
+            screen = Run("click " + Retry + "retryButton", "idle", "screen");
+            Assert.Contains("LoadingPanel [hidden]", screen);
+            Assert.Contains("NoticePanel\n    Text \"网络异常,请检查网络,重试!\"", screen);
+            Server.Unanswered.Clear();
+            Run("click mainui/NoticePanel/ok_btn");
 
             Assert.Contains("NoticePanel\n    Text \"金币数量不足!\"", Run("click " + Retry + "retryButton", "idle", "screen"));
             Assert.Equal(5, Coins);
@@ -223,6 +242,12 @@ namespace Game.Tests
             Me["shards"] = new JsonArray(1, 1, 1, 1, 1, 1, 1, 1, 1);
             Run("click mainui/NoticePanel/ok_btn", "click mainui/wallball_window_summon/exit_btn", "idle", "click " + Start + "summitButton", "idle");
             Assert.Equal("NoticePanel [hidden]", Screen().Split('\n').Select(l => l.Trim()).First(l => l.StartsWith("NoticePanel")));
+            Server.Unanswered.Add("/ball/Ball_lottery");
+            screen = Run("click mainui/wallball_window_summon/summon_panel/grid", "idle", "screen");
+            Assert.Contains("LoadingPanel [hidden]", screen);
+            Assert.Contains("NoticePanel\n    Text \"抽奖失败\"", screen);
+            Server.Unanswered.Clear();
+            Run("click mainui/NoticePanel/ok_btn", "click mainui/wallball_window_summon/exit_btn", "idle", "click " + Start + "summitButton", "idle");
             screen = Run("click mainui/wallball_window_summon/summon_panel/grid", "idle", "screen");
             Assert.Contains("Text \"恭喜您抽中\\n\\n10元话费券\"", screen);
             Assert.Equal(0, Me["shards"].AsArray().Count(s => (int)s == 1));
