@@ -17,7 +17,7 @@ public class Click_Test : MonoBehaviour {
 	
 	}
 
-    void mouseDown()
+    void OnMouseDown()
     {
         Debug.Log("点击方块！！！");
     }

@@ -77,6 +77,10 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
     void CreatCloud() {
         if (cloudPos != null)
         {
+            for (int i = 0; i < cloudPos.transform.childCount; ++i)
+            {
+                GameObject.Destroy(cloudPos.transform.GetChild(i).gameObject);
+            }
             GameObject cloud= SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/effect/"
                     , "clouds");
 

@@ -64,6 +64,10 @@ public class Wallball_window_summon_Manager : InstanceUI<Wallball_window_summon_
             {
                 start_summon_panel(json_result);
             }
+            else
+            {
+                fault(respond);
+            }
         }
         catch(System.Exception E)
         {
