@@ -212,7 +212,7 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 		int temp ;
 		temp = UnityEngine.Random.seed;
 		UnityEngine.Random.seed = temp + 1;
-		UnityEngine.Random.InitState(temp);
+		UnityEngine.Random.InitState(temp + 1);
 
 		float randomRate = UnityEngine.Random.Range(0.0f,100.0f);
 

@@ -422,7 +422,7 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         float probality = diffcult / 15.0f;
         int seed = Random.seed;
         Random.seed = seed + 1;
-        Random.InitState(seed);
+        Random.InitState(seed + 1);
         float ft = Random.value;
         if(ft >= probality)
         {

@@ -88,6 +88,12 @@ namespace Game.Tests
             // every smalldoor (5) tiles a coin, every bigdoor (8) tiles a shard
             foreach (int i in new[] { 5, 10, 15, 20 }) Assert.Equal("wallball_award_coin", Award(tiles[i]));
             foreach (int i in new[] { 8, 16 }) Assert.Equal("wallball_award_piece", Award(tiles[i]));
+            // the way turns by chance, not only after seven tiles in a row: the steps between its turns
+            Vector3[] road = tiles.Skip(1).Select(t => t.localPosition).OrderBy(v => v.z - v.x).ToArray();
+            List<int> runs = new List<int> { 1 };
+            for (int i = 2; i < road.Length; i++)
+                if ((road[i].x == road[i - 1].x) == (road[i - 1].x == road[i - 2].x)) runs[runs.Count - 1]++; else runs.Add(1);
+            Assert.True(runs.Skip(1).Take(runs.Count - 2).Any(n => n > 1 && n < 7), string.Join(",", runs));
 
             Run("frames 59");
             Steer(600);
