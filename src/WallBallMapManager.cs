@@ -77,6 +77,10 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
     void CreatCloud() {
         if (cloudPos != null)
         {
+            for (int i = 0; i < cloudPos.transform.childCount; ++i)
+            {
+                GameObject.Destroy(cloudPos.transform.GetChild(i).gameObject);
+            }
             GameObject cloud= SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/effect/"
                     , "clouds");
 
@@ -159,7 +163,11 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         for(int i = 0;i < mFallTiles.Count; ++i)
         {
             mFallTiles[i].transform.gameObject.SetActive(false);
-            mCacheTiles.Enqueue(mFallTiles[i]);
+            if ((mFallTiles[i] is wallball_goods_startway) == false
+                && (mFallTiles[i] is wallball_goods_reviveway) == false)
+            {
+                mCacheTiles.Enqueue(mFallTiles[i]);
+            }
         }
 
         mFallTiles.Clear();
@@ -414,7 +422,7 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         float probality = diffcult / 15.0f;
         int seed = Random.seed;
         Random.seed = seed + 1;
-        Random.InitState(seed);
+        Random.InitState(seed + 1);
         float ft = Random.value;
         if(ft >= probality)
         {
