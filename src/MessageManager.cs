@@ -19,7 +19,7 @@ public class MessageManager : SingletonBehaviour<MessageManager>
         opTime = 0;
         FileTable.MoveStreamFileToCache("client.p12");
         x509c = new X509Certificate2(Application.temporaryCachePath + "/client.p12", "CLIENT_CERT_PASSWORD");
-        ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(RemoteCertificateValidationCallback);
+        ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
     }
     protected override void DoUpdate(float delta)
     {
@@ -242,7 +242,7 @@ public class MessageManager : SingletonBehaviour<MessageManager>
             }
         }
     }
-    private bool RemoteCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+    private bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
     {
         return sslPolicyErrors == SslPolicyErrors.None;
     }
