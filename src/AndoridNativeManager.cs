@@ -14,16 +14,16 @@ public class AndoridNativeManager : NativeManager
 
     protected override void SetUnityReceiver()
     {
-        mAndroidJO.Call("SetUnityReceiver", new object[] { this.gameObject.name });
+        mAndroidJO.Call("SetUnityReceiver", gameObject.name);
     }
 
     public override void QuitPlug(bool isExit = false)
     {
-        mAndroidJO.Call("QuitPlug",new object[] { isExit });
+        mAndroidJO.Call("QuitPlug",isExit);
     }
 
     public override void CallH5(string url)
     {
-        mAndroidJO.Call("CallH5", new object[] { url});
+        mAndroidJO.Call("CallH5", url);
     }
 }

@@ -16,7 +16,7 @@ public class IOSNativeManager : NativeManager
     protected override void SetUnityReceiver()
     {
 #if UNITY_IOS && !UNITY_EDITOR
-        IOS_SetUnityReceiver(this.gameObject.name);
+        IOS_SetUnityReceiver(gameObject.name);
 #endif
     }
 

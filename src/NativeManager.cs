@@ -3,7 +3,7 @@ using UnityEngine;
 public class NativeManager : SingletonBehaviour<NativeManager>{
     protected override void DoInit()
     {
-        this.SetUnityReceiver();
+        SetUnityReceiver();
     }
 
     protected virtual void SetUnityReceiver()

@@ -14,7 +14,7 @@ public class ServerError : SingletonBehaviour<ServerError>
     /// </summary>
     void OkEvent()
     {
-        UIManager.CloseUI(this.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 
 }

@@ -22,7 +22,7 @@ public class WebManager : SingletonBehaviour<WebManager>
         if (mUniWebObj == null)
         {
             mUniWebObj = new GameObject("Web");
-            mUniWebObj.transform.SetParent(this.transform);
+            mUniWebObj.transform.SetParent(transform);
         }
         if (mUniWebView == null)
         {
