@@ -72,8 +72,6 @@ public class GlobalManager : SingletonBehaviour<GlobalManager>
             });
     }
 
-    static System.Action fp;
-    static System.Action fq;
     /// <summary>
     /// 游戏结束以后处理内容(*** 退出游戏时执行 ***)
     /// </summary>
