@@ -93,9 +93,9 @@ public class DownProgressPanel : SingletonUI<DownProgressPanel>
             count += Convert.ToInt32(downover_bundles[i].bundle_size);
         }
         //正在下载的累计下载
-        foreach (WWW name in downing_bundles.Keys)
+        foreach (WWW www in downing_bundles.Keys)
         {
-            count += Mathf.FloorToInt(Convert.ToInt32(downing_bundles[name].bundle_size) * name.progress);
+            count += Mathf.FloorToInt(Convert.ToInt32(downing_bundles[www].bundle_size) * www.progress);
         }
 
         float percent = 0.0f;

@@ -112,8 +112,8 @@ public class LoadProgressPanel : SingletonUI<LoadProgressPanel>
                 continue;
             }
             mCurrentLoadCount++;
-            BundleRequest tmp = mLoad_Bundle_Requests[i];
-            mLoad_Bundle_Requests[i].call_back(tmp.data, tmp.request.assetBundle);
+            BundleRequest bundle_request = mLoad_Bundle_Requests[i];
+            mLoad_Bundle_Requests[i].call_back(bundle_request.data, bundle_request.request.assetBundle);
             mLoad_Bundle_Requests.RemoveAt(i);
         }
     }

@@ -42,8 +42,7 @@ public class ProgressPanel : SingletonUI<ProgressPanel>
 
 	protected override void DoUpdate (float delta)
     {
-        float mWidth = mImage.localScale.x;
-        SetProgressSize(Mathf.Lerp(mWidth, mprogress, delta * mLerpFactor));
+        SetProgressSize(Mathf.Lerp(mImage.localScale.x, mprogress, delta * mLerpFactor));
 	}
 
 	private void SetProgressSize(float width)
