@@ -48,18 +48,18 @@ namespace NodeCanvas.Tasks.Actions
         void NetResourceConfig_OK(WWW www)
         {
             gDownGameResourceList.Clear();
-            Dictionary<string, Data_Bundle> dic = ReadTable.Read<Dictionary<string, Data_Bundle>>(www.text);
+            Dictionary<string, Data_Bundle> net_bundles = ReadTable.Read<Dictionary<string, Data_Bundle>>(www.text);
             
             string local_path = ResourcesHelper.GetResourcePath(Source, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_name, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, "config.txt", ResourceLocation.Local_Bundle_Cache);
 
             string local_data = FileTable.ReadFile(local_path);
-            Dictionary<string, Data_Bundle> dic2 = ReadTable.Read<Dictionary<string, Data_Bundle>>(local_data);
+            Dictionary<string, Data_Bundle> local_bundles = ReadTable.Read<Dictionary<string, Data_Bundle>>(local_data);
             
-            foreach (var item in dic.Keys)
+            foreach (var item in net_bundles.Keys)
             {
-                if (!dic2.ContainsKey(item))
+                if (!local_bundles.ContainsKey(item))
                 {
-                    gDownGameResourceList.Add(dic[item]);
+                    gDownGameResourceList.Add(net_bundles[item]);
                 }
             }
             
