@@ -31,23 +31,23 @@ public class UIManager : SingletonBehaviour<UIManager>
         {
             return null;
         }
-        GameObject obj = null;
+        GameObject ui = null;
         if (typeof(T) == typeof(GameObject))
         {
-            obj = asset as GameObject;
+            ui = asset as GameObject;
         }
         else
         {
-            obj = (asset as Component).gameObject;
+            ui = (asset as Component).gameObject;
         }
         
         if (uilayer == UILayer.Top)
         {
-            AttachToManager(obj, anchor, mMainUI.transform.childCount - mBaseLayer);
+            AttachToManager(ui, anchor, mMainUI.transform.childCount - mBaseLayer);
         }
         else
         {
-            AttachToManager(obj, anchor, 0);
+            AttachToManager(ui, anchor, 0);
         }
         return asset;
     }
@@ -59,17 +59,17 @@ public class UIManager : SingletonBehaviour<UIManager>
         {
             return null;
         }
-        GameObject obj = null;
+        GameObject ui = null;
         if (typeof(T) == typeof(GameObject))
         {
-            obj = asset as GameObject;
+            ui = asset as GameObject;
         }
         else
         {
-            obj = (asset as Component).gameObject;
+            ui = (asset as Component).gameObject;
         }
 
-        AttachToManager(obj, anchor, uilayer);
+        AttachToManager(ui, anchor, uilayer);
 
         return asset;
     }
@@ -99,10 +99,10 @@ public class UIManager : SingletonBehaviour<UIManager>
         }
         if (mUIs.ContainsKey(name))
         {
-            GameObject obj = mUIs[name];
-            if (obj)
+            GameObject ui = mUIs[name];
+            if (ui)
             {
-                GameObject.Destroy(obj);
+                GameObject.Destroy(ui);
             }
             mUIs.Remove(name); 
             return;

@@ -81,14 +81,14 @@ public class WriteTableToJson
         string result = string.Empty;
         for (int i = 0; array != null && i < array.Length; i++)
         {
-            object obj = array.GetValue(i);
-            if (obj != null && obj.GetType().IsClass && !(obj is string))
+            object element = array.GetValue(i);
+            if (element != null && element.GetType().IsClass && !(element is string))
             {
-                result += ParseClass<object>(obj) + "";
+                result += ParseClass<object>(element) + "";
             }
             else
             {
-                result += obj + "";
+                result += element + "";
             }
             if (i < array.Length - 1)
             {
