@@ -194,8 +194,7 @@ public class ReadDict
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty)) return Vector2.zero;
         string[] splic = trimData.Replace('[', ' ').Replace(']', ' ').Split(',');
-        Vector2 temp = new Vector2(float.Parse(splic[0]), float.Parse(splic[1]));
-        return temp;
+        return new Vector2(float.Parse(splic[0]), float.Parse(splic[1]));
     }
 
     static object ParseVector3(Type t, string data)
@@ -204,8 +203,7 @@ public class ReadDict
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty)) return Vector3.zero;
         string[] splic = trimData.Replace('[', ' ').Replace(']', ' ').Split(',');
-        Vector3 temp = new Vector3(float.Parse(splic[0]), float.Parse(splic[1]), float.Parse(splic[2]));
-        return temp;
+        return new Vector3(float.Parse(splic[0]), float.Parse(splic[1]), float.Parse(splic[2]));
     }
 
     static object ParseArray(Type t, string data)
@@ -227,11 +225,9 @@ public class ReadDict
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty))
         {
-            var enumType = Activator.CreateInstance(t);
-            return enumType;
+            return Activator.CreateInstance(t);
         }
-        var enumInt = int.Parse(trimData);
-        return enumInt;
+        return int.Parse(trimData);
     }
 
 

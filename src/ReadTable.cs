@@ -182,9 +182,7 @@ public class ReadTable
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty)) return Vector2.zero;
         string[] splic = trimData.Replace('[', ' ').Replace(']', ' ').Split(',');
-        Vector2 temp = new Vector2(float.Parse(splic[0]), float.Parse(splic[1]));
-
-        return temp;
+        return new Vector2(float.Parse(splic[0]), float.Parse(splic[1]));
     }
 
     static object ParseVector3(Type t, string data)
@@ -193,9 +191,7 @@ public class ReadTable
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty)) return Vector3.zero;
         string[] splic = trimData.Replace('[', ' ').Replace(']', ' ').Split(',');
-        Vector3 temp = new Vector3(float.Parse(splic[0]), float.Parse(splic[1]), float.Parse(splic[2]));
-
-        return temp;
+        return new Vector3(float.Parse(splic[0]), float.Parse(splic[1]), float.Parse(splic[2]));
     }
 
 
@@ -220,11 +216,9 @@ public class ReadTable
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty))
         {
-            var enumType = Activator.CreateInstance(t);
-            return enumType;
+            return Activator.CreateInstance(t);
         }
-        var enumInt = int.Parse(trimData);
-        return enumInt;
+        return int.Parse(trimData);
     }
 
     static object ParseObject(Type t, string data)

@@ -77,9 +77,7 @@ public class ReadTableFromJson
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty)) return Vector3.zero;
         string[] splic = trimData.Split('|');
-        Vector3 temp = new Vector3(float.Parse(splic[0]), float.Parse(splic[1]), float.Parse(splic[2]));
-
-        return temp;
+        return new Vector3(float.Parse(splic[0]), float.Parse(splic[1]), float.Parse(splic[2]));
     }
 
 
@@ -104,11 +102,9 @@ public class ReadTableFromJson
         string trimData = data.Trim();
         if (trimData.Equals(string.Empty))
         {
-            var enumType = Activator.CreateInstance(t);
-            return enumType;
+            return Activator.CreateInstance(t);
         }
-        var enumInt = int.Parse(trimData);
-        return enumInt;
+        return int.Parse(trimData);
     }
 
     static object ParseObject(Type t, string data)
