@@ -128,11 +128,11 @@ public class ResourcesHelper
     /// <returns></returns>
     public static string GetMd5(string name)
     {
-        byte[] result = Encoding.UTF8.GetBytes(name);
+        byte[] input = Encoding.UTF8.GetBytes(name);
         byte[] output;
         using (MD5 md5 = MD5.Create())
         {
-            output = md5.ComputeHash(result);
+            output = md5.ComputeHash(input);
         }
 
         // Create a new Stringbuilder to collect the bytes 

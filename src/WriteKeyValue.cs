@@ -7,26 +7,25 @@ public class WriteKeyValue
 {
     public static void Write<T>(T data, string path)
     {
-        string values = GetValues(data);
-        FileTable.SaveFile(path, values);
+        FileTable.SaveFile(path, GetValues(data));
     }
 
-    static string GetValues<T>(T DATA)
+    static string GetValues<T>(T data)
     {
         Type t = typeof(T);
         Dictionary<string, string> key_value = new Dictionary<string, string>();
-        string CONTENT = string.Empty;
+        string content = string.Empty;
         BindingFlags flags = BindingFlags.GetField | BindingFlags.SetField | BindingFlags.Public | BindingFlags.Instance;
-        FieldInfo[] temp = t.GetFields(flags);
-        foreach (FieldInfo fie in temp)
+        FieldInfo[] fields = t.GetFields(flags);
+        foreach (FieldInfo fie in fields)
         {
             if (key_value.ContainsKey(fie.Name))
             {
                 continue;
             }
             if (fie.FieldType.IsPrimitive || fie.FieldType.Equals(typeof(string)))
-                CONTENT += fie.Name + "=" + fie.GetValue(DATA) + "\n";
+                content += fie.Name + "=" + fie.GetValue(data) + "\n";
         }
-        return CONTENT;
+        return content;
     }
 }
