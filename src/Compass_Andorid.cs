@@ -10,8 +10,8 @@ public class Compass_Andorid : Compass
     public override void OnInit(Transform trans)
     {
         base.OnInit(trans);
-        AndroidJavaClass manager1 = new AndroidJavaClass("com.mmar.compass.CompassManager");
-        mNativeObject = manager1.CallStatic<AndroidJavaObject>("getInstance");
+        AndroidJavaClass manager = new AndroidJavaClass("com.mmar.compass.CompassManager");
+        mNativeObject = manager.CallStatic<AndroidJavaObject>("getInstance");
         mNativeObject.Call("onInit", trans.name);
     }
 

@@ -48,24 +48,24 @@ public class LocationManager : SingletonBehaviour<LocationManager>
     //得到计算后的定位信息
     public void OnLocation(string location)
     {
-        LocationCoor tmp = gLocation;
+        LocationCoor lastLocation = gLocation;
 
         gLocation = JsonUtility.FromJson<LocationCoor>(location);
 
         if (gLocationDelegate != null)
         {
-            gLocationDelegate(tmp, gLocation);
+            gLocationDelegate(lastLocation, gLocation);
         }
     }
 
     //得到更新后的定位信息
     public void OnUpdateLocation(string location)
     {
-        LocationCoor tmp = gLocation;
+        LocationCoor lastLocation = gLocation;
         gLocation = JsonUtility.FromJson<LocationCoor>(location);
         if (gUpdateLocationDelegate!= null)
         {
-            gUpdateLocationDelegate(tmp, gLocation);
+            gUpdateLocationDelegate(lastLocation, gLocation);
         }
     }
 }

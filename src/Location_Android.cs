@@ -10,9 +10,9 @@ public class Location_Android : Location
     public override void OnInit(Transform trans)
     {
         base.OnInit(trans);
-        using (AndroidJavaClass manager1 = new AndroidJavaClass("com.mmar.location.ARLocationManager"))
+        using (AndroidJavaClass manager = new AndroidJavaClass("com.mmar.location.ARLocationManager"))
         {
-            mNativeObject = manager1.CallStatic<AndroidJavaObject>("getInstance");
+            mNativeObject = manager.CallStatic<AndroidJavaObject>("getInstance");
         }
         mNativeObject.Call("onInit", trans.name);
     }

@@ -21,12 +21,12 @@ public class MapNative_Android : MapNative
     public override void OnInit(Transform trans, int cameraDegree, int mapRotationDegree, int zoom)
     {
         base.OnInit(trans, cameraDegree, mapRotationDegree, zoom);
-        AndroidJavaClass classs = new AndroidJavaClass("com.alrano.map.MapManager");
-        mNativeObject = classs.CallStatic<AndroidJavaObject>("getInstance");
+        AndroidJavaClass managerClass = new AndroidJavaClass("com.alrano.map.MapManager");
+        mNativeObject = managerClass.CallStatic<AndroidJavaObject>("getInstance");
         mNativeObject.Call("onInit", trans.name);
 
-        AndroidJavaClass Obj_makeClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        mAndroidContext = Obj_makeClass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        mAndroidContext = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
         mMapClass = new AndroidJavaClass("com.amap.api.maps.UnityMap");
         mMapCamera = new AndroidJavaClass("com.amap.api.maps.CameraUpdateFactory");
@@ -132,8 +132,8 @@ public class MapNative_Android : MapNative
         UpdateProjection();
 
         LocationCoor location = new LocationCoor();
-        using (AndroidJavaObject Point = NewPoint(px, py))
-        using (AndroidJavaObject latLng = mMapProjection.Call<AndroidJavaObject>("fromScreenLocation", Point))
+        using (AndroidJavaObject point = NewPoint(px, py))
+        using (AndroidJavaObject latLng = mMapProjection.Call<AndroidJavaObject>("fromScreenLocation", point))
         {
             if (latLng != null)
             {
