@@ -237,8 +237,8 @@ public class ShopBuyItem : MonoBehaviour {
     /// <param name="textureName"></param>
     void SetIcon(string textureName)
     {
-        Texture2D t2 = SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.lobby, "icon/", textureName);
-        if (t2 != null)
-            iconImage.sprite = Sprite.Create(t2, new Rect(0, 0, t2.width, t2.height), new Vector2(0, 0));
+        Texture2D tex = SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.lobby, "icon/", textureName);
+        if (tex != null)
+            iconImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
     }
 }

@@ -113,19 +113,19 @@ using UnityEngine.UI;
             SingletonUI<LoadingPanel>.Instance.Close();
             string respond_data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
             Debug.Log("data" + respond_data);
-            jsondata_result jsondata_result = JsonUtility.FromJson<jsondata_result>(respond_data);
-            if (jsondata_result.flag == "1")
+            jsondata_result result = JsonUtility.FromJson<jsondata_result>(respond_data);
+            if (result.flag == "1")
             {
                 for (int i = 0; i < shopExchangeList.exchangeList.Count; i++)
                 {
                     InstanceBehaviour<BagLogic>.Instance.UpdateBackpackData(1, shopExchangeList.exchangeList[i].requireGoodsId, shopExchangeList.exchangeList[i].requireCount);
                 }
-                InstanceBehaviour<BagLogic>.Instance.UpdateBackpackData(2, shopExchangeList.exchangeGoodsId, shopExchangeList.exchangeCount);
+                InstanceBehaviour<BagLogic>.Instance.UpdateBackpackData(BagLogic.FillType.ServerOk, shopExchangeList.exchangeGoodsId, shopExchangeList.exchangeCount);
                 InstanceUI<ShopPanel>.Instance.Message_ShopUpdateList();
             }
             else
             {
-                SingletonUI<NoticePanel>.Instance.Open(jsondata_result.msg, SingletonUI<NoticePanel>.Instance.Close);
+                SingletonUI<NoticePanel>.Instance.Open(result.msg, SingletonUI<NoticePanel>.Instance.Close);
             }
         }
 

@@ -203,7 +203,7 @@ using UnityEngine.UI;
             string respond_data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
             BagLogic.jsondataBag = JsonUtility.FromJson<jsondata_bag>(respond_data);
 
-            this.StartCoroutine(Message_ShopList());
+            StartCoroutine(Message_ShopList());
         }
         private void MessageError(HttpRespondData respond)
         {
@@ -245,7 +245,7 @@ using UnityEngine.UI;
         {
             SingletonUI<LoadingPanel>.Instance.Open(string.Empty);
 
-            SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", MessageCustomJinShiOK, MessageCustomJinBiError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 7);
+            SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", MessageCustomJinShiOK, MessageCustomJinBiError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, (int)GoodsEnum.JingShi);
         }
 
         private void MessageCustomJinShiOK(HttpRespondData respond)
@@ -256,8 +256,8 @@ using UnityEngine.UI;
             string respond_data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
 
             print("jinbi:" + respond);
-            jsondata_currency jsondata_currency = JsonUtility.FromJson<jsondata_currency>(respond_data);
-            currGoldCount = jsondata_currency.result.numberCurrency;
+            jsondata_currency currency = JsonUtility.FromJson<jsondata_currency>(respond_data);
+            currGoldCount = currency.result.numberCurrency;
 
             SetGoldText(currGoldCount.ToString());
         }
@@ -280,8 +280,8 @@ using UnityEngine.UI;
             SingletonUI<LoadingPanel>.Instance.Close();
                string respond_data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
             Debug.Log("data "+respond_data);
-            jsondata_result jsondata_result = JsonUtility.FromJson<jsondata_result>(respond_data);
-            if (jsondata_result.flag == "1")
+            jsondata_result result = JsonUtility.FromJson<jsondata_result>(respond_data);
+            if (result.flag == "1")
             {
                 //增加金币
                 currGoldCount += InstanceBehaviour<ShopLogic>.Instance.GetAllPrice();
@@ -294,7 +294,7 @@ using UnityEngine.UI;
             }
             else
             {
-                SingletonUI<NoticePanel>.Instance.Open(jsondata_result.msg, SingletonUI<NoticePanel>.Instance.Close);
+                SingletonUI<NoticePanel>.Instance.Open(result.msg, SingletonUI<NoticePanel>.Instance.Close);
             }
 
         }

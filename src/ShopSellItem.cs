@@ -83,9 +83,9 @@ public class ShopSellItem:MonoBehaviour
     void MessageSellOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string Decrypt_Data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("data"+Decrypt_Data);
-        jsondata_result result = JsonUtility.FromJson<jsondata_result>(Decrypt_Data);
+        string data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("data"+data);
+        jsondata_result result = JsonUtility.FromJson<jsondata_result>(data);
         if (result.flag == "1")
         {
             ShopPanel.currGoldCount += sellData.acquire_price;
@@ -104,9 +104,9 @@ public class ShopSellItem:MonoBehaviour
         SingletonUI<NoticePanel>.Instance.Open("网络异常,请检查网络,重试!", Message_Sell);
     }
 
-    public void SetData(jsondata_shop_sell_data _data)
+    public void SetData(jsondata_shop_sell_data data)
     {
-        sellData = _data;
+        sellData = data;
         backpackData=InstanceBehaviour<BagLogic>.Instance.GetDataById(sellData.goods_id);
         if (backpackData != null)
         {
