@@ -58,8 +58,8 @@ public class LoginAwardPanel : InstanceUI<LoginAwardPanel>
         if (json.flag == "1")
         {
             //判断有没有一元风暴
-            map_window_wallBallEndActivityTip temp = SingletonBehaviour<UIManager>.Instance.OpenUI<map_window_wallBallEndActivityTip>("map_window_wallballendactivitytip", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
-            temp.init();
+            map_window_wallBallEndActivityTip tip = SingletonBehaviour<UIManager>.Instance.OpenUI<map_window_wallBallEndActivityTip>("map_window_wallballendactivitytip", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
+            tip.init();
         }
         else
         {

@@ -26,7 +26,7 @@ public class map_window_activity : InstanceUI<map_window_activity>
     /// <summary>
     /// UI上展示的列表ID和相应配表信息的字典
     /// </summary>
-    private Dictionary<int, ConfigData_Activity> dic;//配表中的活动信息 字典
+    private Dictionary<int, ConfigData_Activity> activityConfigs;//配表中的活动信息 字典
 
     void Start()
     {
@@ -63,18 +63,18 @@ public class map_window_activity : InstanceUI<map_window_activity>
         int index = 0;
         foreach (var info in infoList)
         {
-            if (dic.ContainsKey(info.id))
+            if (activityConfigs.ContainsKey(info.id))
             {
                 NoActivityTip.SetActive(false);
-                dic[info.id].distance = info.mi;//由于 infoList是按照距离排序，所以可以直接将距离信息保存到map中
+                activityConfigs[info.id].distance = info.mi;//由于 infoList是按照距离排序，所以可以直接将距离信息保存到map中
 
                 if (itemList.Count > index)
                 {
-                    itemList[index].GetComponent<map_window_activity_item>().InitData(dic[info.id]);
+                    itemList[index].GetComponent<map_window_activity_item>().InitData(activityConfigs[info.id]);
                 }
                 else
                 {
-                    AddActivitylItem(dic[info.id]);
+                    AddActivitylItem(activityConfigs[info.id]);
                 }
                 index++;
             }
@@ -102,7 +102,7 @@ public class map_window_activity : InstanceUI<map_window_activity>
     void ReadActivityConfig()
     {
         // 读取配表数据
-        dic = Singleton<ConfigManager>.Instance.GetConfigData<ConfigData_Activity>("activitylist");
+        activityConfigs = Singleton<ConfigManager>.Instance.GetConfigData<ConfigData_Activity>("activitylist");
     }
 
     void AddActivitylItem(ConfigData_Activity activityData)

@@ -70,7 +70,7 @@ public class map_window_mainui : InstanceUI<map_window_mainui>
 
     void OnClickExchangeBtn()
     {
-        map_window_exchange_panel temp = SingletonBehaviour<UIManager>.Instance.OpenUI<map_window_exchange_panel>("map_window_exchangepanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
+        SingletonBehaviour<UIManager>.Instance.OpenUI<map_window_exchange_panel>("map_window_exchangepanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
 
     }
 

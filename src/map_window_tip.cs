@@ -20,21 +20,21 @@ public class map_window_tip : InstanceUI<map_window_tip>
             RectTransform wRectTransform = base.transform as RectTransform;
             wRectTransform.anchoredPosition = new Vector3(0, -250, 0);
         }
-        foreach (int a in bannerArray)
+        foreach (int bannerId in bannerArray)
         {
-            string name = getbanner_name(a);
+            string name = getbanner_name(bannerId);
             if (name == null)
             {
-                UIManager.CloseUI(this.gameObject);
+                UIManager.CloseUI(gameObject);
                 return;
             }
-            GameObject temp = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, "prefab/ui/", name);
+            GameObject banner = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, "prefab/ui/", name);
 
-            temp.transform.parent = banner_view;
-            temp.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, 0);
-            temp.GetComponent<RectTransform>().sizeDelta = new Vector2(519, 445);
-            temp.GetComponent<RectTransform>().localScale = Vector3.one;
-            temp.GetComponent<map_window_tip_banner>().init(this, a);
+            banner.transform.parent = banner_view;
+            banner.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, 0);
+            banner.GetComponent<RectTransform>().sizeDelta = new Vector2(519, 445);
+            banner.GetComponent<RectTransform>().localScale = Vector3.one;
+            banner.GetComponent<map_window_tip_banner>().init(this, bannerId);
         }
     }
 
@@ -57,7 +57,7 @@ public class map_window_tip : InstanceUI<map_window_tip>
     }
     public void button_exit()
     {
-        UIManager.CloseUI(this.gameObject);
+        UIManager.CloseUI(gameObject);
         
     }
 }

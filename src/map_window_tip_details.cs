@@ -81,7 +81,7 @@ public class map_window_tip_details : InstanceUI<map_window_tip_details>
 
     public void exit_panle()
     {
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
     /* ----- 特殊点签到具体实现方法 ----- */
@@ -107,11 +107,11 @@ public class map_window_tip_details : InstanceUI<map_window_tip_details>
         while (count > 0)
         {
             count--;
-            MapRole_HongBao temp_hb = (MapRole_HongBao)SingletonBehaviour<MapRoleManager>.Instance.GetRole(typeof(MapRole_HongBao));
-            if (temp_hb != null)
+            MapRole_HongBao hongBaoRole = (MapRole_HongBao)SingletonBehaviour<MapRoleManager>.Instance.GetRole(typeof(MapRole_HongBao));
+            if (hongBaoRole != null)
             {
                 SingletonUI<LoadingPanel>.Instance.Close();
-                temp_hb.OnClick();
+                hongBaoRole.OnClick();
                 break;
             }
             else
@@ -136,11 +136,11 @@ public class map_window_tip_details : InstanceUI<map_window_tip_details>
         while (count > 0)
         {
             count--;
-            MapRole_Qiu temp_qiu = (MapRole_Qiu)SingletonBehaviour<MapRoleManager>.Instance.GetRole(typeof(MapRole_Qiu));
-            if (temp_qiu != null)
+            MapRole_Qiu qiuRole = (MapRole_Qiu)SingletonBehaviour<MapRoleManager>.Instance.GetRole(typeof(MapRole_Qiu));
+            if (qiuRole != null)
             {
                 SingletonUI<LoadingPanel>.Instance.Close();
-                temp_qiu.OnClick();
+                qiuRole.OnClick();
                 break;
             }
             else
@@ -165,11 +165,11 @@ public class map_window_tip_details : InstanceUI<map_window_tip_details>
         while (count > 0)
         {
             count--;
-            MapRole_BaoXiang temp_qiu = (MapRole_BaoXiang)SingletonBehaviour<MapRoleManager>.Instance.GetRole(typeof(MapRole_BaoXiang));
-            if (temp_qiu != null)
+            MapRole_BaoXiang boxRole = (MapRole_BaoXiang)SingletonBehaviour<MapRoleManager>.Instance.GetRole(typeof(MapRole_BaoXiang));
+            if (boxRole != null)
             {
                 SingletonUI<LoadingPanel>.Instance.Close();
-                temp_qiu.OnClick();
+                boxRole.OnClick();
                 break;
             }
             else
