@@ -36,7 +36,7 @@ public class MapTouch : MonoBehaviour
     public void OnUpdate(float deltaTime)
     {
         if (mEnableRotationMap && mRotationMapByCompass)
-            this.RotationMapByCompass(deltaTime);
+            RotationMapByCompass(deltaTime);
 
         if (Input.touchCount <= 0)
         {

@@ -25,7 +25,7 @@ public class Map_wheel_spinTheWheel : SingletonBehaviour<Map_wheel_spinTheWheel>
     private WheelServerModule           servermodule;
     private float                       anglePerItem;
     private int                         m_item                  ;
-    private int                         flag                    ;
+    private int                         itemIndex                    ;
 
 
 
@@ -43,7 +43,7 @@ public class Map_wheel_spinTheWheel : SingletonBehaviour<Map_wheel_spinTheWheel>
         exitBtn.onClick.AddListener(ExitGame);
         okBtn.onClick.AddListener(OkBtnEvent);
 
-        servermodule = this.gameObject.AddComponent<WheelServerModule>();
+        servermodule = gameObject.AddComponent<WheelServerModule>();
         time.text = "剩余抽奖次数 " + itme.Count.ToString() + " 次";
     }
 
@@ -66,7 +66,7 @@ public class Map_wheel_spinTheWheel : SingletonBehaviour<Map_wheel_spinTheWheel>
         if (itme.Count <= 0 || itemNum <= 0)
             return;
 
-        m_item = itme[flag];
+        m_item = itme[itemIndex];
         StartCoroutine(SpinTheWheel(m_item));
 
         servermodule.AskRewardInterfaceSever(m_item);
@@ -115,7 +115,7 @@ public class Map_wheel_spinTheWheel : SingletonBehaviour<Map_wheel_spinTheWheel>
     {                                      //Close按钮
         //脱离该脚本
         Destroy(wheelBtnLogic.GetComponent<WheelBtnLogic>());
-        UIManager.CloseUI(this.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 
 

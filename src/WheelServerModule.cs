@@ -10,9 +10,9 @@ public class WheelServerModule : SingletonBehaviour<WheelServerModule>
     private Text                    m_TimeText;
 
     //请求使用奖品
-    public void AskRewardInterfaceSever(int m_item)
+    public void AskRewardInterfaceSever(int awardId)
     {
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/useAward?customerId;awardId", AskRewardInterfaceOK, AskRewardInterfaceError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, m_item);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/useAward?customerId;awardId", AskRewardInterfaceOK, AskRewardInterfaceError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, awardId);
     }
 
     void AskRewardInterfaceOK(HttpRespondData data)
