@@ -34,11 +34,11 @@ public class MapRole_Mall : MapRoleTemp<MapRoleInfo_Shop> {
 
         if (string.Equals(huoguo.flag, "1"))
         {
-            Map_Store_panel mapUI = SingletonBehaviour<UIManager>.Instance.OpenUI<Map_Store_panel>("store_panel",ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
-            mapUI.Content.GetComponent<RectTransform>().sizeDelta = new Vector2(0,huoguo.result.Count*110);
+            Map_Store_panel storePanel = SingletonBehaviour<UIManager>.Instance.OpenUI<Map_Store_panel>("store_panel",ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
+            storePanel.Content.GetComponent<RectTransform>().sizeDelta = new Vector2(0,huoguo.result.Count*110);
             for (int i = 0; i < huoguo.result.Count; i++)
             {
-                GameObject go = GameObject.Instantiate(mapUI.item, mapUI.Content);
+                GameObject go = GameObject.Instantiate(storePanel.item, storePanel.Content);
                 go.GetComponent<Stroe_item>().huoguoInfo.text = huoguo.result[i].mall_name;
                 go.GetComponent<Stroe_item>().mall_num = huoguo.result[i].mall_num;
             }

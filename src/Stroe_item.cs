@@ -26,15 +26,15 @@ public class Stroe_item : MonoBehaviour
     void ok(HttpRespondData data)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string Decrypt_Data = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
-        jsondata_activity_info data_info = JsonUtility.FromJson<jsondata_activity_info>(Decrypt_Data);
-        if (string.Equals(data_info.flag, "1"))
+        string json = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
+        jsondata_activity_info mallDetail = JsonUtility.FromJson<jsondata_activity_info>(json);
+        if (string.Equals(mallDetail.flag, "1"))
         {
             
             SingletonBehaviour<Map_Store_panel>.Instance.Exit();
-            Store_avtivity_info_panel role = SingletonBehaviour<UIManager>.Instance.OpenUI<Store_avtivity_info_panel>("store_avtivity_info_panel", ResourceSource.lobby, Anchor.Full_Screen, UILayer.Top);
-            role.describeinfo.text = data_info.result.mall_describe;
-            role.timeinfo.text = data_info.result.time_range;
+            Store_avtivity_info_panel infoPanel = SingletonBehaviour<UIManager>.Instance.OpenUI<Store_avtivity_info_panel>("store_avtivity_info_panel", ResourceSource.lobby, Anchor.Full_Screen, UILayer.Top);
+            infoPanel.describeinfo.text = mallDetail.result.mall_describe;
+            infoPanel.timeinfo.text = mallDetail.result.time_range;
         }
 
     }

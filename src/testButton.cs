@@ -21,13 +21,13 @@ public class testButton : MonoBehaviour {
     {
         SingletonUI<LoadingPanel>.Instance.Close();
 
-        string mapdata = EncryManager.Instance.Decrypt(data.respond, EncryType.DES);
+        string json = EncryManager.Instance.Decrypt(data.respond, EncryType.DES);
 
-        jsondata_GarteRia_UserState item = JsonUtility.FromJson<jsondata_GarteRia_UserState>(mapdata);
+        jsondata_GarteRia_UserState userState = JsonUtility.FromJson<jsondata_GarteRia_UserState>(json);
 
-        if (string.Equals(item.flag, "1"))
+        if (string.Equals(userState.flag, "1"))
         {
-            switch (int.Parse(item.result))
+            switch (int.Parse(userState.result))
             {
                 case -1:
                     SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_cardinterface", ResourceSource.lobby, Anchor.Full_Screen, UILayer.Top, false);
