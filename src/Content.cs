@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,50 +32,46 @@ public class Content : SingletonBehaviour<Content>
     public void _00method()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0f);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaStatus?customerId", new Action<HttpRespondData>(_00OK), new Action<HttpRespondData>(_00Error), EncryType.DES, new object[]
-        {
-            Singleton<GlobalDataManager>.Instance.global_user_info.customID
-        });
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaStatus?customerId", UserState_OK, UserState_Error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
     }
 
-    private void _00OK(HttpRespondData data)
+    private void UserState_OK(HttpRespondData data)
     {
-        string text = string.Empty;
+        string locations = string.Empty;
         SingletonUI<LoadingPanel>.Instance.Close();
         string json = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
-        jsondata_User_State jsondata_User_State = JsonUtility.FromJson<jsondata_User_State>(json);
-        for (int i = 0; i < jsondata_User_State.location.Count; i++)
+        jsondata_User_State userState = JsonUtility.FromJson<jsondata_User_State>(json);
+        for (int i = 0; i < userState.location.Count; i++)
         {
-            string text2 = jsondata_User_State.location[i] + "\r\n";
-            text += text2;
+            locations += userState.location[i] + "\r\n";
         }
-        int status = jsondata_User_State.result.status;
-        if (status == 10000)
+        int status = userState.result.status;
+        if (status == (int)UserState.NotBinding)
         {
             giftInfoPanel = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_giftInfoPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Middle, false);
-            giftInfoPanel.GetComponent<GiftInfoPanel>().bankInfo.text = text;
+            giftInfoPanel.GetComponent<GiftInfoPanel>().bankInfo.text = locations;
             return;
         }
-        if (status == 10001)
+        if (status == (int)UserState.None)
         {
             bank_alreadyApply = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_alreadyApply", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
-            bank_alreadyApply.GetComponent<AlreadyApply>().bankText.text = text;
+            bank_alreadyApply.GetComponent<AlreadyApply>().bankText.text = locations;
             return;
         }
-        if (status == 10002)
+        if (status == (int)UserState.Qualified)
         {
             bank_alreadyApply = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_alreadyApply", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
-            bank_alreadyApply.GetComponent<AlreadyApply>().bankText.text = text;
+            bank_alreadyApply.GetComponent<AlreadyApply>().bankText.text = locations;
             return;
         }
-        if (status != 10003)
+        if (status != (int)UserState.Unqualified)
         {
             return;
         }
         bank_alreadyApply = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_ErrorInfo", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
     }
 
-    private void _00Error(HttpRespondData data)
+    private void UserState_Error(HttpRespondData data)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
@@ -88,29 +83,24 @@ public class Content : SingletonBehaviour<Content>
         _01image.gameObject.SetActive(false);
         _01.gameObject.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 0.78f);
         _01.onClick.RemoveAllListeners();
-        _01.onClick.AddListener(new UnityEngine.Events.UnityAction(_01method));
+        _01.onClick.AddListener(_01method);
     }
 
     public void _01method()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0f);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaActivation?customerId;articleId", new Action<HttpRespondData>(OK), new Action<HttpRespondData>(Error), EncryType.DES, new object[]
-        {
-            Singleton<GlobalDataManager>.Instance.global_user_info.customID,
-            140002
-        });
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaActivation?customerId;articleId", StepTwo_OK, StepTwo_Error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 140002);
     }
 
-    private void OK(HttpRespondData data)
+    private void StepTwo_OK(HttpRespondData data)
     {
-        string text = string.Empty;
+        string locations = string.Empty;
         SingletonUI<LoadingPanel>.Instance.Close();
         string json = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
         Isalive isalive = JsonUtility.FromJson<Isalive>(json);
         for (int i = 0; i < isalive.location.Count; i++)
         {
-            string text2 = isalive.location[i] + "\r\n";
-            text += text2;
+            locations += isalive.location[i] + "\r\n";
         }
         if (string.Equals(isalive.flag, "1"))
         {
@@ -118,18 +108,18 @@ public class Content : SingletonBehaviour<Content>
             {
                 case 10000:
                     bank_stepTwoPanel = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_stepTwoPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Middle, false);
-                    bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().bankText.text = text;
+                    bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().bankText.text = locations;
                     break;
                 case 10001:
                     bank_stepTwoPanel = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_stepTwoPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Middle, false);
-                    bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().bankText.text = text;
+                    bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().bankText.text = locations;
                     bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().jihuoButton.enabled = false;
                     bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().jihuoButton.gameObject.GetComponent<Image>().color = Color.gray;
                     break;
                 case 10002:
                     bank_stepTwoPanel = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_stepTwoPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Middle, false);
                     SingletonBehaviour<Bank_stepTwoPanel>.Instance.mText.text = "已激活";
-                    bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().bankText.text = text;
+                    bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().bankText.text = locations;
                     bank_stepTwoPanel.GetComponent<Bank_stepTwoPanel>().jihuoButton.enabled = false;
                     break;
                 case 10003:
@@ -139,7 +129,7 @@ public class Content : SingletonBehaviour<Content>
         }
     }
 
-    private void Error(HttpRespondData data)
+    private void StepTwo_Error(HttpRespondData data)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
@@ -149,11 +139,7 @@ public class Content : SingletonBehaviour<Content>
     public void _02method()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0f);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaActivation?customerId;articleId", new Action<HttpRespondData>(GetPrize_OK), new Action<HttpRespondData>(GetPrize_Error), EncryType.DES, new object[]
-        {
-            Singleton<GlobalDataManager>.Instance.global_user_info.customID,
-            140003
-        });
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaActivation?customerId;articleId", GetPrize_OK, GetPrize_Error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 140003);
     }
 
     private void GetPrize_OK(HttpRespondData data)
