@@ -31,14 +31,14 @@ public class BankAwarkPanel : SingletonBehaviour<BankAwarkPanel>
         UIManager.CloseUI(gameObject);
         switch (state.result.status)
         {
-            case 10000:
+            case (int)UserState.NotBinding:
 
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
                 SingletonBehaviour<Content>.Instance._00.onClick.AddListener(SingletonBehaviour<Content>.Instance._00method);
                 SingletonBehaviour<Content>.Instance._00Text.text = "查看详情";
 
                 break;
-            case 10001:
+            case (int)UserState.None:
 
                 SingletonBehaviour<Content>.Instance._00Text.text = "查看详情";
                 SingletonBehaviour<Content>.Instance._01.onClick.RemoveAllListeners();
@@ -46,7 +46,7 @@ public class BankAwarkPanel : SingletonBehaviour<BankAwarkPanel>
 
 
                 break;
-            case 10002:
+            case (int)UserState.Qualified:
                 SingletonBehaviour<Content>.Instance._00Text.text = "已通过";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
                 SingletonBehaviour<Content>.Instance._00.onClick.AddListener(SingletonBehaviour<Content>.Instance._00method);

@@ -19,54 +19,53 @@ public class Bank_gotoBackInfo : SingletonBehaviour<Bank_gotoBackInfo>
 
     private void OpenBag()
     {
-        int num = status;
-        if (num == 10000)
+        if (status == (int)UserState.NotBinding)
         {
             UIManager.CloseUI(base.gameObject);
             ShowBag();
             SingletonBehaviour<Content>.Instance._00Text.text = "查看详情";
             SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
-            SingletonBehaviour<Content>.Instance._00.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._00method));
+            SingletonBehaviour<Content>.Instance._00.onClick.AddListener(SingletonBehaviour<Content>.Instance._00method);
         }
         else
         {
-            if (num == 10001)
+            if (status == (int)UserState.None)
             {
                 UIManager.CloseUI(base.gameObject);
                 ShowBag();
                 SingletonBehaviour<Content>.Instance._00Text.text = "查看详情";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
-                SingletonBehaviour<Content>.Instance._00.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._00method));
+                SingletonBehaviour<Content>.Instance._00.onClick.AddListener(SingletonBehaviour<Content>.Instance._00method);
                 SingletonBehaviour<Content>.Instance._01.onClick.RemoveAllListeners();
-                SingletonBehaviour<Content>.Instance._01.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._01method));
+                SingletonBehaviour<Content>.Instance._01.onClick.AddListener(SingletonBehaviour<Content>.Instance._01method);
                 SingletonBehaviour<Content>.Instance._01image.gameObject.SetActive(false);
                 SingletonBehaviour<Content>.Instance._01.gameObject.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 0.78f);
                 return;
             }
-            if (num == 10002)
+            if (status == (int)UserState.Qualified)
             {
                 UIManager.CloseUI(base.gameObject);
                 ShowBag();
                 SingletonBehaviour<Content>.Instance._00Text.text = "已通过";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
-                SingletonBehaviour<Content>.Instance._00.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._00method));
+                SingletonBehaviour<Content>.Instance._00.onClick.AddListener(SingletonBehaviour<Content>.Instance._00method);
                 SingletonBehaviour<Content>.Instance._01.onClick.RemoveAllListeners();
-                SingletonBehaviour<Content>.Instance._01.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._01method));
+                SingletonBehaviour<Content>.Instance._01.onClick.AddListener(SingletonBehaviour<Content>.Instance._01method);
                 SingletonBehaviour<Content>.Instance._02.onClick.RemoveAllListeners();
-                SingletonBehaviour<Content>.Instance._02.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._02method));
+                SingletonBehaviour<Content>.Instance._02.onClick.AddListener(SingletonBehaviour<Content>.Instance._02method);
                 SingletonBehaviour<Content>.Instance._01image.gameObject.SetActive(false);
                 SingletonBehaviour<Content>.Instance._01.gameObject.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 0.78f);
                 SingletonBehaviour<Content>.Instance._02image.gameObject.SetActive(false);
                 SingletonBehaviour<Content>.Instance._02.gameObject.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 0.78f);
                 return;
             }
-            if (num == 10003)
+            if (status == (int)UserState.Unqualified)
             {
                 UIManager.CloseUI(base.gameObject);
                 ShowBag();
                 SingletonBehaviour<Content>.Instance._00Text.text = "未通过";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
-                SingletonBehaviour<Content>.Instance._00.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._00method));
+                SingletonBehaviour<Content>.Instance._00.onClick.AddListener(SingletonBehaviour<Content>.Instance._00method);
                 SingletonBehaviour<Content>.Instance._01image.gameObject.SetActive(true);
                 SingletonBehaviour<Content>.Instance._01.gameObject.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 0.78f);
                 SingletonBehaviour<Content>.Instance._02image.gameObject.SetActive(true);

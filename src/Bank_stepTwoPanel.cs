@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,11 +19,7 @@ public class Bank_stepTwoPanel : SingletonBehaviour<Bank_stepTwoPanel>
 
     private void _jihuo()
     {
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/usrActivation?customerId;articleId", new Action<HttpRespondData>(OK), new Action<HttpRespondData>(Error), EncryType.DES, new object[]
-        {
-            Singleton<GlobalDataManager>.Instance.global_user_info.customID,
-            140002
-        });
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/usrActivation?customerId;articleId", OK, Error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 140002);
     }
 
     private void OK(HttpRespondData data)
@@ -36,7 +31,7 @@ public class Bank_stepTwoPanel : SingletonBehaviour<Bank_stepTwoPanel>
             mText.text = "已激活";
             jihuoButton.enabled = false;
             SingletonBehaviour<Content>.Instance._02.onClick.RemoveAllListeners();
-            SingletonBehaviour<Content>.Instance._02.onClick.AddListener(new UnityEngine.Events.UnityAction(SingletonBehaviour<Content>.Instance._02method));
+            SingletonBehaviour<Content>.Instance._02.onClick.AddListener(SingletonBehaviour<Content>.Instance._02method);
             SingletonBehaviour<Content>.Instance._02image.gameObject.SetActive(false);
             SingletonBehaviour<Content>.Instance._02.gameObject.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 0.78f);
         }
