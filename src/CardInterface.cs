@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,12 +30,7 @@ public class CardInterface : SingletonBehaviour<CardInterface>
         if (CheckName(nameInput.text) && CheckPhone(phoneInput.text))
         {
             SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0.5f);
-            SingletonBehaviour<MessageManager>.Instance.HttpSend("/kotlin/registUsr?customerId;name;phoneNum", new Action<HttpRespondData>(Ok), new Action<HttpRespondData>(Error), EncryType.DES, new object[]
-            {
-                Singleton<GlobalDataManager>.Instance.global_user_info.customID,
-                nameInput.text,
-                phoneInput.text
-            });
+            SingletonBehaviour<MessageManager>.Instance.HttpSend("/kotlin/registUsr?customerId;name;phoneNum", Ok, Error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, nameInput.text, phoneInput.text);
             Close();
             return;
         }
@@ -45,16 +39,16 @@ public class CardInterface : SingletonBehaviour<CardInterface>
 
     private bool CheckName(string name)
     {
-        char[] array = name.ToCharArray();
+        char[] chars = name.ToCharArray();
         if (name != null)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < chars.Length; i++)
             {
-                if (isChinese(array[i]))
+                if (isChinese(chars[i]))
                 {
-                    int num = 0;
-                    num += i;
-                    if (num == array.Length - 1)
+                    int index = 0;
+                    index += i;
+                    if (index == chars.Length - 1)
                     {
                         return true;
                     }
@@ -82,10 +76,10 @@ public class CardInterface : SingletonBehaviour<CardInterface>
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         string json = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
-        jsondata_GarteRiaBank jsondata_GarteRiaBank = JsonUtility.FromJson<jsondata_GarteRiaBank>(json);
-        if (string.Equals(jsondata_GarteRiaBank.flag, "1"))
+        jsondata_GarteRiaBank bankReply = JsonUtility.FromJson<jsondata_GarteRiaBank>(json);
+        if (string.Equals(bankReply.flag, "1"))
         {
-            SingletonBehaviour<WebManager>.Instance.Open(jsondata_GarteRiaBank.result, false);
+            SingletonBehaviour<WebManager>.Instance.Open(bankReply.result, false);
         }
     }
 
@@ -101,6 +95,6 @@ public class CardInterface : SingletonBehaviour<CardInterface>
 
     public void Open()
     {
-        GameObject gameObject = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_warnPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
+        SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_warnPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,18 +28,13 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
 
     private void apply()
     {
-        string text = nameInputField.text;
-        string text2 = phoneInputField.text;
-        Debug.LogError(text);
-        if (checkNameString(text) && checkPhoneString(text2))
+        string customerName = nameInputField.text;
+        string customerNumber = phoneInputField.text;
+        Debug.LogError(customerName);
+        if (checkNameString(customerName) && checkPhoneString(customerNumber))
         {
             SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0f);
-            SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaBankH5?customerId;customerName;customerNumber", new Action<HttpRespondData>(requestOk), new Action<HttpRespondData>(requestError), EncryType.DES, new object[]
-            {
-                Singleton<GlobalDataManager>.Instance.global_user_info.customID,
-                text,
-                text2
-            });
+            SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/TorneRiaBankH5?customerId;customerName;customerNumber", requestOk, requestError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, customerName, customerNumber);
             return;
         }
         warnPanel = SingletonBehaviour<UIManager>.Instance.OpenUI<GameObject>("bank_warnPanel", ResourceSource.lobby, Anchor.Center_Center, UILayer.Top, false);
@@ -58,16 +52,16 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
 
     private bool checkNameString(string info)
     {
-        char[] array = info.ToCharArray();
+        char[] chars = info.ToCharArray();
         if (info != null)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < chars.Length; i++)
             {
-                if (isChinese(array[i]))
+                if (isChinese(chars[i]))
                 {
-                    int num = 0;
-                    num += i;
-                    if (num == array.Length - 1)
+                    int index = 0;
+                    index += i;
+                    if (index == chars.Length - 1)
                     {
                         return true;
                     }
