@@ -15,29 +15,26 @@ public class Map_window_iBank : InstanceUI<Map_window_iBank>
 
     protected override void DoStart()
     {
-        CloseBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(OnClose));
+        CloseBtn.onClick.AddListener(OnClose);
         Message_iBankActivetyList();
     }
 
     private void Message_iBankActivetyList()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0f);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/bankList?customerId", new Action<HttpRespondData>(MessageiBankActivityOK), new Action<HttpRespondData>(MessageiBankActivityError), EncryType.DES, new object[]
-        {
-            Singleton<GlobalDataManager>.Instance.global_user_info.customID
-        });
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/game/bankList?customerId", MessageiBankActivityOK, MessageiBankActivityError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
     }
 
     private void MessageiBankActivityOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         string json = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
-        iBank_datas ibank_datas = JsonUtility.FromJson<iBank_datas>(json);
-        if (ibank_datas.flag == "1")
+        iBank_datas bankList = JsonUtility.FromJson<iBank_datas>(json);
+        if (bankList.flag == "1")
         {
-            for (int i = 0; i < ibank_datas.result.Count; i++)
+            for (int i = 0; i < bankList.result.Count; i++)
             {
-                AddActivitylItem(ibank_datas.result[i]);
+                AddActivitylItem(bankList.result[i]);
             }
         }
     }
@@ -56,11 +53,11 @@ public class Map_window_iBank : InstanceUI<Map_window_iBank>
 
     private void AddActivitylItem(iBank_data ibankdata)
     {
-        GameObject resource = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, "prefab/ui/", "map_window_iBank_item", false);
-        resource.GetComponent<map_window_iBank_item>().InitData(ibankdata);
-        resource.transform.parent = ListContent;
-        resource.transform.localScale = Vector3.one;
-        itemList.Add(resource);
+        GameObject item = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.lobby, "prefab/ui/", "map_window_iBank_item", false);
+        item.GetComponent<map_window_iBank_item>().InitData(ibankdata);
+        item.transform.parent = ListContent;
+        item.transform.localScale = Vector3.one;
+        itemList.Add(item);
     }
 
     public void OnClose()
