@@ -83,7 +83,7 @@ public class BagList : MonoBehaviour
 		}
 		if (listItem.Count > 0) {
 			warpContent = gameObject.transform.GetComponentInChildren<UIWarpContentBag> ();
-			warpContent.onInitializeItem = new UIWarpContentBag.OnInitializeItem (onInitializeItem);
+			warpContent.onInitializeItem = onInitializeItem;
 			warpContent.Init (listItem.Count, ResourceSource.lobby, "prefab/bag/");
 			warpContent.UpdateRectItem ();
 			this.transform.localScale = Vector3.one;

@@ -139,8 +139,8 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 	/// <param name="id">Identifier.</param>
 	public jsondata_backpack_data GetDataById(string id)
 	{
-		int backpacktype = jsondataBag.result.Count;
-		for (int i = 0; i < backpacktype; i++) 
+		int backpackTypeCount = jsondataBag.result.Count;
+		for (int i = 0; i < backpackTypeCount; i++) 
 		{
 			int backpacklistCount = jsondataBag.result[i].backpacklist.Count;
 			for (int j = 0; j < backpacklistCount; j++) 
@@ -161,8 +161,8 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 	/// <param name="id">Identifier.</param>
 	public void UpdateBallList(string type, string id)
 	{
-		int backpacktype = jsondataBag.result.Count;
-		for (int i = 0; i < backpacktype; i++) 
+		int backpackTypeCount = jsondataBag.result.Count;
+		for (int i = 0; i < backpackTypeCount; i++) 
 		{
 			if (type == jsondataBag.result[i].backpackType)
 			{
@@ -191,8 +191,8 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 	/// <param name="type">Type.</param>
 	public bool CheckBackpackList(string type)
 	{
-		int backpacktype = jsondataBag.result.Count;
-		for (int i = 0; i < backpacktype; i++) 
+		int backpackTypeCount = jsondataBag.result.Count;
+		for (int i = 0; i < backpackTypeCount; i++) 
 		{
 			if (type == jsondataBag.result[i].backpackType)
 			{
@@ -215,8 +215,8 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 	{
 		//丢弃
 		if (type == 1) {		
-	int backpacktype = jsondataBag.result.Count;
-	for (int i = 0; i < backpacktype; i++) 
+	int backpackTypeCount = jsondataBag.result.Count;
+	for (int i = 0; i < backpackTypeCount; i++) 
 	{
 	int backpacklistCount = jsondataBag.result[i].backpacklist.Count;
 	for (int j = 0; j < backpacklistCount; j++) 
@@ -236,8 +236,8 @@ public class BagLogic : InstanceBehaviour<BagLogic>
 		//添加
 		else
 		{
-			int backpacktype = jsondataBag.result.Count;
-			for (int i = 0; i < backpacktype; i++) 
+			int backpackTypeCount = jsondataBag.result.Count;
+			for (int i = 0; i < backpackTypeCount; i++) 
 			{
 				int backpacklistCount = jsondataBag.result[i].backpacklist.Count;
 				for (int j = 0; j < backpacklistCount; j++) 

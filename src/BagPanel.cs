@@ -46,7 +46,7 @@ public class BagPanel : InstanceUI<BagPanel>
         }
     }
 
-    void ok(HttpRespondData data)
+    void MessageClickBoxOK(HttpRespondData data)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         string str = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
@@ -57,17 +57,17 @@ public class BagPanel : InstanceUI<BagPanel>
             {
                 testButton.isShowkaquan = true;
                 SingletonBehaviour<MessageManager>.Instance.HttpSend(MsgUrl.MSG_UserState,
-                OK, _Error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
+                MessageUserStateOK, MessageUserStateError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
             }
         }
     }
 
-    void error(HttpRespondData data)
+    void MessageClickBoxError(HttpRespondData data)
     {
         Debug.LogError("run here");
     }
 
-    void OK(HttpRespondData data)
+    void MessageUserStateOK(HttpRespondData data)
     {
         string str = SingletonBehaviour<EncryManager>.Instance.Decrypt(data.respond, EncryType.DES);
         jsondata_User_State message = JsonUtility.FromJson<jsondata_User_State>(str);
@@ -128,7 +128,7 @@ public class BagPanel : InstanceUI<BagPanel>
         }
     }
 
-    void _Error(HttpRespondData data)
+    void MessageUserStateError(HttpRespondData data)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         Debug.LogError("run here");
@@ -206,8 +206,7 @@ public class BagPanel : InstanceUI<BagPanel>
     {
         string str = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
         jsondata_currency message = JsonUtility.FromJson<jsondata_currency>(str);
-        float _num = message.result.numberCurrency;
-        SetGoldText(_num.ToString());
+        SetGoldText(message.result.numberCurrency.ToString());
     }
     /// <summary>
     /// 请求流量、话费数量
@@ -271,7 +270,7 @@ public class BagPanel : InstanceUI<BagPanel>
         }
         Message_BagList();
         Message_CustomJinBi();
-        SingletonBehaviour<MessageManager>.Instance.HttpSend(MsgUrl.MSG_IsClickBox, ok, error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend(MsgUrl.MSG_IsClickBox, MessageClickBoxOK, MessageClickBoxError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
         Message_Currency(GameEnum.GoodType.LiuLiang, SetLiuliang);
         Message_Currency(GameEnum.GoodType.HuaFei, SetHuafei);
     }
