@@ -69,8 +69,8 @@ public class map_window_exchange_item : MonoBehaviour
     {
         SingletonUI<LoadingPanel>.Instance.Close();
         string data = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
-        jsondata_award re = JsonUtility.FromJson<jsondata_award>(data);
-        if (re.flag == "1")
+        jsondata_award reply = JsonUtility.FromJson<jsondata_award>(data);
+        if (reply.flag == "1")
         {
             SingletonUI<NoticePanel>.Instance.Open("兑换成功！");
             exchange_panel.set_huobi(this.data.prizeValue);

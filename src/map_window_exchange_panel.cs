@@ -40,8 +40,8 @@ public class map_window_exchange_panel : InstanceUI<map_window_exchange_panel>
     public void update_ActivityCurrencyQuery()
     {
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_liuliang, respond_error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 1);
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_Huafei, respond_error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, 5);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_liuliang, respond_error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, (int)GoodsEnum.LiuLiang);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/activityConfiguration/activityCurrencyQuery?customerId;goodsType", activityCurrencyQuery_respond_Huafei, respond_error, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, (int)GoodsEnum.HuaFei);
     }
     void activityCurrencyQuery_respond_liuliang(HttpRespondData respond)
     {
