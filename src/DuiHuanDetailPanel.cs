@@ -242,9 +242,9 @@ public class DuiHuanDetailPanel : SingletonUI<DuiHuanDetailPanel>
     private void MessageMinusOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string mapdata = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("minus check data" + mapdata);
-        jsondata_duihuan_checkanduse item = JsonUtility.FromJson<jsondata_duihuan_checkanduse>(mapdata);
+        string json = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("minus check data" + json);
+        jsondata_duihuan_checkanduse item = JsonUtility.FromJson<jsondata_duihuan_checkanduse>(json);
         if (item.flag == "1")
         {
             SingletonUI<LoadingPanel>.Instance.Close();
@@ -279,9 +279,9 @@ public class DuiHuanDetailPanel : SingletonUI<DuiHuanDetailPanel>
     private void MessageUseOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string mapdata = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("dh check data" + mapdata);
-        jsondata_duihuan_checkanduse item = JsonUtility.FromJson<jsondata_duihuan_checkanduse>(mapdata);
+        string json = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("dh check data" + json);
+        jsondata_duihuan_checkanduse item = JsonUtility.FromJson<jsondata_duihuan_checkanduse>(json);
         if (item.flag == "1")
         {
             Message_MinusDogs();

@@ -120,9 +120,9 @@ public class DuiHuanPanel : InstanceUI<DuiHuanPanel>
     private void MessageOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string map_data = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("data" + map_data);
-        jsondataBag = JsonUtility.FromJson<jsondata_bag>(map_data);
+        string json = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("data" + json);
+        jsondataBag = JsonUtility.FromJson<jsondata_bag>(json);
         if (jsondataBag.flag == "1")
         {
             for (int i = 0; i < jsondataBag.result.Count; i++)

@@ -37,9 +37,9 @@ public class DuihuanList : SingletonBehaviour<DuihuanList>
     private void MessageCheckOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string mapdata = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("dh check data"+mapdata);
-        jsondata_duihuan_checkanduse item = JsonUtility.FromJson<jsondata_duihuan_checkanduse>(mapdata);
+        string json = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("dh check data"+json);
+        jsondata_duihuan_checkanduse item = JsonUtility.FromJson<jsondata_duihuan_checkanduse>(json);
         if (item.flag == "1")
         {
             Message_DuiHuanList();
@@ -75,9 +75,9 @@ public class DuihuanList : SingletonBehaviour<DuihuanList>
     private void MessageDuiHuanOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string mapdata = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("duihuan data" + mapdata);
-        jsondata_duihuan item = JsonUtility.FromJson<jsondata_duihuan>(mapdata);
+        string json = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("duihuan data" + json);
+        jsondata_duihuan item = JsonUtility.FromJson<jsondata_duihuan>(json);
         if (item.flag == "1")
         {
             dhlistdata = item.result;

@@ -44,8 +44,8 @@ public class map_window_ibank_detail : InstanceUI<map_window_ibank_detail>
     private void MessageiBankDescOK(HttpRespondData respond)
     {
         SingletonUI<LoadingPanel>.Instance.Close();
-        string map_data = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-                iBank_detail_datas item = JsonUtility.FromJson<iBank_detail_datas>(map_data);
+        string json = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
+                iBank_detail_datas item = JsonUtility.FromJson<iBank_detail_datas>(json);
                 if (item.flag =="1")
                 {
                     descText.text = item.result.act_describe;
