@@ -1,6 +1,6 @@
 /*
  * The entry screen fades its logo child in, then waits for a tap to replace itself with the scan
- * panel. Update drives both phases through flag, which is true while fading and false once the
+ * panel. Update drives both phases through isFadingLogo, which is true while fading and false once the
  * alpha reaches 1.
  */
 using UnityEngine;
@@ -8,16 +8,16 @@ using UnityEngine.UI;
 
 public class EnterPanelControl : MonoBehaviour {
     private float logoAlpha;
-    private bool flag;
+    private bool isFadingLogo;
 
     // Use this for initialization
     void Start() {
-        flag = true;
+        isFadingLogo = true;
     }
 
     // Update is called once per frame
     void Update() {
-        if (flag) {
+        if (isFadingLogo) {
             changeLogoAlpha();
         }
         else {
@@ -36,7 +36,7 @@ public class EnterPanelControl : MonoBehaviour {
         }
         else {
             transform.Find("logo").GetComponent<Image>().color = new Color(1, 1, 1, 1);
-            flag = false;
+            isFadingLogo = false;
         }
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class LayerDetailPanelControl : MonoBehaviour
 {
     public int imageIndex;
-    bool flag = false;
+    bool isSlidingIn = false;
 
     string[] imageNameStr = {"mnlsdesc-01", "mnlsdesc-02","mnlsdesc-03","mnlsdesc-04","mnlsdesc-05"};
     string[] bgImageNameStr = { "monalisa-01", "monalisa-02", "monalisa-03", "monalisa-04", "monalisa-05" };
@@ -24,20 +24,20 @@ public class LayerDetailPanelControl : MonoBehaviour
         this.transform.Find("titleText").GetComponent<Text>().text = titleStr[imageIndex];
         this.transform.Find("wbsyText").GetComponent<Text>().text = descStr[imageIndex];
 
-        flag = true;
+        isSlidingIn = true;
 	
 	}
 	
 	// Update is called once per frame
 	void Update () {
-	    if(flag)
+	    if(isSlidingIn)
         {
             if(transform.localPosition.x > 0)
             {
                 transform.localPosition = new Vector3(transform.localPosition.x - 30, 0, 0);
             }else{
                 transform.localPosition = new Vector3(0, 0, 0);
-                flag = false;
+                isSlidingIn = false;
             }
         }
 	}

@@ -4,16 +4,16 @@ public class ScienceEnterPanelControl : MonoBehaviour {
 
 	private float logoAlpha;
 
-	private bool flag = false;
+	private bool isFadingLogo = false;
 
 	// Use this for initialization
 	void Start () {
-		flag = true;
+		isFadingLogo = true;
 	} 
 	
 	// Update is called once per frame
 	void Update () {
-		if (flag) {
+		if (isFadingLogo) {
 				changeLogoAlpha ();
 		} else {
 			if(Input.GetMouseButtonDown(0)) {
@@ -31,7 +31,7 @@ public class ScienceEnterPanelControl : MonoBehaviour {
 		}
 		else{
 			transform.Find("logo").GetComponent<Image>().color = new Color(1,1,1,1);
-			flag = false;
+			isFadingLogo = false;
 		}
 	}
 	
