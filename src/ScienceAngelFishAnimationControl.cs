@@ -3,7 +3,7 @@ using UnityEngine;
 public class ScienceAngelFishAnimationControl : MonoBehaviour {
 
 	private float posx;
-	private bool flag1, flag2, flag3;
+	private bool isSwimmingOut, isArcingLeft, isArcingRight;
 	// Use this for initialization
 	void Start () {
 		posx = 0;
@@ -12,15 +12,15 @@ public class ScienceAngelFishAnimationControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		if (flag1)
+		if (isSwimmingOut)
 		{
 			fishAni1 ();
 		} 
-		if (flag2)
+		if (isArcingLeft)
 		{
 			fishAni2 ();
 		}
-		if (flag3) 
+		if (isArcingRight) 
 		{
 			fishAni3 ();
 		}
@@ -37,8 +37,8 @@ public class ScienceAngelFishAnimationControl : MonoBehaviour {
 		else
 		{
 			GetComponent<Transform> ().localPosition = new Vector3 (0.3f, 0, 0);
-			flag1 = false;
-			flag2 = true;
+			isSwimmingOut = false;
+			isArcingLeft = true;
 		}
 	}
 	//做向右的弧形向左运动
@@ -53,8 +53,8 @@ public class ScienceAngelFishAnimationControl : MonoBehaviour {
 		else
 		{
 			GetComponent<Transform> ().localPosition = new Vector3 (-0.3f, 0, 0);
-			flag2 = false;
-			flag3 = true;
+			isArcingLeft = false;
+			isArcingRight = true;
 		}
 	}
 	//做向左弧形洗向右运动 然后显示详细介绍
@@ -69,17 +69,17 @@ public class ScienceAngelFishAnimationControl : MonoBehaviour {
 		else 
 		{
 			GetComponent<Transform>().localPosition = new Vector3 (0.3f, 0, 0);
-			flag3 = false;
-			flag2 = false;
+			isArcingRight = false;
+			isArcingLeft = false;
 			showFishDetail ();
 		}
 	}
 	//重置科学鱼的状态
 	public void resetFish()
 	{
-		flag1 = true;
-		flag2 = false;
-		flag3 = false;
+		isSwimmingOut = true;
+		isArcingLeft = false;
+		isArcingRight = false;
 		posx = 0;
 		GetComponent<Transform>().localRotation = Quaternion.Euler (0, 90,0);
 	}

@@ -3,9 +3,9 @@ using UnityEngine;
 public class ScienceButterflyFishAnimationControl : MonoBehaviour {
 
     public float posx;
-    private bool flag1;
-    private bool flag2;
-    private bool flag3;
+    private bool isSwimmingOut;
+    private bool isArcingLeft;
+    private bool isArcingRight;
 
     // Use this for initialization
     void Start () {
@@ -14,15 +14,15 @@ public class ScienceButterflyFishAnimationControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (flag1)
+        if (isSwimmingOut)
         {
             fishAni1();
         }
-        if (flag2)
+        if (isArcingLeft)
         {
             fishAni2();
         }
-        if (flag3)
+        if (isArcingRight)
         {
             fishAni3();
         }
@@ -37,8 +37,8 @@ public class ScienceButterflyFishAnimationControl : MonoBehaviour {
         else
         {
             transform.GetComponent<Transform>().localPosition = new Vector3(0.3f, 0, 0);
-            flag1 = false;
-            flag2 = true;
+            isSwimmingOut = false;
+            isArcingLeft = true;
         }
     }
 
@@ -53,8 +53,8 @@ public class ScienceButterflyFishAnimationControl : MonoBehaviour {
         else
         {
             transform.GetComponent<Transform>().localPosition = new Vector3(-0.3f, 0, 0);
-            flag2 = false;
-            flag3 = true;
+            isArcingLeft = false;
+            isArcingRight = true;
         }
     }
 
@@ -69,16 +69,16 @@ public class ScienceButterflyFishAnimationControl : MonoBehaviour {
         else
         {
             transform.GetComponent<Transform>().localPosition = new Vector3(0.3f, 0, 0);
-            flag3 = false;
-            flag2 = false;
+            isArcingRight = false;
+            isArcingLeft = false;
             showFishDetail();
         }
     }
 
     public void resetFish() {
-        flag1 = true;
-        flag2 = false;
-        flag3 = false;
+        isSwimmingOut = true;
+        isArcingLeft = false;
+        isArcingRight = false;
         posx = 0;
         transform.GetComponent<Transform>().localRotation = Quaternion.Euler(0f, 90.0f, 0f);
     }

@@ -4,9 +4,9 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
 {
 
     private float posx;
-    private bool flag1;
-    private bool flag2;
-    private bool flag3;
+    private bool isSwimmingOut;
+    private bool isArcingLeft;
+    private bool isArcingRight;
 
     // Use this for initialization
     void Start()
@@ -17,15 +17,15 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (flag1)
+        if (isSwimmingOut)
         {
             fishAni1();
         }
-        if (flag2)
+        if (isArcingLeft)
         {
             fishAni2();
         }
-        if (flag3)
+        if (isArcingRight)
         {
             fishAni3();
         }
@@ -41,8 +41,8 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
         else
         {
             transform.GetComponent<Transform>().localPosition = new Vector3(0.3f, 0, 0);
-            flag1 = false;
-            flag2 = true;
+            isSwimmingOut = false;
+            isArcingLeft = true;
         }
     }
 
@@ -57,8 +57,8 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
         else
         {
             transform.GetComponent<Transform>().localPosition = new Vector3(-0.3f, 0, 0);
-            flag2 = false;
-            flag3 = true;
+            isArcingLeft = false;
+            isArcingRight = true;
         }
     }
 
@@ -73,17 +73,17 @@ public class ScienceClownFishAnimationControl : MonoBehaviour
         else
         {
             transform.GetComponent<Transform>().localPosition = new Vector3(0.3f, 0, 0);
-            flag3 = false;
-            flag2 = false;
+            isArcingRight = false;
+            isArcingLeft = false;
             showFishDetail();
         }
     }
 
     public void resetFish()
     {
-        flag1 = true;
-        flag2 = false;
-        flag3 = false;
+        isSwimmingOut = true;
+        isArcingLeft = false;
+        isArcingRight = false;
         posx = 0;
         transform.GetComponent<Transform>().localRotation = Quaternion.Euler(0f, 90.0f, 0f);
     }

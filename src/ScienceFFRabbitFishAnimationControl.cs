@@ -4,7 +4,7 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 
 	private float posx;
 
-	private bool flag1,flag2,flag3;
+	private bool isSwimmingOut,isArcingLeft,isArcingRight;
 
 	// Use this for initialization
 	void Start () {
@@ -13,13 +13,13 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (flag1) {
+		if (isSwimmingOut) {
 						fishAni1 ();
 				}
-		if(flag2) {
+		if(isArcingLeft) {
 				fishAni2();
 		}
-		if(flag3){
+		if(isArcingRight){
 				fishAni3();
 		}
 	}
@@ -31,8 +31,8 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 				gameObject.transform.GetComponent <Transform>().localPosition =new Vector3(posx,0,0) ;
 			} else {
 				gameObject.transform.GetComponent <Transform>().localPosition =new Vector3(0.3f,0,0) ;
-				flag1 = false;
-				flag2 = true;
+				isSwimmingOut = false;
+				isArcingLeft = true;
 			}
 	}
 
@@ -44,8 +44,8 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 			gameObject.transform.GetComponent <Transform>().localRotation = Quaternion.Euler(new Vector3(0f,270-300*posx,0f));
 		} else {
 			gameObject.transform.GetComponent <Transform>().localPosition =new Vector3(-0.3f,0,0) ;
-			flag2 =false;
-			flag3 = true;
+			isArcingLeft =false;
+			isArcingRight = true;
 		}
 
 	}
@@ -58,8 +58,8 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 			gameObject.transform.GetComponent <Transform>().localRotation = Quaternion.Euler(new Vector3(0f,90+300*posx,0f));
 		} else {
 			gameObject.transform.GetComponent <Transform>().localPosition =new Vector3(0.3f,0,0) ;
-			flag3 = false;
-			flag2 =false;
+			isArcingRight = false;
+			isArcingLeft =false;
 			showFishDetail();
 		}
 
@@ -67,9 +67,9 @@ public class ScienceFFRabbitFishAnimationControl : MonoBehaviour {
 
 	public void resetFish()
 	{
-		flag1 = true;
-		flag2 = false;
-		flag3 = false;
+		isSwimmingOut = true;
+		isArcingLeft = false;
+		isArcingRight = false;
 		posx = 0;
 		gameObject.transform.GetComponent <Transform>().localRotation = Quaternion.Euler(new Vector3(0f,90f,0f));
 	}

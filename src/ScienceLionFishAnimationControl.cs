@@ -3,9 +3,9 @@ using UnityEngine;
 public class ScienceLionFishAnimationControl : MonoBehaviour {
 
 	private float posx;
-	private bool flag1;
-	private bool flag2;
-	private bool flag3;
+	private bool isSwimmingOut;
+	private bool isArcingLeft;
+	private bool isArcingRight;
 	
 	void Start () {
 		
@@ -15,17 +15,17 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if (flag1) {
+		if (isSwimmingOut) {
 			
 			fishAni1();
 			
 		}
-		if (flag2) {
+		if (isArcingLeft) {
 			
 			fishAni2();
 			
 		}
-		if (flag3) {
+		if (isArcingRight) {
 			
 			fishAni3();
 			
@@ -42,8 +42,8 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 			transform.GetComponent <Transform>().localPosition = new Vector3(posx, 0, 0);
 		}else{
 			transform.GetComponent <Transform>().localPosition = new Vector3(0.3f, 0, 0);
-			flag1 = false;
-			flag2 = true;
+			isSwimmingOut = false;
+			isArcingLeft = true;
 		}
 	}
 	
@@ -58,8 +58,8 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 			transform.GetComponent <Transform>().localRotation = Quaternion.Euler(0,270 -300*posx,0);
 		}else{
 			transform.GetComponent <Transform>().localPosition = new Vector3(-0.3f, 0, 0);
-			flag2 = false;
-			flag3 = true;
+			isArcingLeft = false;
+			isArcingRight = true;
 		}
 	}
 	//绕边抛物线 向右
@@ -72,8 +72,8 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 			transform.GetComponent <Transform>().localRotation = Quaternion.Euler(0,90 + 300*posx,0);
 		}else{
 			transform.GetComponent <Transform>().localPosition = new Vector3(0.3f, 0, 0);
-			flag3 = false;
-			flag2 = false;
+			isArcingRight = false;
+			isArcingLeft = false;
 			//鱼类扫描完毕，展示鱼类信息
 			showFishDetail();
 		}
@@ -82,9 +82,9 @@ public class ScienceLionFishAnimationControl : MonoBehaviour {
 	
 	
 	public void resetFish(){
-		flag1 = true;
-		flag2 = false;
-		flag3 = false;
+		isSwimmingOut = true;
+		isArcingLeft = false;
+		isArcingRight = false;
 		posx = 0;
 		
 		transform.GetComponent <Transform>().localRotation = Quaternion.Euler(0,90,0);
