@@ -19,11 +19,11 @@ public class ScienceScanTextPanelControl : MonoBehaviour {
 		
 		Panel.SetActive(true);
 		
-		GameObject go1 = GameObject.Find("Canvas");
+		GameObject canvas = GameObject.Find("Canvas");
 
 		transform.parent.Find("Cbg").gameObject.SetActive(false);
 
-		Panel.transform.SetParent(go1.transform);
+		Panel.transform.SetParent(canvas.transform);
 		
 		Vector2 pivot = Vector2.zero;
 		pivot = new Vector2(0.5f, 0.5f);

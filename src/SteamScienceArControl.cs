@@ -56,44 +56,44 @@ public class SteamScienceArControl : MonoBehaviour
         // Each card repeats three steps in this order: load the prefab by its resource name, bind
         // it to the tracker, then call SetupWithImage. That call takes a path from GetARDataPath,
         // the file name as the target name and the same 8 by 8 size vector used for every card.
-        ImageTargetBaseBehaviour perafe = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "angelfishtarget");
-        perafe.Bind(tracker);
+        ImageTargetBaseBehaviour angelFishTarget = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "angelfishtarget");
+        angelFishTarget.Bind(tracker);
         // StorageType.Absolute makes EasyAR use the path exactly as GetARDataPath returns it.
-        perafe.SetupWithImage(EasyARTools.GetARDataPath("01anglefish.jpg"), StorageType.Absolute, "01anglefish.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour shiba = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "butterflyfishtarget");
-        shiba.Bind(tracker);
-        shiba.SetupWithImage(EasyARTools.GetARDataPath("02butterflyfish.jpg"), StorageType.Absolute, "02butterflyfish.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour rkl = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "clownfishtarget");
-        rkl.Bind(tracker);
-        rkl.SetupWithImage(EasyARTools.GetARDataPath("03clownfish.jpg"), StorageType.Absolute, "03clownfish.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour raccon14 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "ffrabbitfishtarget");
-        raccon14.Bind(tracker);
-        raccon14.SetupWithImage(EasyARTools.GetARDataPath("04foxfacerabbitfish.jpg"), StorageType.Absolute, "04foxfacerabbitfish.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour raccon = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "lionfishtarget");
-        raccon.Bind(tracker);
-        raccon.SetupWithImage(EasyARTools.GetARDataPath("05lionfish.jpg"), StorageType.Absolute, "05lionfish.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour targetRaccoon2 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "pufferfishtarget");
-        targetRaccoon2.Bind(tracker);
-        targetRaccoon2.SetupWithImage(EasyARTools.GetARDataPath("06pufferfish.jpg"), StorageType.Absolute, "06pufferfish.jpg", new Vector2(8, 8));
+        angelFishTarget.SetupWithImage(EasyARTools.GetARDataPath("01anglefish.jpg"), StorageType.Absolute, "01anglefish.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour butterflyFishTarget = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "butterflyfishtarget");
+        butterflyFishTarget.Bind(tracker);
+        butterflyFishTarget.SetupWithImage(EasyARTools.GetARDataPath("02butterflyfish.jpg"), StorageType.Absolute, "02butterflyfish.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour clownFishTarget = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "clownfishtarget");
+        clownFishTarget.Bind(tracker);
+        clownFishTarget.SetupWithImage(EasyARTools.GetARDataPath("03clownfish.jpg"), StorageType.Absolute, "03clownfish.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour ffRabbitFishTarget = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "ffrabbitfishtarget");
+        ffRabbitFishTarget.Bind(tracker);
+        ffRabbitFishTarget.SetupWithImage(EasyARTools.GetARDataPath("04foxfacerabbitfish.jpg"), StorageType.Absolute, "04foxfacerabbitfish.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour lionFishTarget = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "lionfishtarget");
+        lionFishTarget.Bind(tracker);
+        lionFishTarget.SetupWithImage(EasyARTools.GetARDataPath("05lionfish.jpg"), StorageType.Absolute, "05lionfish.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour pufferFishTarget = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "pufferfishtarget");
+        pufferFishTarget.Bind(tracker);
+        pufferFishTarget.SetupWithImage(EasyARTools.GetARDataPath("06pufferfish.jpg"), StorageType.Absolute, "06pufferfish.jpg", new Vector2(8, 8));
         // The six coral targets follow the same pattern, with prefabs corallinetarget1 to
         // corallinetarget6 and images coralline01.jpg to coralline06.jpg.
-        ImageTargetBaseBehaviour zhuang1 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget1");
-        zhuang1.Bind(tracker);
-        zhuang1.SetupWithImage(EasyARTools.GetARDataPath("coralline01.jpg"), StorageType.Absolute, "coralline01.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour zhuang2 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget2");
-        zhuang2.Bind(tracker);
-        zhuang2.SetupWithImage(EasyARTools.GetARDataPath("coralline02.jpg"), StorageType.Absolute, "coralline02.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour zhuang3 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget3");
-        zhuang3.Bind(tracker);
-        zhuang3.SetupWithImage(EasyARTools.GetARDataPath("coralline03.jpg"), StorageType.Absolute, "coralline03.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour zhuang4 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget4");
-        zhuang4.Bind(tracker);
-        zhuang4.SetupWithImage(EasyARTools.GetARDataPath("coralline04.jpg"), StorageType.Absolute, "coralline04.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour zhuang5 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget5");
-        zhuang5.Bind(tracker);
-        zhuang5.SetupWithImage(EasyARTools.GetARDataPath("coralline05.jpg"), StorageType.Absolute, "coralline05.jpg", new Vector2(8, 8));
-        ImageTargetBaseBehaviour zhuang6 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget6");
-        zhuang6.Bind(tracker);
-        zhuang6.SetupWithImage(EasyARTools.GetARDataPath("coralline06.jpg"), StorageType.Absolute, "coralline06.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour corallineTarget1 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget1");
+        corallineTarget1.Bind(tracker);
+        corallineTarget1.SetupWithImage(EasyARTools.GetARDataPath("coralline01.jpg"), StorageType.Absolute, "coralline01.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour corallineTarget2 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget2");
+        corallineTarget2.Bind(tracker);
+        corallineTarget2.SetupWithImage(EasyARTools.GetARDataPath("coralline02.jpg"), StorageType.Absolute, "coralline02.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour corallineTarget3 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget3");
+        corallineTarget3.Bind(tracker);
+        corallineTarget3.SetupWithImage(EasyARTools.GetARDataPath("coralline03.jpg"), StorageType.Absolute, "coralline03.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour corallineTarget4 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget4");
+        corallineTarget4.Bind(tracker);
+        corallineTarget4.SetupWithImage(EasyARTools.GetARDataPath("coralline04.jpg"), StorageType.Absolute, "coralline04.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour corallineTarget5 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget5");
+        corallineTarget5.Bind(tracker);
+        corallineTarget5.SetupWithImage(EasyARTools.GetARDataPath("coralline05.jpg"), StorageType.Absolute, "coralline05.jpg", new Vector2(8, 8));
+        ImageTargetBaseBehaviour corallineTarget6 = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetBaseBehaviour>(ResourceSource.game, "prefab/model/", "corallinetarget6");
+        corallineTarget6.Bind(tracker);
+        corallineTarget6.SetupWithImage(EasyARTools.GetARDataPath("coralline06.jpg"), StorageType.Absolute, "coralline06.jpg", new Vector2(8, 8));
     }
 }

@@ -58,8 +58,8 @@ public class TargetInUI : MonoBehaviour
 
     private float getTheAngleInScreen()
     {
-        Vector3 hehe = targetTran.position - cameraTran.position;
-        float judgeDepthRoot = Mathf.Sqrt(Mathf.Pow(hehe.z, 2) + Mathf.Pow(hehe.x, 2));
+        Vector3 targetOffset = targetTran.position - cameraTran.position;
+        float judgeDepthRoot = Mathf.Sqrt(Mathf.Pow(targetOffset.z, 2) + Mathf.Pow(targetOffset.x, 2));
         //这是一个在xz平面矢量的思路，可以解决俯视时死值带来的问题。如果不是俯视截图的话，可以改判断bug
         Vector3 judgePlanePositon = cameraTran.position + judgeDepthRoot * cameraTran.forward;
         Vector3 screenPositionOfTargetXYZ = targetTran.position - judgePlanePositon;//将世界位置转换成屏幕位置

@@ -48,9 +48,9 @@ namespace RenderHeads.Media.AVProVideo.Demos
 
 			Panel.SetActive(true);
 
-			GameObject go1 = GameObject.Find("Canvas");
+			GameObject canvas = GameObject.Find("Canvas");
 
-			Panel.transform.SetParent(go1.transform);
+			Panel.transform.SetParent(canvas.transform);
 
 			Vector2 pivot = Vector2.zero;
 			pivot = new Vector2(0.5f, 0.5f);
