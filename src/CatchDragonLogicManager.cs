@@ -221,9 +221,9 @@ public class CatchDragonLogicManager : SingletonBehaviour<CatchDragonLogicManage
         Vector3 back = new Vector3(0, dropDistance, -17);
         Vector3 right = new Vector3(17, dropDistance, 0);
         Vector3 left = new Vector3(-17, dropDistance, 0);
-        Vector3[] array = new Vector3[] { front, back, right, left };
+        Vector3[] positions = new Vector3[] { front, back, right, left };
         int index = UnityEngine.Random.Range(0, 4);
-        pos = array[index];
+        pos = positions[index];
         return pos;
     }
 

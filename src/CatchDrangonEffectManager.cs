@@ -229,9 +229,9 @@ public class CatchDrangonEffectManager :SingletonBehaviour<CatchDrangonEffectMan
         _target = target;
         _ball = ball;
         SingletonBehaviour<SoundManager>.Instance.PlaySound(ResourceSource.game, "effects", false, 1f, 0f, false);
-        Animator tr = _target.GetComponentInChildren<Animator>();
-        tr.Play("Idle_a");
-        tr.SetBool("toidleb", false);
+        Animator animator = _target.GetComponentInChildren<Animator>();
+        animator.Play("Idle_a");
+        animator.SetBool("toidleb", false);
 
         _ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
         _ball.GetComponent<Rigidbody>().useGravity = false;
@@ -326,8 +326,8 @@ public class CatchDrangonEffectManager :SingletonBehaviour<CatchDrangonEffectMan
     {
         Vector3 relativePos = new Vector3(UnityEngine.Random.Range(0.0f, 45.0f), UnityEngine.Random.Range(0.0f, 45.0f), UnityEngine.Random.Range(0.0f, 45.0f));
         ball.GetComponent<Rigidbody>().velocity = Quaternion.Euler(relativePos)*(ballReboundRatio * ball.GetComponent<Rigidbody>().velocity);
-        Animator tr = target.GetComponentInChildren<Animator>();
-        tr.Play("attack", 0, 0.59f);
+        Animator animator = target.GetComponentInChildren<Animator>();
+        animator.Play("attack", 0, 0.59f);
         BoomEffect();
     }
 

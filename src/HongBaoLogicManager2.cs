@@ -130,10 +130,10 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// 初始化表数据
 	/// </summary>
 	private void InitConfig(){
-		var testData = SingletonBehaviour<ResourceManager>.Instance.GetResource<TextAsset>(ResourceSource.game, "config/", "flyhb_data");
-		flyhbData = ReadTable.Read<Dictionary<string,Data_FlyhbData>> (testData.text,1);
-		testData = SingletonBehaviour<ResourceManager>.Instance.GetResource<TextAsset>(ResourceSource.game, "config/", "award");
-		mAward = ReadTable.Read<Dictionary<int, Data_Award>> (testData.text, 1);
+		var configAsset = SingletonBehaviour<ResourceManager>.Instance.GetResource<TextAsset>(ResourceSource.game, "config/", "flyhb_data");
+		flyhbData = ReadTable.Read<Dictionary<string,Data_FlyhbData>> (configAsset.text,1);
+		configAsset = SingletonBehaviour<ResourceManager>.Instance.GetResource<TextAsset>(ResourceSource.game, "config/", "award");
+		mAward = ReadTable.Read<Dictionary<int, Data_Award>> (configAsset.text, 1);
 	}
 
 
@@ -261,23 +261,23 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 	/// </summary>
 	private void showFlyingHongBao(int hongbaoid,string type){
 		lockGo.SetActive (true);
-		GameObject 	obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", "flyhb_model");
-		obj.name = "flyhb" + hongbaoid;
-		obj.transform.FindChild ("Dialog/TipText").GetComponent<TextMesh> ().text = string.Empty;
-		obj.transform.position = randomTargetPos(minRange,maxRange,dropDistance,Camera.main.transform.position);
-		obj.transform.localScale = Vector3.one * 5;
-		obj.transform.LookAt (Camera.main.transform.position);
-		Vector3 vec = obj.transform.localEulerAngles;
-		obj.transform.localEulerAngles = new Vector3(0, vec.y, 0);
+		GameObject 	hongbao = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", "flyhb_model");
+		hongbao.name = "flyhb" + hongbaoid;
+		hongbao.transform.FindChild ("Dialog/TipText").GetComponent<TextMesh> ().text = string.Empty;
+		hongbao.transform.position = randomTargetPos(minRange,maxRange,dropDistance,Camera.main.transform.position);
+		hongbao.transform.localScale = Vector3.one * 5;
+		hongbao.transform.LookAt (Camera.main.transform.position);
+		Vector3 vec = hongbao.transform.localEulerAngles;
+		hongbao.transform.localEulerAngles = new Vector3(0, vec.y, 0);
 
-		flyingHongBaoList.Add (obj);
+		flyingHongBaoList.Add (hongbao);
 
 		GameObject tipui = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "tipui");
 		tipui.name ="tipui"+hongbaoid;
 		GameObject parent = GameObject.Find ("Canvas");
 		tipui.transform.SetParent (parent.transform);
 			tipui.transform.localScale = Vector3.one;
-		tipui.GetComponent<PointToTargetInUI> ().Init (Camera.main, obj);
+		tipui.GetComponent<PointToTargetInUI> ().Init (Camera.main, hongbao);
 		tipuiList.Add (tipui);
 	}
 

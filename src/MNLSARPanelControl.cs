@@ -130,21 +130,21 @@ public class MNLSARPanelControl : MonoBehaviour {
 
     void enterLayerAPanel()
     {
-        GameObject obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "layerapanel", false);
-        obj.SetActive(true);
+        GameObject layerAPanel = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "layerapanel", false);
+        layerAPanel.SetActive(true);
 
         GameObject parent = GameObject.Find("Canvas");
-        obj.transform.SetParent(parent.transform);
+        layerAPanel.transform.SetParent(parent.transform);
 
         Vector2 anchor = Vector2.zero;
         anchor = new Vector2(0.5f, 0.5f);
-        obj.GetComponent<RectTransform>().anchorMin = anchor;
-        obj.GetComponent<RectTransform>().anchorMax = anchor;
-        obj.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-        obj.GetComponent<RectTransform>().localScale = Vector3.one;
-        obj.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
+        layerAPanel.GetComponent<RectTransform>().anchorMin = anchor;
+        layerAPanel.GetComponent<RectTransform>().anchorMax = anchor;
+        layerAPanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+        layerAPanel.GetComponent<RectTransform>().localScale = Vector3.one;
+        layerAPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
 
-        Transform scanpanel = obj.transform.parent.Find("scanpanel");
+        Transform scanpanel = layerAPanel.transform.parent.Find("scanpanel");
         if (scanpanel != null) Destroy(scanpanel.gameObject);
     }
 }

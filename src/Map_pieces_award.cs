@@ -37,9 +37,9 @@ public class Map_pieces_award : SingletonUI<Map_pieces_award>
     }
     void SetIcon(string textureName)
     {
-        Texture2D t2 =SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.lobby, "icon/", textureName);
-        if (t2 != null)
-            pieceImage.sprite = Sprite.Create(t2, new Rect(0, 0, t2.width, t2.height), new Vector2(0, 0));
+        Texture2D texture =SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.lobby, "icon/", textureName);
+        if (texture != null)
+            pieceImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
     }
 
     //-------------------------------------协议请求-----------------------------------

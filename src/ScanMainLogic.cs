@@ -13,7 +13,7 @@ public class ScanMainLogic : MonoBehaviour {
     ScanScanScanPanel UIRoot;
 
     // 当前奖品
-    int spriteId;                 //宝藏类型
+    int currentTreasureId;                 //宝藏类型
     int maxAwardTime;             //宝藏允许领取奖励的最大次数
     int currentAwardTime;         //当前领取次数
     string prefKey;               //服务器偏好存储KEY
@@ -92,9 +92,9 @@ public class ScanMainLogic : MonoBehaviour {
 
     ImageTargetType1 CreateTargets(string scanPicName, string modelName)
     {
-        ImageTrackerBehaviour TestCode_ImageTracker = GameObject.FindObjectOfType<ImageTrackerBehaviour>();
+        ImageTrackerBehaviour tracker = GameObject.FindObjectOfType<ImageTrackerBehaviour>();
         ImageTargetType1 ib = SingletonBehaviour<ResourceManager>.Instance.GetResource<ImageTargetType1>(ResourceSource.game, "prefab/model/", modelName, false);
-        ib.Bind(TestCode_ImageTracker);
+        ib.Bind(tracker);
         ib.SetupWithImage(EasyARTools.GetARDataPath(scanPicName, ResourceSource.game), StorageType.Absolute, scanPicName, new Vector2(8, 8));
         return ib;
     }
@@ -104,7 +104,7 @@ public class ScanMainLogic : MonoBehaviour {
     {
         StopScan();
         SingletonUI<LoadingPanel>.Instance.Open(string.Empty, 0.5f);
-        this.spriteId = _treasureId;
+        this.currentTreasureId = _treasureId;
         this.prefKey = _treasureId.ToString();
         this.maxAwardTime = treasureDic[_treasureId].maxAwardTime;
 
@@ -113,7 +113,7 @@ public class ScanMainLogic : MonoBehaviour {
 
     void GetPref_Ok(string value)
     {
-        Debug.Log("领取次数：" + value + "奖品id：" + this.spriteId);
+        Debug.Log("领取次数：" + value + "奖品id：" + this.currentTreasureId);
         if (!int.TryParse(value, out this.currentAwardTime))
         {
             this.currentAwardTime = 0;
@@ -137,7 +137,7 @@ public class ScanMainLogic : MonoBehaviour {
     }
     void Message_GetCreature()
     {
-        SingletonBehaviour<MessageManager>.Instance.HttpSend("/util/getCreature?customerId;dId", MessageGetCreatureOK, MessageGetCreatureError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, this.spriteId);
+        SingletonBehaviour<MessageManager>.Instance.HttpSend("/util/getCreature?customerId;dId", MessageGetCreatureOK, MessageGetCreatureError, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, this.currentTreasureId);
     }
 
     void MessageGetCreatureOK(HttpRespondData respond)

@@ -14,19 +14,19 @@ public class ScanPanelControl : MonoBehaviour {
 
     public void didClickScanDetailBtn()
     {
-        GameObject obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "scantextpanel", false);
-        obj.SetActive(true);
+        GameObject scanTextPanel = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "scantextpanel", false);
+        scanTextPanel.SetActive(true);
 
         GameObject parent = GameObject.Find("Canvas");
-        obj.transform.SetParent(parent.transform);
+        scanTextPanel.transform.SetParent(parent.transform);
 
         Vector2 anchor = Vector2.zero;
         anchor = new Vector2(0.5f, 0.5f);
-        obj.GetComponent<RectTransform>().anchorMin = anchor;
-        obj.GetComponent<RectTransform>().anchorMax = anchor;
-        obj.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-        obj.GetComponent<RectTransform>().localScale = Vector3.one;
-        obj.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
+        scanTextPanel.GetComponent<RectTransform>().anchorMin = anchor;
+        scanTextPanel.GetComponent<RectTransform>().anchorMax = anchor;
+        scanTextPanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+        scanTextPanel.GetComponent<RectTransform>().localScale = Vector3.one;
+        scanTextPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
 
         Destroy(gameObject);
     }

@@ -33,14 +33,14 @@ public class ScanScanScanPanel : MonoBehaviour {
         AwardPanel.SetActive(true);
 
         CommonItemUI ui;
-        GameObject obj;
+        GameObject awardItem;
         foreach (ItemGroup item in list)
         {
-           obj = GameObject.Instantiate(ItemUi,ItemContent.transform);
-           ui = obj.GetComponent<CommonItemUI>();
+           awardItem = GameObject.Instantiate(ItemUi,ItemContent.transform);
+           ui = awardItem.GetComponent<CommonItemUI>();
            ui.InitData(item);
-           obj.SetActive(true);
-           this.awardList.Add(obj);
+           awardItem.SetActive(true);
+           this.awardList.Add(awardItem);
         }
     }
 

@@ -21,22 +21,22 @@ public class ScanTextPanelControl : MonoBehaviour {
     {
         print(" did click scanText Back btn");
 
-        GameObject obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "scanpanel", false);
-        obj.SetActive(true);
+        GameObject scanPanel = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "scanpanel", false);
+        scanPanel.SetActive(true);
 
         GameObject parent = GameObject.Find("Canvas");
 
         transform.parent.Find("Cbg").gameObject.SetActive(false);
 
-        obj.transform.SetParent(parent.transform);
+        scanPanel.transform.SetParent(parent.transform);
 
         Vector2 anchor = Vector2.zero;
         anchor = new Vector2(0.5f, 0.5f);
-        obj.GetComponent<RectTransform>().anchorMin = anchor;
-        obj.GetComponent<RectTransform>().anchorMax = anchor;
-        obj.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-        obj.GetComponent<RectTransform>().localScale = Vector3.one;
-        obj.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
+        scanPanel.GetComponent<RectTransform>().anchorMin = anchor;
+        scanPanel.GetComponent<RectTransform>().anchorMax = anchor;
+        scanPanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+        scanPanel.GetComponent<RectTransform>().localScale = Vector3.one;
+        scanPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
 
 
         Destroy(gameObject);

@@ -112,16 +112,16 @@ namespace EasyAR
         /// <returns>ImageTarget组件</returns>
         public static T CreateTarget<T>(string modifyname, Vector2 size, ResourceSource source = ResourceSource.game) where T : ImageTargetBaseBehaviour
         {
-            T test;
+            T target;
             //找到ImageTracker对象
             ImageTrackerBehaviour it = GameObject.FindObjectOfType<ImageTrackerBehaviour>();
             //实例化ImageTarget
-            EasyARTools.CreateTarget(out test);
+            EasyARTools.CreateTarget(out target);
             //设置父级
-            test.Bind(it);
+            target.Bind(it);
             //设置参数
-            test.SetupWithImage(GetARDataPath(modifyname, source), StorageType.Absolute, modifyname, size);
-            return test;
+            target.SetupWithImage(GetARDataPath(modifyname, source), StorageType.Absolute, modifyname, size);
+            return target;
         }
 
         /// <summary>
