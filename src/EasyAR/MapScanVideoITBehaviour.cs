@@ -11,10 +11,10 @@ namespace EasyAR
         protected override void Awake()
         {
             base.Awake();
-            TargetFound += new Action<TargetAbstractBehaviour>(OnTargetFound);
-            TargetLost += new Action<TargetAbstractBehaviour>(OnTargetLost);
-            TargetLoad += new Action<ImageTargetBaseBehaviour, ImageTrackerBaseBehaviour, bool>(OnTargetLoad);
-            TargetUnload += new Action<ImageTargetBaseBehaviour, ImageTrackerBaseBehaviour, bool>(OnTargetUnload);
+            TargetFound += OnTargetFound;
+            TargetLost += OnTargetLost;
+            TargetLoad += OnTargetLoad;
+            TargetUnload += OnTargetUnload;
             Storage = StorageType.Absolute;
         }
 

@@ -156,7 +156,7 @@ namespace RenderHeads.Media.AVProVideo.Demos
         {
             if (_mediaPlayer && _mediaPlayer.Info != null && _mediaPlayer.Info.GetDurationMs() > 0f)
             {
-                float time = (float)_mediaPlayer.Control.GetCurrentTimeMs();
+                float time = _mediaPlayer.Control.GetCurrentTimeMs();
                 float position = time / _mediaPlayer.Info.GetDurationMs();
 
                 _setVideoSeekSliderValue = position;
