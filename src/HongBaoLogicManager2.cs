@@ -296,8 +296,7 @@ public class HongBaoLogicManager2 : SingletonBehaviour<HongBaoLogicManager2> {
 			Vector2 vecr = vec.normalized* (minR+vec.magnitude);
 			//3维化
 			Vector3 v3 = new Vector3 (vecr.x,dropDis, vecr.y);
-			Vector3 pos = v3 + posZero;
-			finalPos = pos;
+			finalPos = v3 + posZero;
 			Debug.Log (finalPos+"posZero"+posZero);
 		} while(needRand);
 

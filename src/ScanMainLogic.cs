@@ -186,8 +186,7 @@ public class ScanMainLogic : MonoBehaviour {
 
     void AddAwardCount()
     {
-        int temp = currentAwardTime + 1;
-        Singleton<ServerRequestManager>.Instance.SetCustomerPref(prefKey, temp.ToString(), SetPref_Ok, SetPref_Error);
+        Singleton<ServerRequestManager>.Instance.SetCustomerPref(prefKey, (currentAwardTime + 1).ToString(), SetPref_Ok, SetPref_Error);
     }
 
     void SetPref_Ok(string value)

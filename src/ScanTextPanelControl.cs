@@ -44,10 +44,9 @@ public class ScanTextPanelControl : MonoBehaviour {
 
     private Sprite createSprite(string picName)
     {
-        Texture2D tempT = SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.game, "texture/", picName, false);
+        Texture2D texture = SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.game, "texture/", picName, false);
 
-        Texture2D t = tempT;
-        Sprite sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0, 0));
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
 
         return sprite;
     }
