@@ -355,7 +355,7 @@ public class BallEventManager : MonoBehaviour
         }
         if (isShowSuccessPanel)
         {
-            base.gameObject.transform.Find("flyEffect").gameObject.SetActive(false);
+            gameObject.transform.Find("flyEffect").gameObject.SetActive(false);
             Invoke("PlaySuccesClouldEf", 0.5f);
             Invoke("OpenSuccessPanel", 1f);
             isShowSuccessPanel = false;
