@@ -21,22 +21,22 @@ public class ScanTextPanelControl : MonoBehaviour {
     {
         print(" did click scanText Back btn");
 
-        GameObject obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "scanpanel", false);
-        obj.SetActive(true);
+        GameObject scanPanel = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/ui/", "scanpanel", false);
+        scanPanel.SetActive(true);
 
         GameObject parent = GameObject.Find("Canvas");
 
         transform.parent.Find("Cbg").gameObject.SetActive(false);
 
-        obj.transform.SetParent(parent.transform);
+        scanPanel.transform.SetParent(parent.transform);
 
         Vector2 anchor = Vector2.zero;
         anchor = new Vector2(0.5f, 0.5f);
-        obj.GetComponent<RectTransform>().anchorMin = anchor;
-        obj.GetComponent<RectTransform>().anchorMax = anchor;
-        obj.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-        obj.GetComponent<RectTransform>().localScale = Vector3.one;
-        obj.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
+        scanPanel.GetComponent<RectTransform>().anchorMin = anchor;
+        scanPanel.GetComponent<RectTransform>().anchorMax = anchor;
+        scanPanel.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+        scanPanel.GetComponent<RectTransform>().localScale = Vector3.one;
+        scanPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(720f, 1280f);
 
 
         Destroy(gameObject);
@@ -44,10 +44,9 @@ public class ScanTextPanelControl : MonoBehaviour {
 
     private Sprite createSprite(string picName)
     {
-        Texture2D tempT = SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.game, "texture/", picName, false);
+        Texture2D texture = SingletonBehaviour<ResourceManager>.Instance.GetResource<Texture2D>(ResourceSource.game, "texture/", picName, false);
 
-        Texture2D t = tempT;
-        Sprite sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0, 0));
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
 
         return sprite;
     }
