@@ -175,10 +175,10 @@ public class QiqiuManager : MonoBehaviour
     public void ShowBalloon(string _balloonName, int level, int index)
     {
         GameObject balloonModelS = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", "qiqiu_model");
-        Vector2 vector = Random.insideUnitCircle * 26f;
-        Vector2 b = vector.normalized * (22f + vector.magnitude);
-        Vector3 b2 = new Vector3(b.x, -25, b.y);
-        balloonModelS.transform.localPosition = b2 + new Vector3(1000f, 0f, -30f);
+        Vector2 circlePoint = Random.insideUnitCircle * 26f;
+        Vector2 ringPoint = circlePoint.normalized * (22f + circlePoint.magnitude);
+        Vector3 offset = new Vector3(ringPoint.x, -25, ringPoint.y);
+        balloonModelS.transform.localPosition = offset + new Vector3(1000f, 0f, -30f);
         balloonModelS.transform.localScale = Vector3.one * 3f * Random.Range(0.8f, 2f);
         balloonModelS.transform.parent = this.balloonParent.transform;
         balloonModelS.name = _balloonName;
@@ -249,26 +249,26 @@ public class QiqiuManager : MonoBehaviour
     }
 
     private void CheckAwardOK(HttpRespondData respond){
-        string text = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        string result = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
         InstanceUI<EndGamePanel>.Instance.ShowBg();
-        Debug.Log("Qiqiu CheckAwardOK " + text);
-        jsondata_qiqiu_checkaward jsondata_qiqiu_checkaward = JsonUtility.FromJson<jsondata_qiqiu_checkaward>(text);
-        if (jsondata_qiqiu_checkaward.flag == "1" && this.GetAwardByItem(jsondata_qiqiu_checkaward.result.prizeId) != null)
+        Debug.Log("Qiqiu CheckAwardOK " + result);
+        jsondata_qiqiu_checkaward checkAward = JsonUtility.FromJson<jsondata_qiqiu_checkaward>(result);
+        if (checkAward.flag == "1" && this.GetAwardByItem(checkAward.result.prizeId) != null)
         {
-            Data_QiqiuAward data_QiqiuAward = this.GetAwardByItem(jsondata_qiqiu_checkaward.result.prizeId);
-            if (data_QiqiuAward != null)
+            Data_QiqiuAward award = this.GetAwardByItem(checkAward.result.prizeId);
+            if (award != null)
             {
-                Debug.Log(data_QiqiuAward.award_res);
+                Debug.Log(award.award_res);
                 GameObject.Find("qiqiuui").GetComponent<Canvas>().worldCamera = Camera.main;
-                this.goAward = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", data_QiqiuAward.award_res);
+                this.goAward = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", award.award_res);
                 this.goAward.SetActive(true);
                 StartCoroutine(HideAward());
-                if (jsondata_qiqiu_checkaward.result.prizeId > 0)
+                if (checkAward.result.prizeId > 0)
                 {
                     SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/getRealPrize?actId;customerId;prizeId", delegate(HttpRespondData res)
                     {
                       this.GetAwaredOk(res);
-                    }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, Singleton<GlobalDataManager>.Instance.global_user_info.customID, jsondata_qiqiu_checkaward.result.prizeId });
+                    }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, Singleton<GlobalDataManager>.Instance.global_user_info.customID, checkAward.result.prizeId });
                 }
             }
             return;
@@ -294,14 +294,14 @@ public class QiqiuManager : MonoBehaviour
     }
 
     private void GetAwaredOk(HttpRespondData respond){
-        string text = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("Qiqiu GetAwaredOk " + text);
+        string result = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("Qiqiu GetAwaredOk " + result);
     }
 
     private void AddSendOK(HttpRespondData respond){
-        string text = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
-        jsondata_qiqiu_score jsondata_qiqiu_score = JsonUtility.FromJson<jsondata_qiqiu_score>(text);
-        GlobalMsgData.qiqiuScoreData = jsondata_qiqiu_score.result;
+        string result = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        jsondata_qiqiu_score scoreData = JsonUtility.FromJson<jsondata_qiqiu_score>(result);
+        GlobalMsgData.qiqiuScoreData = scoreData.result;
         InstanceUI<EndGamePanel>.Instance.HideBg();
         InstanceUI<EndGamePanel>.Instance.ShowScore();
         Debug.Log("qiqiuScoreData" + GlobalMsgData.qiqiuScoreData.score + "id" + GlobalMsgData.qiqiuScoreData.id);

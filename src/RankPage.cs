@@ -33,9 +33,9 @@ public class RankPage : InstanceUI<RankPage>
 
     private void SendOK(HttpRespondData respond)
     {
-        string text = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
-        Debug.Log("SendOK www.text" + text);
-        rank = JsonUtility.FromJson<jsondata_qiqiu_rank>(text);
+        string result = SingletonBehaviour<EncryManager>.Instance.Decrypt(respond.respond, EncryType.DES);
+        Debug.Log("SendOK www.text" + result);
+        rank = JsonUtility.FromJson<jsondata_qiqiu_rank>(result);
         if (rank.result.Count > 1)
         {
             rank.result.Sort(new QiqiuRankCompare());

@@ -18,7 +18,7 @@ public class ScoreTextPanel : MonoBehaviour
     private Vector2 WordToScenePoint(Vector3 wordPosition)
     {
         CanvasScaler canvasScaler = GameObject.Find("qiqiuui").gameObject.GetComponent<CanvasScaler>();
-        float num = ((float)Screen.width / canvasScaler.referenceResolution.x) * (1f - canvasScaler.matchWidthOrHeight) + ((float)Screen.height / canvasScaler.referenceResolution.y) * canvasScaler.matchWidthOrHeight;
-        return new Vector2(wordPosition.x / num, wordPosition.y / num);
+        float scale = ((float)Screen.width / canvasScaler.referenceResolution.x) * (1f - canvasScaler.matchWidthOrHeight) + ((float)Screen.height / canvasScaler.referenceResolution.y) * canvasScaler.matchWidthOrHeight;
+        return new Vector2(wordPosition.x / scale, wordPosition.y / scale);
     }
 }
