@@ -227,7 +227,7 @@ public class QiqiuManager : MonoBehaviour
             InstanceUI<StartGamePanel>.Instance.HideStart();
             SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/getPrizeInfo?actId;gameData;customerId", delegate(HttpRespondData respond) {
                 this.CheckAwardOK(respond);
-            }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, QiqiuUtils.sorce, Singleton<GlobalDataManager>.Instance.global_user_info.customID });
+            }, null, EncryType.DES, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, QiqiuUtils.sorce, Singleton<GlobalDataManager>.Instance.global_user_info.customID);
         }
 
         if (QiqiuUtils.isUpdateBalloon)
@@ -268,7 +268,7 @@ public class QiqiuManager : MonoBehaviour
                     SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/getRealPrize?actId;customerId;prizeId", delegate(HttpRespondData res)
                     {
                       this.GetAwaredOk(res);
-                    }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, Singleton<GlobalDataManager>.Instance.global_user_info.customID, checkAward.result.prizeId });
+                    }, null, EncryType.DES, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id, Singleton<GlobalDataManager>.Instance.global_user_info.customID, checkAward.result.prizeId);
                 }
             }
             return;
@@ -278,7 +278,7 @@ public class QiqiuManager : MonoBehaviour
             SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/fractionRanking?customerId;score;gameId", delegate(HttpRespondData res)
             {
                 this.AddSendOK(res);
-            }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.global_user_info.customID, QiqiuUtils.sorce , Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id });
+            }, null, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, QiqiuUtils.sorce , Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id);
         }   
     }
 
@@ -290,7 +290,7 @@ public class QiqiuManager : MonoBehaviour
         SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/fractionRanking?customerId;score;gameId", delegate (HttpRespondData res)
         {
             this.AddSendOK(res);
-        }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.global_user_info.customID, QiqiuUtils.sorce, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id});
+        }, null, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, QiqiuUtils.sorce, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id);
     }
 
     private void GetAwaredOk(HttpRespondData respond){

@@ -9,8 +9,7 @@ public class QiqiuRankCompare : IComparer<jsondata_qiqiu_rank_data>
 {
     public int Compare(jsondata_qiqiu_rank_data x, jsondata_qiqiu_rank_data y)
     {
-        int result = Int32.Parse((x.id)).CompareTo(Int32.Parse(y.id));
-        return result;
+        return Int32.Parse((x.id)).CompareTo(Int32.Parse(y.id));
     }
 }
 
@@ -47,7 +46,7 @@ public class RankPage : InstanceUI<RankPage>
     {
         SingletonBehaviour<MessageManager>.Instance.HttpSend("/qiqiou/getRankingList?customerId;gameId", delegate(HttpRespondData respond) {
             this.SendOK(respond);
-        }, null, EncryType.DES, new object[] { Singleton<GlobalDataManager>.Instance.global_user_info.customID, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id});
+        }, null, EncryType.DES, Singleton<GlobalDataManager>.Instance.global_user_info.customID, Singleton<GlobalDataManager>.Instance.enter_scene_info.enter_scene_mould_id);
         DeleteAllChild();
         transform.localScale = Vector3.one;
     }
