@@ -28,9 +28,9 @@ public abstract class Jump_AwardAbstract : MonoBehaviour
         }
     }
 
-    public void SetAwardBehaviour(Jump_AwardInterface jump_AwardInterface)
+    public void SetAwardBehaviour(Jump_AwardInterface behaviour)
     {
-        awardBehaviour = jump_AwardInterface;
+        awardBehaviour = behaviour;
     }
 
     /// <summary>

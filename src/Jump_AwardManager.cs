@@ -108,12 +108,12 @@ public class Jump_AwardManager : MonoBehaviour
         }
         // Starts as a blank config and is replaced by the entry whose key equals awardID.
         Jump_awardConfig config = new Jump_awardConfig();
-        foreach (int value in jumpConfig.Keys)
+        foreach (int id in jumpConfig.Keys)
         {
 
-            if (value == awardID)
+            if (id == awardID)
             {
-                config = jumpConfig[value];
+                config = jumpConfig[id];
             }
         }
 

@@ -215,11 +215,11 @@ public class Jump_GameManager : MonoBehaviour
 
         Debug.Log("主角死亡");
         isGameing = false;
-        int Deduct = httpComponent.GetDeductGold();
+        int deductGold = httpComponent.GetDeductGold();
         // Revival is offered only while deduct data exists, fewer revivals have been used than its
         // times list holds, and GetDeductGold is not negative. Otherwise the over panel opens
         // after 0.5 s.
-        if (httpComponent.jDeductCount != null && DeductCount < httpComponent.jDeductCount.times.Count && Deduct >= 0)
+        if (httpComponent.jDeductCount != null && DeductCount < httpComponent.jDeductCount.times.Count && deductGold >= 0)
         {
             Jump_panel_hint hintPanel = uiComponent.getJump_Panel<Jump_panel_hint>(Jump_PanelName.HintPanel);
             string hintText = string.Empty;
@@ -228,7 +228,7 @@ public class Jump_GameManager : MonoBehaviour
             // jumpConfig.
             if (!httpComponent.jDeductCount.arr[DeductCount].Equals("0"))
             {
-                hintText = string.Format("本次复活需要花费<b>{0}</b>{1}，是否复活?", Deduct, awardComponent.jumpConfig[httpComponent.jDeductCount.type].awardName);
+                hintText = string.Format("本次复活需要花费<b>{0}</b>{1}，是否复活?", deductGold, awardComponent.jumpConfig[httpComponent.jDeductCount.type].awardName);
             }
             else
             {

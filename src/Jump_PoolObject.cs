@@ -14,10 +14,10 @@ public struct Jump_PoolObject
     public GameObject poolobject;
     public string gameTable;
 
-    public Jump_PoolObject(GameObject g, string t)
+    public Jump_PoolObject(GameObject poolobject, string gameTable)
     {
-        this.poolobject = g;
-        this.gameTable = t;
+        this.poolobject = poolobject;
+        this.gameTable = gameTable;
     }
 
 }

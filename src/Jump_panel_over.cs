@@ -73,10 +73,10 @@ public class Jump_panel_over : Jump_PnaelBtnabstract {
     }
 
     public void showAward(Jump_jsondata_requstAwardinfo raward) {
-        StartCoroutine(showaward(raward));
+        StartCoroutine(showAwardIcons(raward));
     }
 
-    IEnumerator showaward(Jump_jsondata_requstAwardinfo raward) {
+    IEnumerator showAwardIcons(Jump_jsondata_requstAwardinfo raward) {
         // A null result shows no icons. Each prizeID indexes jumpConfig for the icon and name, and
         // the 0.3 s wait staggers the icons as they appear.
         if (raward.result != null) {

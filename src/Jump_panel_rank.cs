@@ -65,10 +65,10 @@ public class Jump_panel_rank : Jump_Panelabstract {
     /// <summary>
     /// 初始化用户排名
     /// </summary>
-    /// <param name="ranklist"></param>
-    public void RankUser(Jump_jsondata_user ranklist) {
-        if (ranklist != null && ranklist.flag.Equals("1") && ranklist.result != null) {
-            userInfo.ShowRank(ranklist.result, false);
+    /// <param name="userRank"></param>
+    public void RankUser(Jump_jsondata_user userRank) {
+        if (userRank != null && userRank.flag.Equals("1") && userRank.result != null) {
+            userInfo.ShowRank(userRank.result, false);
         }
         else {
             userInfo.err();

@@ -29,19 +29,19 @@ public class Jump_panel_rank_userInfo : MonoBehaviour {
         }
 
         rankScore.text = rankInfo.score + string.Empty;
-        string text = rankInfo.customer_id;
+        string phone = rankInfo.customer_id;
 
         // For example, 12345678901 masked becomes "123 xxxx 8901" and unmasked becomes "123 4567
         // 8901". Ids of any other length are shown as they are.
-        if (text.Length == 11 && encodePhone != false) {
-            text = text.Substring(0, 3) + " xxxx " + text.Substring(7);
+        if (phone.Length == 11 && encodePhone != false) {
+            phone = phone.Substring(0, 3) + " xxxx " + phone.Substring(7);
         }
-        else if (text.Length == 11) {
-            string replace = text.Substring(3, 4);
-            text = text.Substring(0, 3) + string.Format(" {0} ", replace) + text.Substring(7);
+        else if (phone.Length == 11) {
+            string middle = phone.Substring(3, 4);
+            phone = phone.Substring(0, 3) + string.Format(" {0} ", middle) + phone.Substring(7);
         }
 
-        rankPhone.text = text;
+        rankPhone.text = phone;
 
     }
     /// <summary>
