@@ -117,8 +117,8 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 
 		if(awardData == null) { return null; }
 		
-		GameObject obj = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", awardData.award_model_name);
-		if(obj == null) { return null; }
+		GameObject awardObject = SingletonBehaviour<ResourceManager>.Instance.GetResource<GameObject>(ResourceSource.game, "prefab/model/", awardData.award_model_name);
+		if(awardObject == null) { return null; }
 
 		if(this.itemLifes.ContainsKey(awardData.award_id)) {
 			this.itemLifes[awardData.award_id] = Time.realtimeSinceStartup;
@@ -126,12 +126,12 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 			this.itemLifes.Add(awardData.award_id, Time.realtimeSinceStartup);
 		}
 
-		wallball_goods_wayaward awardGoods = obj.GetComponent<wallball_goods_wayaward>();
+		wallball_goods_wayaward awardGoods = awardObject.GetComponent<wallball_goods_wayaward>();
 		if(awardGoods) {
 			awardGoods.awardData = awardData;
 		}
 
-		return obj;
+		return awardObject;
 	}
 
 	public void RequestOneAward(jsondata_level_award_data award) {
@@ -209,10 +209,10 @@ public class WallBallAwardGoodsManager : SingletonBehaviour<WallBallAwardGoodsMa
 
 	protected bool CanCreate(jsondata_level_award_data item) {
 		if(item.award_num <= 0) { return false; }
-		int temp ;
-		temp = UnityEngine.Random.seed;
-		UnityEngine.Random.seed = temp + 1;
-		UnityEngine.Random.InitState(temp + 1);
+		int seed ;
+		seed = UnityEngine.Random.seed;
+		UnityEngine.Random.seed = seed + 1;
+		UnityEngine.Random.InitState(seed + 1);
 
 		float randomRate = UnityEngine.Random.Range(0.0f,100.0f);
 

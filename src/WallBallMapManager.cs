@@ -272,7 +272,7 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
             return;
         }
 
-        TileDirection dic = this.RandomNextWayDirection(diffcult);
+        TileDirection direction = this.RandomNextWayDirection(diffcult);
         
         wallball_goods_way tile = mCacheTiles.Dequeue();
         tile.gameObject.SetActive(true);
@@ -290,7 +290,7 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         {
             pos = mWayTiles[mWayTiles.Count - 1].transform.localPosition;
         }
-        if(dic == TileDirection.X_Direction)
+        if(direction == TileDirection.X_Direction)
         {
             tile.transform.localPosition = pos + new Vector3(-1.0f, 0.0f, 0.0f);
         }
@@ -300,7 +300,7 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         }
         mWayTiles.Add(tile);
 
-        UpdateRecentDirection(dic);
+        UpdateRecentDirection(direction);
         mWayTileCount++;
 
         if(!isMaxScore)
@@ -308,37 +308,37 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
             mPreScore += SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.onewayaddscore;
         }
         
-        GameObject prefab = null;
+        GameObject awardObject = null;
         if(mWayTileCount %  SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.smalldoor == 0
             && mWayTileCount % SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.bigdoor != 0)
         {
-            prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("1");
+            awardObject = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("1");
             
         }
         else if (mWayTileCount % SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.bigdoor == 0)
         {
-            prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("2");
+            awardObject = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("2");
         }
         else if(mPreScore >= maxScore && !isMaxScore)
         {
-            prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("3");
-            if (prefab != null) prefab.GetComponent<wallball_goods_wayaward_maxscore>().SetMaxScoreTextMesh(maxScore);
+            awardObject = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("3");
+            if (awardObject != null) awardObject.GetComponent<wallball_goods_wayaward_maxscore>().SetMaxScoreTextMesh(maxScore);
             isMaxScore = true;
         }
         else
         {
-            prefab = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("0");
+            awardObject = SingletonBehaviour<WallBallAwardGoodsManager>.Instance.CreateWayAward("0");
         }
 
-        if(prefab != null)
+        if(awardObject != null)
         {
-            prefab.transform.localPosition = tile.transform.TransformPoint(new Vector3(0.0f, 0.0f, 1.0f));
-            prefab.transform.localScale = Vector3.one;
-            mWayAwards.Add(prefab);
+            awardObject.transform.localPosition = tile.transform.TransformPoint(new Vector3(0.0f, 0.0f, 1.0f));
+            awardObject.transform.localScale = Vector3.one;
+            mWayAwards.Add(awardObject);
             
             if(!isMaxScore)
             {
-                jsondata_level_award_data award = prefab.GetComponent<wallball_goods_wayaward>().awardData;
+                jsondata_level_award_data award = awardObject.GetComponent<wallball_goods_wayaward>().awardData;
                 mPreScore += award.award_addscore;
             }
         }
@@ -423,8 +423,8 @@ public class WallBallMapManager : SingletonBehaviour<WallBallMapManager>
         int seed = Random.seed;
         Random.seed = seed + 1;
         Random.InitState(seed + 1);
-        float ft = Random.value;
-        if(ft >= probality)
+        float randomValue = Random.value;
+        if(randomValue >= probality)
         {
             return mRecentDirecttion[0];
         }

@@ -51,8 +51,8 @@ public class WallBallRoleManager : SingletonBehaviour<WallBallRoleManager>
         {
             return Vector3.zero;
         }
-        Vector3 localPos = mRole.transform.position;
-        return new Vector3(localPos.x, 0.0f, mRole.transform.position.z);
+        Vector3 rolePos = mRole.transform.position;
+        return new Vector3(rolePos.x, 0.0f, mRole.transform.position.z);
     }
 
     public float GetWallBallSpeed()

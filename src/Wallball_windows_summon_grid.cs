@@ -63,22 +63,22 @@ public class Wallball_windows_summon_grid: MonoBehaviour
         {
             for(int j = 0; j < group_count.x; j++)
             {
-                var obj = Instantiate(blank_mask, this.transform);
+                var chip = Instantiate(blank_mask, this.transform);
 
-                obj.light_img = chip_light_dic[id];
-                obj.blank_img = chip_blank_dic[id];
-                obj.id = id;
+                chip.light_img = chip_light_dic[id];
+                chip.blank_img = chip_blank_dic[id];
+                chip.id = id;
                 
-                obj.set_Blank();
+                chip.set_Blank();
                 
 
-                var img = obj.GetComponent<UnityEngine.UI.Image>();
-                var obj_rect = img.GetComponent<RectTransform>();
+                var img = chip.GetComponent<UnityEngine.UI.Image>();
+                var chip_rect = img.GetComponent<RectTransform>();
 
-                obj_rect.sizeDelta = mask_size;
-                obj_rect.localPosition = new Vector2(j * mask_size.x - mask_size.x, (group_count.y - i -2) * mask_size.y);
+                chip_rect.sizeDelta = mask_size;
+                chip_rect.localPosition = new Vector2(j * mask_size.x - mask_size.x, (group_count.y - i -2) * mask_size.y);
                
-                group_dic.Add(id, obj);
+                group_dic.Add(id, chip);
                 id++;
             }
         }
@@ -104,14 +104,14 @@ public class Wallball_windows_summon_grid: MonoBehaviour
     {
         while (!is_lotto)
         {
-            int r = Random.Range(1, group_dic.Count + 1);
+            int chip_id = Random.Range(1, group_dic.Count + 1);
 
-            if (group_dic.ContainsKey(r))
+            if (group_dic.ContainsKey(chip_id))
             {
-                if (!group_dic[r].isLight)
+                if (!group_dic[chip_id].isLight)
                 {
 
-                    group_dic[r].set_Light();
+                    group_dic[chip_id].set_Light();
                     break;
                 }
             }

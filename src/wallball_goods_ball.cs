@@ -30,11 +30,11 @@ public class wallball_goods_ball : MonoBehaviour
     /// <param name="collider"></param>
     void OnTriggerExit(Collider collider)
     {
-        wallball_goods_way mWay = collider.gameObject.GetComponent<wallball_goods_way>();
-        if (mWay)
+        wallball_goods_way way = collider.gameObject.GetComponent<wallball_goods_way>();
+        if (way)
         {
             /// 将这个小球所对应的wall前进一节
-            mManager.OnTileFall(mWay);
+            mManager.OnTileFall(way);
             InstanceUI<wallball_window_mainui>.Instance.SetScoreCount(SingletonBehaviour<WallBallConfigManager>.Instance.gameConfig.onewayaddscore);
         }
     }

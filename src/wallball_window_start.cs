@@ -70,10 +70,10 @@ public class wallball_window_start : InstanceUI<wallball_window_start>
     {
         Debug.Log("[RequestScoreUpdateOK] :" + respond.respond);
         string msg = EncryManager.Instance.Decrypt(respond.respond, EncryType.DES);
-        jsondata_scoreupdate plugdata = JsonUtility.FromJson<jsondata_scoreupdate>(msg);
-        print("update score :" + plugdata.result);
+        jsondata_scoreupdate scoreUpdate = JsonUtility.FromJson<jsondata_scoreupdate>(msg);
+        print("update score :" + scoreUpdate.result);
 
-        if (plugdata.flag != "1")
+        if (scoreUpdate.flag != "1")
         {
             NoticePanel.Instance.Open("上传分数失败，请重试！", () => Message_ScoreUpdate(), () =>
              {

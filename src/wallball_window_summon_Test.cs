@@ -16,7 +16,7 @@ public class Wallball_window_summon_Test : MonoBehaviour {
 
     public void start_summon_panel()
     {
-        GameObject obj = Instantiate (summon_panel, this.transform);
+        GameObject summonPanel = Instantiate (summon_panel, this.transform);
         test_panel.SetActive (false);
     }
 
