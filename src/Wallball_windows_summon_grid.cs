@@ -200,9 +200,7 @@ public class Wallball_windows_summon_grid: MonoBehaviour
 
         wallball_json_chip_draw json_result = JsonUtility.FromJson<wallball_json_chip_draw>(result);
 
-        string award_content = json_result.result.Replace("nn", "\n\n");
-
-        SingletonUI<NoticePanel>.Instance.Open(award_content);
+        SingletonUI<NoticePanel>.Instance.Open(json_result.result.Replace("nn", "\n\n"));
     }
 
     public void award_result_err(HttpRespondData respond)

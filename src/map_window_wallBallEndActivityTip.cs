@@ -54,8 +54,7 @@ public class map_window_wallBallEndActivityTip : SingletonBehaviour<map_window_w
         cityText.text       = jsondata.city;
         allPeopleText.text  = jsondata.allCount;
         overTenkText.text   = jsondata.allAbove;
-        string temp_content = jsondata.content;
-        contentText.text    = temp_content.Replace('$','\n');
+        contentText.text    = jsondata.content.Replace('$','\n');
     }
 
     void RequestWallBallAwardTipDetailError(HttpRespondData respond)

@@ -103,8 +103,7 @@ public class wallball_window_retry : InstanceUI<wallball_window_retry>
 
         if (json.flag == "1")
         {
-            string info = json.result.InformationD;
-            webInfoText.text = info.Replace("\\n", "\n");
+            webInfoText.text = json.result.InformationD.Replace("\\n", "\n");
         }
     }
 

@@ -112,8 +112,6 @@ public class RankCompare : IComparer<wallball_json_rank_data>
     {
         int intx = int.Parse(x.id);
         int inty = int.Parse(y.id);
-        int re = intx.CompareTo(inty);
-
-        return re;
+        return intx.CompareTo(inty);
     }
 }
