@@ -42,18 +42,18 @@ public class wallball_json_chip_single
     public int Shard_09;
     public Dictionary<string, int> get_Chip_map()
     {
-        Dictionary<string, int> Map_o=new Dictionary<string, int>();
-        Map_o.Add("1",Shard_01);
-        Map_o.Add("2", Shard_02);
-        Map_o.Add("3", Shard_03);
-        Map_o.Add("4", Shard_04);
-        Map_o.Add("5", Shard_05);
-        Map_o.Add("6", Shard_06);
-        Map_o.Add("7", Shard_07);
-        Map_o.Add("8", Shard_08);
-        Map_o.Add("9", Shard_09);
+        Dictionary<string, int> chip_map=new Dictionary<string, int>();
+        chip_map.Add("1",Shard_01);
+        chip_map.Add("2", Shard_02);
+        chip_map.Add("3", Shard_03);
+        chip_map.Add("4", Shard_04);
+        chip_map.Add("5", Shard_05);
+        chip_map.Add("6", Shard_06);
+        chip_map.Add("7", Shard_07);
+        chip_map.Add("8", Shard_08);
+        chip_map.Add("9", Shard_09);
 
-        return Map_o;
+        return chip_map;
     }
 }
 //------------------这几个类用来实现获得碎片数据解析------------
