@@ -21,7 +21,7 @@ public class Bank_gotoBackInfo : SingletonBehaviour<Bank_gotoBackInfo>
     {
         if (status == (int)UserState.NotBinding)
         {
-            UIManager.CloseUI(base.gameObject);
+            UIManager.CloseUI(gameObject);
             ShowBag();
             SingletonBehaviour<Content>.Instance._00Text.text = "查看详情";
             SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
@@ -31,7 +31,7 @@ public class Bank_gotoBackInfo : SingletonBehaviour<Bank_gotoBackInfo>
         {
             if (status == (int)UserState.None)
             {
-                UIManager.CloseUI(base.gameObject);
+                UIManager.CloseUI(gameObject);
                 ShowBag();
                 SingletonBehaviour<Content>.Instance._00Text.text = "查看详情";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
@@ -44,7 +44,7 @@ public class Bank_gotoBackInfo : SingletonBehaviour<Bank_gotoBackInfo>
             }
             if (status == (int)UserState.Qualified)
             {
-                UIManager.CloseUI(base.gameObject);
+                UIManager.CloseUI(gameObject);
                 ShowBag();
                 SingletonBehaviour<Content>.Instance._00Text.text = "已通过";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
@@ -61,7 +61,7 @@ public class Bank_gotoBackInfo : SingletonBehaviour<Bank_gotoBackInfo>
             }
             if (status == (int)UserState.Unqualified)
             {
-                UIManager.CloseUI(base.gameObject);
+                UIManager.CloseUI(gameObject);
                 ShowBag();
                 SingletonBehaviour<Content>.Instance._00Text.text = "未通过";
                 SingletonBehaviour<Content>.Instance._00.onClick.RemoveAllListeners();
@@ -76,7 +76,7 @@ public class Bank_gotoBackInfo : SingletonBehaviour<Bank_gotoBackInfo>
 
     private void Exit()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 
     private void ShowBag()

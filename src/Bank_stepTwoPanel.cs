@@ -45,6 +45,6 @@ public class Bank_stepTwoPanel : SingletonBehaviour<Bank_stepTwoPanel>
 
     private void ExitPanel()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 }

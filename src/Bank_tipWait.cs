@@ -14,6 +14,6 @@ public class Bank_tipWait : SingletonBehaviour<Bank_tipWait>
 
     public void Close()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 }

@@ -23,6 +23,6 @@ public class Bank_tip_write_again : SingletonBehaviour<Bank_tip_write_again>
 
 	private void Close()
 	{
-		UIManager.CloseUI(base.gameObject);
+		UIManager.CloseUI(gameObject);
 	}
 }

@@ -12,6 +12,6 @@ public class Bank_warnPanel : SingletonBehaviour<Bank_warnPanel>
 
     private void ExitWarnPanel()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 }

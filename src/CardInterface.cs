@@ -46,9 +46,7 @@ public class CardInterface : SingletonBehaviour<CardInterface>
             {
                 if (isChinese(chars[i]))
                 {
-                    int index = 0;
-                    index += i;
-                    if (index == chars.Length - 1)
+                    if (i == chars.Length - 1)
                     {
                         return true;
                     }
@@ -90,7 +88,7 @@ public class CardInterface : SingletonBehaviour<CardInterface>
 
     public void Close()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 
     public void Open()

@@ -59,9 +59,7 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
             {
                 if (isChinese(chars[i]))
                 {
-                    int index = 0;
-                    index += i;
-                    if (index == chars.Length - 1)
+                    if (i == chars.Length - 1)
                     {
                         return true;
                     }
@@ -85,7 +83,7 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
         if (registerUser.flag == "1")
         {
             SingletonBehaviour<WebManager>.Instance.Open(registerUser.result, false);
-            UIManager.CloseUI(base.gameObject);
+            UIManager.CloseUI(gameObject);
             SingletonBehaviour<Content>.Instance.ButtonLister();
             return;
         }
@@ -101,6 +99,6 @@ public class GiftInfoPanel : SingletonBehaviour<GiftInfoPanel>
 
     private void closeApplyforPanel()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 }

@@ -14,6 +14,6 @@ public class Bank_tip_bankSuccess : SingletonBehaviour<Bank_tip_bankSuccess>
 
 	private void Close()
 	{
-		UIManager.CloseUI(base.gameObject);
+		UIManager.CloseUI(gameObject);
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,8 +9,6 @@ public class Map_window_iBank : InstanceUI<Map_window_iBank>
     public Button CloseBtn;
 
     private List<GameObject> itemList = new List<GameObject>();
-
-    private static Action dr;
 
     protected override void DoStart()
     {
@@ -62,6 +59,6 @@ public class Map_window_iBank : InstanceUI<Map_window_iBank>
 
     public void OnClose()
     {
-        UIManager.CloseUI(base.gameObject);
+        UIManager.CloseUI(gameObject);
     }
 }
