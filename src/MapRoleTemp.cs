@@ -34,8 +34,8 @@ public class MapRoleTemp<T>: MapRoleBase where T: MapRoleBaseInfo {
 			transform.position = position;
 			if (mLookForwardMain) {
 				Random.InitState(gRandomSeed+=100);
-				Vector3 mainRoleWorldPos = SingletonBehaviour<MapRoleManager>.Instance.GetMainRole().transform.localPosition+new Vector3 (0, 30, 0);
-				Vector3 forwardDir = mainRoleWorldPos - transform.localPosition;
+				Vector3 mainRoleLocalPos = SingletonBehaviour<MapRoleManager>.Instance.GetMainRole().transform.localPosition+new Vector3 (0, 30, 0);
+				Vector3 forwardDir = mainRoleLocalPos - transform.localPosition;
 				transform.localRotation = Quaternion.LookRotation (forwardDir);
 				mLookForwardMain = false;
 				mRandomDirection = true;

@@ -17,7 +17,7 @@ public class map_window_tip : InstanceUI<map_window_tip>
         banner_view.GetComponent<RectTransform>().sizeDelta = new Vector2(0, bannerArray.Length * 450);
         if (bannerArray.Length == 1)//弹幕个数等于1的时候，将弹幕定位到中间
         {
-            RectTransform wRectTransform = base.transform as RectTransform;
+            RectTransform wRectTransform = transform as RectTransform;
             wRectTransform.anchoredPosition = new Vector3(0, -250, 0);
         }
         foreach (int bannerId in bannerArray)
